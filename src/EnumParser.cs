@@ -1,0 +1,26 @@
+using System;
+
+public static class EnumParser
+{
+    /// <summary>
+    /// Matches enum names case-insensitively. Null, empty or unknown names return defaultValue
+    /// instead of throwing.
+    /// </summary>
+    public static T ToEnum<T>(this string value, T defaultValue)
+    {
+        if (string.IsNullOrEmpty(value))
+        {
+            return defaultValue;
+        }
+
+        try
+        {
+            var enumValue = (T)Enum.Parse(typeof(T), value, true);
+            return enumValue;
+        }
+        catch (Exception)
+        {
+            return defaultValue;
+        }
+    }
+}

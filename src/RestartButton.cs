@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+
+public class RestartButton : ButtonType
+{
+    protected override void OnButtonClick()
+    {
+        base.OnButtonClick();
+
+        GamePlayController.Instance.RestartTheLevel();
+    }
+
+}
