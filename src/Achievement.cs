@@ -4,7 +4,6 @@ using System.Linq;
 using I2.Loc;
 using Sirenix.OdinInspector;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Newtonsoft.Json;
 
 [Serializable]

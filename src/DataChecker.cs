@@ -41,6 +41,7 @@ public class DataChecker : MonoBehaviour {
         priceInfos = GetComponentsInChildren<PriceInfoText> ();
         inputFieldTypes = GetComponentsInChildren<InputFieldType> ();
         writeDataToggle = GetComponentInChildren<Toggle> ();
+        writeDataToggle.onValueChanged.AddListener (ChangeWriteData);
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ public class DragAndDropCell : Cell, ITutorialize
     public UnityEvent OnItemDropped;
     public UnityEvent OnItemPickedExtra;
 
-    public enum CellType { DropOnly, DragOnly, UnlimitedSource, DragAndDrop }
+    public enum CellType { DropOnly, DragOnly, UnlimitedSource, DragAndDrop, SpawnedItemCell }
 
     /// <summary>
     /// While true, MakeRaycast leaves the Image's raycastTarget unchanged, so an item can be kept

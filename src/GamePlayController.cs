@@ -371,7 +371,7 @@ public class GamePlayController : MonoBehaviour
         menuManager.SetTotalInGameCoin(1, currentMoney, updatedMoney, startPos);
     }
 
-    public void SetGameExperience(int currentExperience, int updatedExperience, bool levelUp)
+    public void SetGameExperience(int currentExperience, int updatedExperience, bool levelUp = false)
     {
         menuManager.SetTotalExperience(currentExperience, updatedExperience, levelUp);
         if(levelUp)

@@ -1,4 +1,3 @@
-using Parallax;
 using UnityEngine;
 
 public class MusselAnimController : MonoBehaviour

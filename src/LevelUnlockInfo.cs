@@ -1,0 +1,25 @@
+using System;
+
+/// <summary>
+/// Saved per map: the best star count (0 to 3) of each level, and the plays since the last star
+/// improvement.
+/// </summary>
+[Serializable]
+public class LevelUnlockInfo
+{
+    public int[] LevelStars;
+    public int[] PlayCountForStar;
+
+    /// <summary>
+    /// Sized for a map of 40 levels.
+    /// </summary>
+    public LevelUnlockInfo() : this(40)
+    {
+    }
+
+    public LevelUnlockInfo(int levelCount)
+    {
+        LevelStars = new int[levelCount];
+        PlayCountForStar = new int[levelCount];
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shown at the end of a level in which the player reached a new experience level; it shows the
+/// reward and its continue button pays it and goes on to the level results.
+/// </summary>
+public class LevelUpPopupMenu : PopUpMenu
+{
+    public Text levelUpCoinText;
+    public Text levelUpDiamondText;
+
+    /// <summary>
+    /// Set once the reward is paid, so a second tap during the transition does not pay again.
+    /// </summary>
+    private bool isRewardTaken;
+
+    public override void OnShow()
+    {
+        base.OnShow();
+        isRewardTaken = false;
+        levelUpCoinText.text = GamePlayController.Instance.LevelUpCoin.ToString();
+        levelUpDiamondText.text = GamePlayController.Instance.LevelUpDiamond.ToString();
+    }
+
+    /// <summary>
+    /// Adds the reward to the saved money, then ends the level the way the back key does here,
+    /// which leads to the restart menu.
+    /// </summary>
+    public void ContinueButton()
+    {
+        if (isRewardTaken)
+            return;
+        isRewardTaken = true;
+
+        int levelUpCoin = GamePlayController.Instance.LevelUpCoin;
+        int levelUpDiamond = GamePlayController.Instance.LevelUpDiamond;
+        string levelName = string.Format("Map{0:D2}_Level{1:D2}", GamePlayController.Instance.mapID, GamePlayController.Instance.LastPlayedLevelID + 1);
+
+        SaveManager.AddCoins(levelUpCoin);
+        SaveManager.AddDiamonds(levelUpDiamond);
+        GarnorexAnalytics.LogEarnVirtualCurrency("Level_Up", levelName, MoneyType.Coin.ToString(), levelUpCoin);
+        GarnorexAnalytics.LogEarnVirtualCurrency("Level_Up", levelName, MoneyType.Diamond.ToString(), levelUpDiamond);
+        TopMenuManager.Instance.SetMoneyText();
+
+        GamePlayController.Instance.LevelUpInGame = false;
+        GamePlayController.Instance.EndOfTheGame();
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Garnorex.KebabWorld
+{
+    /// <summary>
+    /// Put next to a LocationHolder: an item of a listed type dropped there is replaced by a new
+    /// item of the linked type (the dropped raw food becomes its on-plate form).
+    /// </summary>
+    public class PrefabChangerForLocationHolder : MonoBehaviour
+    {
+        /// <summary>
+        /// Dropped type -> type spawned in its place.
+        /// </summary>
+        public SerializableDictionary<FoodTypeData, FoodTypeData> PrefabLinkDictionary = new SerializableDictionary<FoodTypeData, FoodTypeData>();
+    }
+}

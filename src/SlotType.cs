@@ -1,0 +1,16 @@
+/// <summary>
+/// Kind of a station or slot. None marks a food rather than a slot. The name is the slot's key in
+/// UpgradeInfo.UpgradeValues.
+/// </summary>
+public enum SlotType
+{
+    None = 0,
+    OneTapCell,
+    Customer,
+    Plate,
+    Plate_1,
+    PlateSlot_0,
+    Cooker_0,
+    TapBoard_0,
+    Fryer
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Garnorex.KebabWorld
+{
+    /// <summary>
+    /// Swipe area over the doner machine (a child of it with a raycast target Image). A press
+    /// dragged at least swipeThreshold pixels downward cuts (DonerMachine.OnSwipeCut), leftward
+    /// turns the meat (DonerMachine.OnSwipeTurn). One gesture per press; nothing while disabled.
+    /// </summary>
+    public class SwipeListener : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
+    {
+        /// <summary>
+        /// Distance in screen pixels the pointer must travel along the swipe's direction.
+        /// </summary>
+        public float swipeThreshold = 50f;
+
+        private DonerMachine donerMachine;
+        private Vector2 swipeBeginPosition;
+        private bool isSwiping;
+
+        private void Awake()
+        {
+            donerMachine = GetComponentInParent<DonerMachine>();
+        }
+
+        public void OnPointerDown(PointerEventData eventData)
+        {
+            // The tutorial disables the listener to block swipes on this machine.
+            isSwiping = isActiveAndEnabled;
+            swipeBeginPosition = eventData.position;
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            CheckTheSwipe(eventData.position);
+        }
+
+        public void OnPointerUp(PointerEventData eventData)
+        {
+            CheckTheSwipe(eventData.position);
+            isSwiping = false;
+        }
+
+        private void CheckTheSwipe(Vector2 pointerPosition)
+        {
+            if (!isSwiping || !isActiveAndEnabled)
+            {
+                return;
+            }
+
+            Vector2 delta = pointerPosition - swipeBeginPosition;
+            // Screen y grows upward, so a downward swipe has a negative y; the larger axis decides.
+            if (-delta.y >= swipeThreshold && -delta.y >= Mathf.Abs(delta.x))
+            {
+                isSwiping = false;
+                donerMachine.OnSwipeCut();
+            }
+            else if (-delta.x >= swipeThreshold && -delta.x > Mathf.Abs(delta.y))
+            {
+                isSwiping = false;
+                donerMachine.OnSwipeTurn();
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace RalveRo
+{
+    /// <summary>
+    /// Helpers for UI texts.
+    /// </summary>
+    public static class TextExtensions
+    {
+        public static void SetText(this UnityEngine.UI.Text t, string s)
+        {
+            t.text = s;
+        }
+    }
+}

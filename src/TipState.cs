@@ -1,0 +1,46 @@
+using I2.Loc;
+using UnityEngine;
+
+/// <summary>
+/// Tutorial step that waits until the player takes a tip. Input stays as the serving step before
+/// it left it.
+/// </summary>
+public class TipState : TutorialState
+{
+    public TipState() : base()
+    {
+    }
+
+    public override void StartState(GameObject source, GameObject destination)
+    {
+        Debug.Log("Tutorial: TipState - StartState");
+        this.ConfigureTutor();
+    }
+
+    /// <summary>
+    /// Points at the tip of the customer the previous serving step dropped its food on.
+    /// </summary>
+    private void ConfigureTutor()
+    {
+        Tutor tutor = GamePlayController.Instance.TutorialManager.Tutor;
+        tutor.ActivateTutorPerson(true);
+        tutor.SetText(LocalizationManager.GetTranslation("Tutorial_Tip"));
+
+        DragItemState servingState = GetPrevious<DragItemState>();
+        if (servingState != null && servingState.DroppedOn != null)
+        {
+            CustomerCell customerCell = servingState.DroppedOn.GetComponentInChildren<CustomerCell>();
+            if (customerCell != null && customerCell.TipCell != null)
+            {
+                tutor.ChangeTutorPointerPosition(customerCell.TipCell.transform.position);
+                tutor.ActivateTutorPointer(true, false);
+                tutor.SetTutorPositionAccordingToPointer(customerCell.TipCell.GetComponent<RectTransform>());
+            }
+        }
+    }
+
+    public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
+    {
+        return tutorialEvent == TutorialEvent.TipTaken;
+    }
+}
