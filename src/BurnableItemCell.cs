@@ -97,6 +97,8 @@ public class BurnableItemCell : PreparedItemCell
                     soundPlayed = true;
                 }
                 burnableItem.SetItemAsBurned();
+                // The first burnt item of a save teaches the bin.
+                GamePlayController.Instance.TutorialManager.StartGarbageTutorial(burnableItem.RootTransform.gameObject);
             }
         }
         burnEnumInstance = null;

@@ -1,7 +1,8 @@
 // Stand-in for the SimpleTween library (namespace SimpleTween): SimpleTweener.AddTween moves a value
 // from where its getter finds it to a target over a duration, one step each engine frame (scaled
 // Time.deltaTime), with an Easing curve; it ends exactly on the target and then calls OnCompleted.
-// The frames come from a hidden DontDestroyOnLoad object, made again if it was destroyed.
+// The frames come from a hidden DontDestroyOnLoad object, made again if it was destroyed (its
+// tweens go with it).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -165,11 +166,13 @@ namespace SimpleTween
         }
 
         /// <summary>
-        /// One frame for every tween. A tween added by an OnCompleted callback starts next frame;
-        /// one whose setter throws is logged and dropped, so the others go on.
+        /// One frame for every tween. A tween added by an OnCompleted callback starts next frame.
+        /// A tween whose setter or callback throws is dropped and the others go on; the first
+        /// exception is then thrown again, so the engine logs it as an error of the frame.
         /// </summary>
         internal static void Step(float deltaTime)
         {
+            Exception error = null;
             foreach (Tween tween in tweens.ToArray())
             {
                 bool done;
@@ -179,13 +182,17 @@ namespace SimpleTween
                 }
                 catch (Exception e)
                 {
-                    Debug.LogError("SimpleTween: " + e);
+                    error = error ?? e;
                     done = true;
                 }
                 if (done)
                 {
                     tweens.Remove(tween);
                 }
+            }
+            if (error != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
             }
         }
     }

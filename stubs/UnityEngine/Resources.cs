@@ -120,6 +120,9 @@ namespace UnityEngine
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
                 JsonProperty p = base.CreateProperty(member, memberSerialization);
+                // Unity's serializer knows fields by their names and ignores Newtonsoft's attributes.
+                p.PropertyName = member.Name;
+                p.Ignored = false;
                 p.Readable = true;
                 p.Writable = true;
                 return p;
