@@ -49,6 +49,12 @@ public static class MF_AutoPool
             copy = Object.Instantiate(original);
             spawned[copy] = pool;
         }
+        else
+        {
+            // A reused copy comes back where a new one would: at the scene root, not under the
+            // object it was despawned in (which may be hidden).
+            copy.transform.SetParent(null);
+        }
         copy.SetActive(true);
         return copy;
     }

@@ -138,13 +138,14 @@ namespace UnityEngine
             return GetComponentInChildren<T>(false);
         }
 
+        // As in Unity, the object it is called on is always searched; its children only while active.
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) return default(T);
             T own = GetComponent<T>();
             if (own != null) return own;
             foreach (Transform child in transform.children)
             {
+                if (!includeInactive && !child.m_GameObject.activeInHierarchy) continue;
                 T found = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
@@ -153,11 +154,11 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
-            if (!includeInactive && !activeInHierarchy) return null;
             Component own = GetComponent(type);
             if (own != null) return own;
             foreach (Transform child in transform.children)
             {
+                if (!includeInactive && !child.m_GameObject.activeInHierarchy) continue;
                 Component found = child.m_GameObject.GetComponentInChildren(type, includeInactive);
                 if (found != null) return found;
             }
@@ -178,13 +179,13 @@ namespace UnityEngine
 
         void CollectInChildren<T>(List<T> into, bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) return;
             foreach (Component c in components)
             {
                 if (c is T t) into.Add(t);
             }
             foreach (Transform child in transform.children)
             {
+                if (!includeInactive && !child.m_GameObject.activeInHierarchy) continue;
                 child.m_GameObject.CollectInChildren(into, includeInactive);
             }
         }

@@ -60,6 +60,8 @@ namespace UnityEngine
                 SendToUpdatables("Update");
                 Coroutines.RunInvokes();
                 Coroutines.Resume(false);
+                // Scripts made during Update get their Start in the same frame, before LateUpdate.
+                RunStarts();
                 SendToUpdatables("LateUpdate");
                 SendToUpdatables("OnGUI");
                 Coroutines.Resume(true);

@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using Garnorex.KebabWorld;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>
+    /// The Map01 prefabs: every food item at levels 1-4 (Prefabs/Map01/&lt;name&gt; &lt;level&gt;: the root named so,
+    /// the DragAndDropItem on its child "Item"), the slot sprites SlotUpgradableOneTapCell loads
+    /// (&lt;slot name&gt; &lt;level&gt;) and the deck sprites DeckUpgradableOneTapCell loads (&lt;name&gt;Deck &lt;level&gt;).
+    /// </summary>
+    public static class Map01Prefabs
+    {
+        public const string Folder = "Prefabs/Map01/";
+        public const float ItemSize = 110f;
+
+        static readonly string[] SlotNames = { "PlateCounter", "Grill", "DrinkCounter", "Fryer", "TapBoard", "PlateSlot" };
+
+        public static FoodTypeData F(FoodType_Part1 part1, int part2)
+        {
+            return FoodTypeData.Create(part1, (FoodType_Part2)part2);
+        }
+
+        public static List<FoodTypeData> Foods(params FoodTypeData[] foods)
+        {
+            return new List<FoodTypeData>(foods);
+        }
+
+        public static readonly FoodTypeData Plate0 = F(FoodType_Part1.Plate, 0);
+        public static readonly FoodTypeData Plate1 = F(FoodType_Part1.Plate, 1);
+        public static readonly FoodTypeData Food0 = F(FoodType_Part1.Food, 0);
+        public static readonly FoodTypeData Food1 = F(FoodType_Part1.Food, 1);
+        public static readonly FoodTypeData Food2 = F(FoodType_Part1.Food, 2);
+        public static readonly FoodTypeData Drink0 = F(FoodType_Part1.Drink, 0);
+        public static readonly FoodTypeData Drink1 = F(FoodType_Part1.Drink, 1);
+        public static readonly FoodTypeData Tomato = F(FoodType_Part1.Ingredient, 0);
+        public static readonly FoodTypeData Onion = F(FoodType_Part1.Ingredient, 1);
+        public static readonly FoodTypeData Lettuce = F(FoodType_Part1.Ingredient, 4);
+        public static readonly FoodTypeData ChoppedLettuce = F(FoodType_Part1.Ingredient, 5);
+        public static readonly FoodTypeData Fries = F(FoodType_Part1.SideFood, 0);
+        public static readonly FoodTypeData Baklava = F(FoodType_Part1.ReadyToServe, 0);
+        public static readonly FoodTypeData Pide = F(FoodType_Part1.BurnablePlate, 0);
+
+        public static void Register()
+        {
+            for (int level = 1; level <= 4; level++)
+            {
+                int l = level;
+                Item("Plate", l, () => Plate("Plate", l));
+                Item("Wrap", l, () => Wrap(l));
+                Item("Pide", l, () => PideItem(l));
+                Item("Meatball", l, () => Prepared("Meatball", l, Food0));
+                Item("Chicken", l, () => Prepared("Chicken", l, Food1));
+                Item("Fries", l, () => Prepared("Fries", l, Fries));
+                Item("Tea", l, () => Prepared("Tea", l, Drink1));
+                Item("Ayran", l, () => Simple<SpriteChangableItem>("Ayran", l, Drink0));
+                Item("Baklava", l, () => Simple<SpriteChangableItem>("Baklava", l, Baklava));
+                Item("Doner", l, () => Simple<SpriteChangableItem>("Doner", l, Food2));
+                Item("ChoppedLettuce", l, () => Simple<SpriteChangableItem>("ChoppedLettuce", l, ChoppedLettuce));
+                Item("Tomato", l, () => Ingredient("Tomato", l, Tomato));
+                Item("Onion", l, () => Ingredient("Onion", l, Onion));
+                Item("Lettuce", l, () => LettuceItem(l));
+                foreach (string slot in SlotNames)
+                {
+                    string s = slot;
+                    Item(s, l, () => Picture(s + " " + l));
+                }
+                foreach (string deck in new[] { "Plate", "Meatball", "Chicken", "Fries", "Tea", "Baklava", "Wrap", "Pide" })
+                {
+                    string d = deck + "Deck";
+                    Item(d, l, () => Picture(d + " " + l));
+                }
+            }
+        }
+
+        static void Item(string name, int level, Func<GameObject> build)
+        {
+            Resources.Register(Folder + name + " " + level, build);
+        }
+
+        /// <summary>A slot or deck sprite: an Image named after its art.</summary>
+        static GameObject Picture(string name)
+        {
+            GameObject go = Ui.Make(name, null, 0f, 0f, 200f, 200f);
+            Ui.Image(go, Art(name), false);
+            return go;
+        }
+
+        static string Art(string name)
+        {
+            return name.ToLowerInvariant().Replace(' ', '_');
+        }
+
+        /// <summary>The item root "&lt;name&gt; &lt;level&gt;" and its "Item" child with the item component T and an Image.</summary>
+        static T Root<T>(string name, int level, FoodTypeData food, out GameObject root, float size = ItemSize) where T : DragAndDropItem
+        {
+            root = Ui.Make(name + " " + level, null, 0f, 0f, size, size);
+            GameObject itemObject = Ui.Fill("Item", root.transform);
+            Ui.Image(itemObject, Art(name + " " + level));
+            T item = itemObject.AddComponent<T>();
+            item.initialFoodTypeID = food;
+            return item;
+        }
+
+        static GameObject Simple<T>(string name, int level, FoodTypeData food) where T : SpriteChangableItem
+        {
+            T item = Root<T>(name, level, food, out GameObject root);
+            item.inHandSprite = Ui.Sprite(Art(name + " " + level) + "_in_hand");
+            return root;
+        }
+
+        static GameObject Ingredient(string name, int level, FoodTypeData food)
+        {
+            IngredientItem item = Root<IngredientItem>(name, level, food, out GameObject root);
+            item.readyToServeSprite = Ui.Sprite(Art(name + " " + level) + "_served");
+            item.onPlateSprites = new[] { Ui.Sprite(Art(name + " " + level) + "_on_plate") };
+            return root;
+        }
+
+        /// <summary>Lettuce: an ingredient that the tap board chops into ChoppedLettuce.</summary>
+        static GameObject LettuceItem(int level)
+        {
+            IngredientItem item = Root<IngredientItem>("Lettuce", level, Lettuce, out GameObject root);
+            TapBehaviour tap = item.gameObject.AddComponent<TapBehaviour>();
+            tap.afterTapType = ChoppedLettuce;
+            tap.OnBoardSprites = Ui.Sprites("lettuce_board_1", "lettuce_board_2", "lettuce_board_3");
+            tap.tapEffects = new ParticleSystem[0];
+            return root;
+        }
+
+        /// <summary>A cooked item: PreparedItem with an active cooking overlay (Image + CookingSpriteAnimator).</summary>
+        static GameObject Prepared(string name, int level, FoodTypeData food)
+        {
+            PreparedItem item = Root<PreparedItem>(name, level, food, out GameObject root);
+            item.preparedSprite = Ui.Sprite(Art(name + " " + level) + "_prepared");
+            item.inHandSprite = Ui.Sprite(Art(name + " " + level) + "_in_hand");
+            item.onPlateSprites = new[] { Ui.Sprite(Art(name + " " + level) + "_on_plate") };
+            GameObject cooking = Ui.Fill("Cooking", item.transform);
+            Ui.Image(cooking, "cooking_smoke", false);
+            cooking.AddComponent<CookingSpriteAnimator>();
+            return root;
+        }
+
+        /// <summary>A plate: Cell (PlateCell), Item (drawn above, so a press picks the plate), Locations.</summary>
+        static GameObject Plate(string name, int level)
+        {
+            GameObject root = Ui.Make(name + " " + level, null, 0f, 0f, 150f, 150f);
+            GameObject cellObject = Ui.Fill("Cell", root.transform);
+            Ui.Image(cellObject, "plate_cell");
+            PlateCell cell = cellObject.AddComponent<PlateCell>();
+            cell.slotType = SlotType.Plate;
+            cell.cellType = DragAndDropCell.CellType.DropOnly;
+            GameObject itemObject = Ui.Fill("Item", root.transform);
+            Ui.Image(itemObject, Art(name + " " + level));
+            SpriteChangableItem item = itemObject.AddComponent<SpriteChangableItem>();
+            item.initialFoodTypeID = Plate0;
+            Transform locations = Locations(root);
+            Place(locations, "Main", 0f, 0f, Foods(Food0, Food1, Food2));
+            Place(locations, "Tomato", -40f, 35f, Foods(Tomato));
+            Place(locations, "Onion", 40f, 35f, Foods(Onion));
+            Place(locations, "Lettuce", 0f, -40f, Foods(ChoppedLettuce));
+            return root;
+        }
+
+        /// <summary>The wrap: a rollable plate (fill doner and lettuce, swipe to roll).</summary>
+        static GameObject Wrap(int level)
+        {
+            GameObject root = Ui.Make("Wrap " + level, null, 0f, 0f, 150f, 150f);
+            GameObject cellObject = Ui.Fill("Cell", root.transform);
+            Ui.Image(cellObject, "wrap_cell");
+            RollablePlateCell cell = cellObject.AddComponent<RollablePlateCell>();
+            cell.slotType = SlotType.Plate;
+            cell.cellType = DragAndDropCell.CellType.DropOnly;
+            cell.rollFrames = Ui.Sprites("wrap_roll_1", "wrap_roll_2", "wrap_roll_3");
+            cell.frameRate = 12f;
+            GameObject itemObject = Ui.Fill("Item", root.transform);
+            Ui.Image(itemObject, "wrap_" + level);
+            SpriteChangableItem item = itemObject.AddComponent<SpriteChangableItem>();
+            item.initialFoodTypeID = Plate1;
+            Transform locations = Locations(root);
+            Place(locations, "Doner", 0f, 15f, Foods(Food2));
+            Place(locations, "Lettuce", 0f, -30f, Foods(ChoppedLettuce));
+            return root;
+        }
+
+        /// <summary>The pide: a burnable oven plate with the meatball topping.</summary>
+        static GameObject PideItem(int level)
+        {
+            GameObject root = Ui.Make("Pide " + level, null, 0f, 0f, 150f, 150f);
+            GameObject cellObject = Ui.Fill("Cell", root.transform);
+            Ui.Image(cellObject, "pide_cell");
+            PlateCell cell = cellObject.AddComponent<PlateCell>();
+            cell.slotType = SlotType.PlateSlot_0;
+            cell.cellType = DragAndDropCell.CellType.DropOnly;
+            GameObject itemObject = Ui.Fill("Item", root.transform);
+            Ui.Image(itemObject, "pide_" + level);
+            BurnablePlateItem item = itemObject.AddComponent<BurnablePlateItem>();
+            item.initialFoodTypeID = Pide;
+            item.preparedSprite = Ui.Sprite("pide_" + level + "_baked");
+            item.burnedSprite = Ui.Sprite("pide_burned");
+            GameObject cooking = Ui.Fill("Cooking", itemObject.transform);
+            Ui.Image(cooking, "cooking_smoke", false);
+            cooking.AddComponent<CookingSpriteAnimator>();
+            GameObject burn = Ui.Fill("BurnParticles", itemObject.transform);
+            burn.AddComponent<ParticleSystem>();
+            burn.AddComponent<ParticleBurnAnimator>();
+            GameObject burnImage = Ui.Fill("BurnImage", itemObject.transform);
+            Ui.Image(burnImage, "pide_burn", false);
+            Transform locations = Locations(root);
+            GameObject topping = Place(locations, "Topping", 0f, 0f, Foods(Food0));
+            return root;
+        }
+
+        static Transform Locations(GameObject plateRoot)
+        {
+            GameObject go = Ui.Fill("Locations", plateRoot.transform);
+            go.AddComponent<LocationHolderManager>();
+            return go.transform;
+        }
+
+        static GameObject Place(Transform locations, string name, float x, float y, List<FoodTypeData> accepted)
+        {
+            GameObject go = Ui.Make(name, locations, x, y, 80f, 80f);
+            LocationHolder holder = go.AddComponent<LocationHolder>();
+            holder.acceptedTypeDatas = accepted;
+            holder.onPlateSpriteIndex = 0;
+            return go;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>
+    /// The MainMenu scene: a canvas with the MenuSystem (MapsMenu with the Map01 button, the quit and loading
+    /// popups, the settings popup and the remote-save choice), the top bar and the MainMenuController.
+    /// </summary>
+    public static class MainMenuScene
+    {
+        public static void Build()
+        {
+            // A copy of the persistent prefab placed in the first scene (as GarnorexDontDestroyOnLoad's comment
+            // describes): it awakes before the scene's own objects, so SettingsMenu finds GarnorexFacebook, and the
+            // RuntimeInitializeOnLoadMethod then spawns none. Later loads keep the first copy.
+            if (GarnorexDontDestroyOnLoad.Instance == null)
+            {
+                Object.Instantiate(Resources.Load<GameObject>(Prefabs.Persistent));
+            }
+
+            GameObject canvas = Common.Canvas("Canvas");
+            canvas.AddComponent<MainMenuController>();
+
+            GameObject menuObject = Ui.Fill("MenuSystem", canvas.transform);
+            MenuSystem menu = menuObject.AddComponent<MenuSystem>();
+
+            MenuScreen maps = Common.Screen<MenuScreen>("MapsMenu", menuObject.transform);
+            Ui.Image(maps.gameObject, "maps_background", false);
+            // No game method loads a map: the button loads the scene, as a persistent listener on the scene would.
+            Ui.Button("Map01", maps.transform, -400f, 0f, 400f, 300f, "Map 01")
+                .On(() => SceneManager.LoadScene("Map01"));
+
+            PopUpMenu quit = Common.Screen<PopUpMenu>("QuitPopupMenu", menuObject.transform);
+            GameObject quitWindow = Common.Window(quit.transform, "Quit?");
+            Ui.Button("NoButton", quitWindow.transform, 150f, -180f, 220f, 100f, "No").On(menu, "GoBack", 0.5f);
+
+            PopUpMenu loading = Common.Screen<PopUpMenu>("LoadingScreenPopup", menuObject.transform);
+            loading.BackButtonEnabled = false;
+            Ui.Image(loading.gameObject, "loading_screen");
+            Ui.Label(loading.gameObject, "Loading...");
+
+            SettingsParts.Build(canvas.transform, menu, maps.transform);
+
+            Common.TopBar(canvas.transform);
+        }
+    }
+}
