@@ -45,7 +45,8 @@ public class DragItemState : TutorialState
         tutor.SetText(text);
 
         var objects = GamePlayController.Instance.TutorialManager.tutorializedObjects;
-        GameObject item = objects.Find(obj => obj.GetComponentInChildren<DragAndDropItem>() != null && obj.GetComponentInChildren<DragAndDropItem>().initialFoodTypeID == foodType);
+        // A customer's root also holds its order's copies of the food; those are not the item to drag.
+        GameObject item = objects.Find(obj => obj.GetComponentInChildren<DragAndDropItem>() != null && obj.GetComponentInChildren<DragAndDropItem>().initialFoodTypeID == foodType && !obj.GetComponentInChildren<DragAndDropItem>().IsOnCustomer());
         GameObject cell = objects.Find(obj => obj.GetComponentInChildren<Cell>() != null && obj.GetComponentInChildren<Cell>().slotType == slotType);
         if (item != null && cell != null)
         {

@@ -42,12 +42,12 @@ public class GarbageCell : DragAndDropCell
             // item to its source cell.
             DragAndDropItem.isDropped = true;
             draggedItem.EndDragJob();
+            // The penalty is applied here, and the same amount is shown as text.
+            trashTextAnim.StartCloseCallEffect(GivePunishmentForThrowingGarbage(draggedItem).ToString());
             draggedItem.RemoveTheItem();
             
             AchievementManager manager = FindObjectOfType<AchievementManager>();
             manager.UpdateAchievements(new System.Collections.Generic.Dictionary<string, int> { { "dispose", 1 } });
-            // The penalty is applied here, and the same amount is shown as text.
-            trashTextAnim.StartCloseCallEffect(GivePunishmentForThrowingGarbage(draggedItem).ToString());
             return true;
         }
         return false;

@@ -13,6 +13,7 @@ public class GarnorexAppsFlyerAnalytics
         GarnorexAnalytics.DelegateLogAdEvent += LogAdEvent;
         GarnorexAnalytics.DelegateLogInAppPurchase += LogInAppPurchase;
         GarnorexAnalytics.DelegateLogFinancialCustomEvent += LogFinancialCustomEvent;
+        GarnorexAnalytics.DelegateLogCustomEvent += LogCustomEvent;
     }
     /// <summary>
     /// Removal needs the same instance that called Init, because the handlers are bound to this
@@ -23,6 +24,7 @@ public class GarnorexAppsFlyerAnalytics
         GarnorexAnalytics.DelegateLogAdEvent -= LogAdEvent;
         GarnorexAnalytics.DelegateLogInAppPurchase -= LogInAppPurchase;
         GarnorexAnalytics.DelegateLogFinancialCustomEvent -= LogFinancialCustomEvent;
+        GarnorexAnalytics.DelegateLogCustomEvent -= LogCustomEvent;
     }
 
     private void LogAdEvent(GarnorexAnalytics.AdCondition adEvent, Dictionary<string, double> additionalNumericParams = null, Dictionary<string, string> additionalStringParams = null)
@@ -102,8 +104,6 @@ public class GarnorexAppsFlyerAnalytics
                 foreach (var item in additionalNumericParams)
                     eventToSend.Add(item.Key, item.Value.ToString());
 
-            // This adapter does not handle DelegateLogCustomEvent, so plain custom events do not
-            // reach it; only financial ones do.
             AppsFlyer.trackRichEvent(eventName, eventToSend);
         }
         catch (Exception e)

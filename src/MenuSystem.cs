@@ -158,7 +158,7 @@ public class MenuSystem : MonoBehaviour
                 // not treat this as a pending level-up.
                 GamePlayController.Instance.LevelUpInGame = false;
                 GamePlayController.Instance.EndOfTheGame();
-
+                escapeLock = false;
             }
             else if (GameStateManager.Instance.CurrentGameState == GameState.GameIsFinished)
             {

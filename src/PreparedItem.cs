@@ -94,6 +94,16 @@ public class PreparedItem : SpriteChangableItem
         }
     }
 
+    /// <summary>
+    /// A customer's order shows the item as it must be served: prepared (an order pide is a baked one).
+    /// </summary>
+    public override void CreatedInCustomerOrderJobs()
+    {
+        base.CreatedInCustomerOrderJobs();
+        isPrepared = true;
+        ChangeImage(preparedSprite);
+    }
+
     #region SoundMethods
 
     protected void StopTheSounds()

@@ -45,7 +45,7 @@ namespace Example
         }
 
         /// <summary>The Cheater tool; with cheater on, its options are ticked as the editor's toggles would
-        /// (the main test toggle turns on its group, except the focus mask).</summary>
+        /// (the main test toggle turns on its group, except the focus mask), and item upgrades start at one star.</summary>
         static GameObject BuildCheater(bool cheater)
         {
             GameObject go = new GameObject("Cheater");
@@ -61,6 +61,7 @@ namespace Example
                 c.CheaterOptions.NextButtonChanged = true;
                 c.CheaterOptions.EnableFPSCounter = true;
                 c.CheaterOptions.EnableRemovalOfUnlockedItems = true;
+                c.MinItemUpgradeStars = 1;
             }
             return go;
         }

@@ -272,7 +272,9 @@ namespace Example
             Cell<GarbageCell>(root, DragAndDropCell.CellType.DropOnly);
             Ui.Image(Ui.Fill("GarbageOpened", root.transform), "garbage_opened", false);
             GameObject trash = Ui.Make("TrashText", root.transform, 0f, 60f, 140f, 50f);
-            trash.AddComponent<TrashTextAnim>();
+            TrashTextAnim trashText = trash.AddComponent<TrashTextAnim>();
+            trashText.currentColor = Color.red;
+            trashText.moveUpValue = 120;
             Ui.Label(trash, "");
         }
     }

@@ -186,6 +186,8 @@ namespace Example
             Ui.Rect(content).pivot = new Vector2(0.5f, 1f);
             Ui.Rect(content).sizeDelta = new Vector2(0f, 850f);
             content.AddComponent<GarnorexToggleGroup>();
+            // UpgradeMenu sizes the content for buttons 25 apart.
+            content.AddComponent<VerticalLayoutGroup>().spacing = 25f;
             scrollRect.content = Ui.Rect(content);
 
             Ui.Button("PlayButton", screen.transform, 750f, -440f, 300f, 120f, "Play")
@@ -220,6 +222,8 @@ namespace Example
             GameObject window = Common.Window(popup.transform, "Achievements", 1400f, 900f);
             popup.claimContainer = Ui.Make("ClaimContainer", window.transform, 0f, 250f, 1300f, 250f);
             popup.achievementContainer = Ui.Make("AchievementContainer", window.transform, 0f, -150f, 1300f, 500f);
+            popup.claimContainer.AddComponent<VerticalLayoutGroup>().spacing = 10f;
+            popup.achievementContainer.AddComponent<VerticalLayoutGroup>().spacing = 10f;
             popup.achievementRowPrefab = PlayerLoop.BuildAsset(AchievementRowPrefab);
             Ui.Button("CloseButton", window.transform, 620f, 400f, 100f, 100f, "X").On(menu, "GoBack", 0.5f);
         }

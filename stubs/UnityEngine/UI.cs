@@ -251,8 +251,9 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>A value between minValue and maxValue; a changed value fires onValueChanged.</summary>
-    public class Slider : Selectable
+    /// <summary>A value between minValue and maxValue; a changed value fires onValueChanged. Pressing or dragging
+    /// on it (left to right) sets the value from the pointer's x within its rect.</summary>
+    public class Slider : Selectable, IDragHandler
     {
         [Serializable]
         public class SliderEvent : UnityEvent<float>
@@ -282,6 +283,18 @@ namespace UnityEngine.UI
             if (v == m_Value) return;
             m_Value = v;
             if (notify) m_OnValueChanged.Invoke(v);
+        }
+
+        public override void OnPointerDown(PointerEventData eventData) { SetFromPointer(eventData.position); }
+
+        public virtual void OnDrag(PointerEventData eventData) { SetFromPointer(eventData.position); }
+
+        void SetFromPointer(Vector2 position)
+        {
+            if (!IsInteractable() || !(transform is RectTransform rt)) return;
+            Vector3[] c = new Vector3[4];
+            rt.GetWorldCorners(c);
+            value = Mathf.Lerp(m_MinValue, m_MaxValue, (position.x - c[0].x) / (c[3].x - c[0].x));
         }
     }
 
@@ -323,6 +336,37 @@ namespace UnityEngine.UI
         {
             get { return m_NormalizedPosition.y; }
             set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
+        }
+
+        /// <summary>
+        /// Moves a top-anchored content vertically as Unity does: at position 1 its top meets the scroll area's top,
+        /// at 0 its bottom meets the area's bottom (no move while it fits).
+        /// </summary>
+        void LateUpdate()
+        {
+            if (m_Content == null) return;
+            float hidden = Mathf.Max(0f, m_Content.rect.height - ((RectTransform)transform).rect.height);
+            m_Content.anchoredPosition = new Vector2(m_Content.anchoredPosition.x, (1f - m_NormalizedPosition.y) * hidden);
+        }
+    }
+
+    /// <summary>Stacks the active children from the top edge down, spacing apart, centred across.</summary>
+    public class VerticalLayoutGroup : UIBehaviour
+    {
+        public float spacing;
+
+        void LateUpdate()
+        {
+            float y = 0f;
+            foreach (Transform child in transform)
+            {
+                RectTransform rt = child as RectTransform;
+                if (rt == null || !child.gameObject.activeSelf) continue;
+                rt.anchorMin = rt.anchorMax = new Vector2(0.5f, 1f);
+                rt.pivot = new Vector2(0.5f, 1f);
+                rt.anchoredPosition = new Vector2(0f, -y);
+                y += rt.rect.height + spacing;
+            }
         }
     }
 }

@@ -1,0 +1,263 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// A Map01 level played through the example scene: stations, plates, the grill and the oven, customers, tips and
+/// the bin. Levels are started with the levels before them starred, so no tutorial runs.
+/// </summary>
+public class GameplayTests : GameTest
+{
+    const string Kitchen = "Level/GamePlay/Kitchen/";
+    const string Plate = Kitchen + "PlateStation/PlateCounter/Slot4/Place/Plate 1(Clone)";
+    const string Meatball = Kitchen + "MeatballStation/Grill/Slot4/Place/Meatball 1(Clone)";
+    const string SecondMeatball = Kitchen + "MeatballStation/Grill/Slot3/Place/Meatball 1(Clone)";
+    const string Ayran = Kitchen + "AyranStation/DrinkCounter/Slot4/Place/Ayran 1(Clone)";
+    const string SecondAyran = Kitchen + "AyranStation/DrinkCounter/Slot3/Place/Ayran 1(Clone)";
+    const string PidePlace = Kitchen + "PideStation/PidePlaces/Slot3/Place";
+    const string Pide = PidePlace + "/Pide 1(Clone)";
+    const string Oven = Kitchen + "PideStation/Oven/Slot2/Place";
+    const string Bin = Kitchen + "Garbage/Cell";
+
+    // ---- Serving and tips ----
+
+    [Fact]
+    public void ServedCustomersPayThePricesAndTheirTappedTipsAddToTheEarnings()
+    {
+        StartLevel(1);
+        Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
+        GameHost.Wait(7f);
+        GameHost.Drag(Meatball + "/Item", Plate + "/Cell");
+        string plateCustomer = CustomerWith("Plate 1"), drinkCustomer = CustomerWith("Ayran 1");
+        GameHost.Drag(Plate + "/Item", plateCustomer + "/Cell");
+        GameHost.Drag(Ayran + "/Item", drinkCustomer + "/Cell");
+        GameHost.Wait(1f);
+
+        // Level-1 prices: plate 2 + meatball 10, ayran 6; served within a quarter of the wait: tip level 2 (half).
+        TipCell plateTip = TipOf(plateCustomer), drinkTip = TipOf(drinkCustomer);
+        Assert.Equal(12, plateTip.InGameEarnings);
+        Assert.Equal(6, plateTip.TipEarnings);
+        Assert.Equal(6, drinkTip.InGameEarnings);
+        Assert.Equal(3, drinkTip.TipEarnings);
+        Assert.Null(CustomerWith("Plate 1"));
+        Assert.Equal(2, GamePlayController.Instance.CustomersServed);
+        Assert.Equal(0, GamePlayController.Instance.TotalEarnings);
+
+        GameHost.Tap(GameHost.PathOf(plateTip.gameObject));
+        GameHost.Tap(GameHost.PathOf(drinkTip.gameObject));
+        GameHost.Tap(GameHost.PathOf(drinkTip.gameObject));
+        GameHost.Wait(1f);
+        Assert.Equal(27, GamePlayController.Instance.TotalEarnings);
+        Assert.Equal(9, GamePlayController.Instance.TipEarnings);
+        Assert.Equal("27", CoinText());
+        Assert.False(plateTip.IsActive);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    [Fact]
+    public void ADropTheTargetRefusesSendsTheItemBackToItsCell()
+    {
+        StartLevel(1);
+        Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
+        GameHost.Wait(7f);
+        string plateCustomer = CustomerWith("Plate 1"), drinkCustomer = CustomerWith("Ayran 1");
+
+        // An empty plate is not the ordered plate, a meatball is not the ordered drink, and a plate takes no drink.
+        GameHost.Drag(Plate + "/Item", plateCustomer + "/Cell");
+        GameHost.Drag(Meatball + "/Item", drinkCustomer + "/Cell");
+        GameHost.Drag(Ayran + "/Item", Plate + "/Cell");
+
+        AssertBackInPlace(Plate);
+        AssertBackInPlace(Meatball);
+        AssertBackInPlace(Ayran);
+        Assert.Empty(GameHost.Find(Plate + "/Cell").GetComponent<PlateCell>().placedItems);
+        Assert.NotNull(CustomerWith("Plate 1"));
+        Assert.NotNull(CustomerWith("Ayran 1"));
+        Assert.Equal(0, GamePlayController.Instance.CustomersServed);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // ---- Cooking and burning ----
+
+    [Fact]
+    public void AGrilledItemIsReadyOnlyAfterItsPreparationTime()
+    {
+        StartLevel(1);
+        Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox");
+
+        // The grill takes 6 s at level 1 (counted in 0.1 s steps of whole frames): until then the meatball is raw
+        // and stays locked on the grill.
+        GameHost.Wait(5f);
+        PreparedItem meatball = GameHost.Find(Meatball + "/Item").GetComponent<PreparedItem>();
+        Assert.True(meatball.CheckPreparationAvailability());
+        GameHost.Drag(Meatball + "/Item", Plate + "/Cell");
+        AssertBackInPlace(Meatball);
+
+        GameHost.Wait(2.5f);
+        Assert.False(meatball.CheckPreparationAvailability());
+        Assert.Equal("meatball_1_prepared", meatball.GetComponent<Image>().sprite.name);
+        GameHost.Drag(Meatball + "/Item", Plate + "/Cell");
+        Assert.Single(GameHost.Find(Plate + "/Cell").GetComponent<PlateCell>().placedItems);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    [Fact]
+    public void APideTakenFromTheOvenInTimeIsServedAndOneLeftThereBurns()
+    {
+        StartLevel(7);
+        Tap("PideStation/PideDough", "MeatballStation/MeatballBox", "MeatballStation/MeatballBox");
+        BurnablePlateItem pide = PideInTheOven(Meatball);
+
+        // The oven bakes for 8 s at level 1 (counted in 0.1 s steps of whole frames).
+        GameHost.Wait(7.5f);
+        Assert.True(pide.CheckPreparationAvailability());
+        GameHost.Wait(2.5f);
+        Assert.False(pide.CheckPreparationAvailability());
+        GameHost.Drag(Oven + "/Pide 1(Clone)/Item", PidePlace + "/Cell");
+        GameHost.Wait(6f);
+        Assert.False(pide.GetIsBurned());
+        string customer = CustomerWith("Pide 1");
+        GameHost.Drag(Pide + "/Item", customer + "/Cell");
+        GameHost.Wait(0.5f);
+        Assert.Equal(20, TipOf(customer).InGameEarnings);
+        GameHost.Tap(GameHost.PathOf(TipOf(customer).gameObject));
+
+        // A baked pide left in the oven burns 5 s later; the customer of 36 s, who orders a pide, refuses it.
+        Tap("PideStation/PideDough");
+        pide = PideInTheOven(SecondMeatball);
+        GameHost.Wait(15.5f);
+        Assert.True(pide.GetIsBurned());
+        Assert.Equal(FoodType_Part1.Garbage, pide.CurrentTypeID.foodTypePart1);
+        GameHost.Drag(Oven + "/Pide 1(Clone)/Item", CustomerWith("Pide 1") + "/Cell");
+        AssertBackInPlace(Oven + "/Pide 1(Clone)");
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // ---- The bin ----
+
+    [Fact]
+    public void TheBinChargesAThirdOfAPlateAndHalfOfAnItemButNeverBelowZero()
+    {
+        StartLevel(1);
+        Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
+        GameHost.Wait(7f);
+        string drinkCustomer = CustomerWith("Ayran 1");
+        GameHost.Drag(Ayran + "/Item", drinkCustomer + "/Cell");
+        GameHost.Wait(0.5f);
+        GameHost.Tap(GameHost.PathOf(TipOf(drinkCustomer).gameObject));
+        Assert.Equal(9, GamePlayController.Instance.TotalEarnings);
+
+        // Plate 2 + meatball 10: a third, rounded up, is 4; the ayran (6) costs 3; the meatball (10) would cost 5.
+        GameHost.Drag(Meatball + "/Item", Plate + "/Cell");
+        GameHost.Drag(Plate + "/Item", Bin);
+        Assert.Equal(5, GamePlayController.Instance.TotalEarnings);
+        GameHost.Drag(SecondAyran + "/Item", Bin);
+        Assert.Equal(2, GamePlayController.Instance.TotalEarnings);
+        GameHost.Drag(SecondMeatball + "/Item", Bin);
+        Assert.Equal(0, GamePlayController.Instance.TotalEarnings);
+        Assert.Null(GameHost.Find(Plate));
+        GameHost.Wait(1f);
+        Assert.Equal("0", CoinText());
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // ---- Waiting customers ----
+
+    [Fact]
+    public void ACustomerNotServedLeavesWhenTheWaitRunsOutAndOnePartlyServedTipsForWhatCame()
+    {
+        StartLevel(1);
+        GameHost.Wait(4f);
+        var customers = GamePlayController.Instance.DataManager.LevelInfo.CustomerDatas;
+        CustomerCell first = CellOf(customers[0]);
+
+        // Customers wait 40 s (counted in 0.1 s steps of whole frames, so a little longer).
+        GameHost.Wait(34f);
+        Assert.Same(customers[0], first.CurrentCustomerData);
+        GameHost.Wait(14f);
+        Assert.Null(CellOf(customers[0]));
+        Assert.False(first.TipCell.IsActive);
+
+        // The customer of 50 s orders a plate and an ayran; served only the ayran, he leaves with the lowest tip.
+        CustomerCell last = CellOf(customers[4]);
+        Tap("AyranStation/AyranMachine");
+        GameHost.Wait(5f);
+        GameHost.Drag(Ayran + "/Item", GameHost.PathOf(last.gameObject));
+        GameHost.Wait(48f);
+        Assert.Null(CellOf(customers[4]));
+        Assert.True(last.TipCell.IsActive);
+        Assert.Equal(6, last.TipCell.InGameEarnings);
+        Assert.Equal(0, last.TipCell.TipEarnings);
+        Assert.Equal(0, GamePlayController.Instance.CustomersServed);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // ---- Helpers ----
+
+    /// <summary>Map01 with the levels before this one starred (so it has no tutorial), then the level started
+    /// from the level menu and the customer order fixed.</summary>
+    static void StartLevel(int level)
+    {
+        int[] stars = new int[8];
+        for (int i = 0; i < level; i++) stars[i] = 1;
+        SaveManager.SaveLevelUnlockInfo("Map01", new LevelUnlockInfo(8) { LevelStars = stars });
+        GameHost.Start("Map01");
+        GameHost.Wait(1f);
+        GameHost.Tap("Level/UI/MenuSystem/MainMenu(LevelMenu)/Level" + level);
+        Random.InitState(5);
+        GameHost.Wait(1f);
+    }
+
+    static void Tap(params string[] stations)
+    {
+        foreach (string station in stations) GameHost.Tap(Kitchen + station);
+    }
+
+    /// <summary>The pide on the dough place topped with that grilled meatball, put in the oven.</summary>
+    static BurnablePlateItem PideInTheOven(string meatball)
+    {
+        GameHost.Wait(7f);
+        GameHost.Drag(meatball + "/Item", Pide + "/Cell");
+        GameHost.Drag(Pide + "/Item", Oven + "/Cell");
+        return GameHost.Find(Oven + "/Pide 1(Clone)/Item").GetComponent<BurnablePlateItem>();
+    }
+
+    /// <summary>The customer slot whose order box shows an item of that name, or null.</summary>
+    static string CustomerWith(string itemName)
+    {
+        for (int i = 1; i <= 3; i++)
+        {
+            string path = "Level/GamePlay/Customers/Customer" + i;
+            GameObject dropArea = GameHost.Find(path + "/OrderBox/DropArea");
+            if (dropArea != null && dropArea.activeInHierarchy && dropArea.transform.Cast<Transform>()
+                    .Any(t => t.gameObject.activeSelf && t.name.StartsWith(itemName)))
+                return path;
+        }
+        return null;
+    }
+
+    static CustomerCell CellOf(CustomerData customer)
+    {
+        return GameHost.Find("Level/GamePlay").GetComponentsInChildren<CustomerCell>().SingleOrDefault(c => c.CurrentCustomerData == customer);
+    }
+
+    static TipCell TipOf(string customer)
+    {
+        CustomerCell cell = GameHost.Find(customer + "/Cell").GetComponent<CustomerCell>();
+        return GameHost.Find("Level/GamePlay").GetComponentsInChildren<TipCell>().Single(t => t.LinkedCustomerCell == cell);
+    }
+
+    static void AssertBackInPlace(string itemRoot)
+    {
+        GameObject root = GameHost.Find(itemRoot);
+        Assert.NotNull(root);
+        Assert.Equal(root.transform.parent.position, root.transform.position);
+    }
+
+    static string CoinText()
+    {
+        return GameHost.Find("Level/UI/MenuSystem/GameMenu/InGameCoinText").GetComponent<Text>().text;
+    }
+}
