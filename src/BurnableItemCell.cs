@@ -63,6 +63,11 @@ public class BurnableItemCell : PreparedItemCell
         {
             StopCoroutine(burnEnumInstance);
             burnEnumInstance = null;
+            // The smoke BeforeBurnJobs started goes with the countdown.
+            foreach (PreparedItem preparedItem in preparedItems)
+            {
+                preparedItem.StopCookingAnimation();
+            }
         }
     }
 

@@ -35,7 +35,7 @@ public class DisposeState : TutorialState
     /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
-        if (tutorialEvent != TutorialEvent.ItemDropped || destination == null)
+        if (tutorialEvent != TutorialEvent.ItemDropped)
         {
             return false;
         }

@@ -67,14 +67,14 @@ public class DragItemState : TutorialState
     /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
-        if (tutorialEvent != TutorialEvent.ItemDropped || source == null || destination == null)
+        if (tutorialEvent != TutorialEvent.ItemDropped)
         {
             return false;
         }
 
         DragAndDropItem dndItem = source.GetComponentInChildren<DragAndDropItem>();
         Cell cell = destination.GetComponentInChildren<Cell>();
-        if (dndItem != null && dndItem.initialFoodTypeID == foodType && cell != null && cell.slotType == slotType)
+        if (dndItem.initialFoodTypeID == foodType && cell.slotType == slotType)
         {
             droppedOn = destination;
             return true;

@@ -1,19 +1,14 @@
 using System;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
 
 /// <summary>
 /// Identifies a food by kind and variant. The default value is Garbage/_0. ToString gives
 /// "&lt;Part1&gt;&lt;Part2&gt;", e.g. "Food_0", which is the food's key in the upgrade values, the
-/// prefab pool and the achievement keys. In JSON it is an object whose two fields hold the enum
-/// names.
+/// prefab pool and the achievement keys.
 /// </summary>
 [Serializable]
 public struct FoodTypeData : IEquatable<FoodTypeData>
 {
-    [JsonConverter(typeof(StringEnumConverter))]
     public FoodType_Part1 foodTypePart1;
-    [JsonConverter(typeof(StringEnumConverter))]
     public FoodType_Part2 foodTypePart2;
 
     public static FoodTypeData Create(FoodType_Part1 part1, FoodType_Part2 part2)

@@ -3,13 +3,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Sits on the content of the upgrade list and keeps exactly one button highlighted: the selected
-/// one gets selectedColor, every other normalColor.
+/// one is white, every other grey.
 /// </summary>
 public class GarnorexToggleGroup : MonoBehaviour
 {
-    public Color selectedColor = Color.white;
-    public Color normalColor = new Color(0.7f, 0.7f, 0.7f, 1f);
-
     private UpgradeObject[] toggleObjects;
 
     public void InitializeTheToggleGroup(UpgradeObject[] upgradeObjects)
@@ -24,7 +21,7 @@ public class GarnorexToggleGroup : MonoBehaviour
     {
         for (int i = 0; i < toggleObjects.Length; i++)
         {
-            toggleObjects[i].GetComponent<Image>().color = i == index ? selectedColor : normalColor;
+            toggleObjects[i].GetComponent<Image>().color = i == index ? Color.white : new Color(0.7f, 0.7f, 0.7f, 1f);
         }
     }
 }

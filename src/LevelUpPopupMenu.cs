@@ -10,15 +10,9 @@ public class LevelUpPopupMenu : PopUpMenu
     public Text levelUpCoinText;
     public Text levelUpDiamondText;
 
-    /// <summary>
-    /// Set once the reward is paid, so a second tap during the transition does not pay again.
-    /// </summary>
-    private bool isRewardTaken;
-
     public override void OnShow()
     {
         base.OnShow();
-        isRewardTaken = false;
         levelUpCoinText.text = GamePlayController.Instance.LevelUpCoin.ToString();
         levelUpDiamondText.text = GamePlayController.Instance.LevelUpDiamond.ToString();
     }
@@ -29,10 +23,6 @@ public class LevelUpPopupMenu : PopUpMenu
     /// </summary>
     public void ContinueButton()
     {
-        if (isRewardTaken)
-            return;
-        isRewardTaken = true;
-
         int levelUpCoin = GamePlayController.Instance.LevelUpCoin;
         int levelUpDiamond = GamePlayController.Instance.LevelUpDiamond;
         string levelName = string.Format("Map{0:D2}_Level{1:D2}", GamePlayController.Instance.mapID, GamePlayController.Instance.LastPlayedLevelID + 1);

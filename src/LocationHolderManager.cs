@@ -87,9 +87,14 @@ namespace Garnorex.KebabWorld
         {
             foreach (LocationHolder locationHolder in LocationHolders)
             {
-                foreach (DragAndDropItem item in locationHolder.GetComponentsInChildren<DragAndDropItem>())
+                // Inactive ones too: an order copy's plate is removed after its order box is hidden. Items
+                // already back in the pool (inactive themselves) are left there.
+                foreach (DragAndDropItem item in locationHolder.GetComponentsInChildren<DragAndDropItem>(true))
                 {
-                    item.RemoveTheItem();
+                    if (item.RootTransform.gameObject.activeSelf)
+                    {
+                        item.RemoveTheItem();
+                    }
                 }
             }
         }

@@ -87,7 +87,8 @@ public class MenuManager : MonoBehaviour
     /// <summary>
     /// Saves updated as the player's experience points. On a level-up the points above the
     /// current level's threshold carry into the next level, e.g. 130 points over a threshold of
-    /// 120 leave 10 at the next level, and the level-up reward is handed to the level.
+    /// 120 leave 10 at the next level, and the level-up reward is handed to the level. The top bar
+    /// shows the new experience at once.
     /// </summary>
     public void SetTotalExperience(int current, int updated, bool levelUp)
     {
@@ -104,5 +105,6 @@ public class MenuManager : MonoBehaviour
         {
             SaveManager.SetExperiencePoints(updated);
         }
+        TopMenuManager.Instance.SetTopMenuData();
     }
 }

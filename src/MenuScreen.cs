@@ -46,24 +46,15 @@ public class MenuScreen : MonoBehaviour
         {
             canvasGroup.interactable = true;
             OnShow();
-            if (callback != null)
-                callback();
+            callback();
         }));
     }
 
     /// <summary>
-    /// Fades the screen out, deactivates it, then calls the callback, which may be null. A screen
-    /// that is already inactive is only reported as hidden.
+    /// Fades the screen out, deactivates it, then calls the callback, which may be null.
     /// </summary>
     public void Hide(float fade, TransitionDirection direction, Callback callback)
     {
-        if (!gameObject.activeInHierarchy)
-        {
-            gameObject.SetActive(false);
-            if (callback != null)
-                callback();
-            return;
-        }
         if (transition != null)
             StopCoroutine(transition);
         canvasGroup.interactable = false;

@@ -47,12 +47,11 @@ public class OneTapCellState : TutorialState
     /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
-        if (tutorialEvent != TutorialEvent.CellTapped || source == null)
+        if (tutorialEvent != TutorialEvent.CellTapped)
         {
             return false;
         }
 
-        OneTapCell cell = source.GetComponentInChildren<OneTapCell>();
-        return (cell != null && cell.foodTypeID == foodType);
+        return source.GetComponentInChildren<OneTapCell>().foodTypeID == foodType;
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the level scene's particle effects: star shines on upgrades and unlocks, confetti on a
-/// completed level. Each star shine is a fresh copy of the prefab, removed after its lifetime.
+/// completed level. Each star shine is a fresh copy of the prefab, removed after 2 real seconds.
 /// </summary>
 public class ParticleManager : MonoBehaviour
 {
@@ -17,11 +17,6 @@ public class ParticleManager : MonoBehaviour
     /// </summary>
     public GameObject StarShineParticle;
     public ParticleSystem ConfettiParticle;
-
-    /// <summary>
-    /// Real seconds a created effect lives before it is destroyed.
-    /// </summary>
-    public float particleLifeTime = 2f;
 
     void Awake()
     {
@@ -51,7 +46,7 @@ public class ParticleManager : MonoBehaviour
     /// </summary>
     IEnumerator DestroyAfterLifeTime(GameObject effect)
     {
-        yield return new WaitForSecondsRealtime(particleLifeTime);
+        yield return new WaitForSecondsRealtime(2f);
         Destroy(effect);
     }
 }

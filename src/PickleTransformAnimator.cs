@@ -4,14 +4,11 @@ using UnityEngine;
 namespace Garnorex.KebabWorld
 {
     /// <summary>
-    /// Preparation animation of a tap station: shakes its object up and down by shakeAmount local
-    /// units, one shake every shakeTime * 2 seconds, until stopped; stopping puts it back in place.
+    /// Preparation animation of a tap station: shakes its object up and down by 10 local units, one
+    /// shake every 0.3 seconds, until stopped; stopping puts it back in place.
     /// </summary>
     public class PickleTransformAnimator : MonoBehaviour
     {
-        public float shakeAmount = 10f;
-        public float shakeTime = 0.15f;
-
         private Vector3 initialPos;
 
         private void Awake()
@@ -34,11 +31,11 @@ namespace Garnorex.KebabWorld
 
         private IEnumerator ShakeAnim()
         {
-            Vector3 upPos = initialPos + new Vector3(0, shakeAmount, 0);
+            Vector3 upPos = initialPos + new Vector3(0, 10f, 0);
             while (isActiveAndEnabled)
             {
-                yield return StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(shakeTime, initialPos, upPos, x => { transform.localPosition = x; }));
-                yield return StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(shakeTime, upPos, initialPos, x => { transform.localPosition = x; }));
+                yield return StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.15f, initialPos, upPos, x => { transform.localPosition = x; }));
+                yield return StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.15f, upPos, initialPos, x => { transform.localPosition = x; }));
             }
         }
     }

@@ -13,10 +13,10 @@ public class PreparedItem : SpriteChangableItem
     public Sprite preparedSprite;
 
     /// <summary>
-    /// Object holding the item's animations (cooking overlay, burn particles, burn image). When not
-    /// set in the prefab it is the item's own object.
+    /// Object holding the item's animations (cooking overlay, burn particles, burn image): the
+    /// item's own object.
     /// </summary>
-    [SerializeField] protected Transform animationHolder;
+    protected Transform animationHolder;
 
     protected CookingSpriteAnimator cookingSpriteAnimator;
 
@@ -25,10 +25,7 @@ public class PreparedItem : SpriteChangableItem
     protected override void Awake()
     {
         base.Awake();
-        if (animationHolder == null)
-        {
-            animationHolder = transform;
-        }
+        animationHolder = transform;
         // Inactive children are searched too, since the animator hides its own object in Awake.
         cookingSpriteAnimator = animationHolder.GetComponentInChildren<CookingSpriteAnimator>(true);
     }
@@ -91,6 +88,17 @@ public class PreparedItem : SpriteChangableItem
         if (soundEffectHolder != null && soundEffectHolder.itemPrepared != null)
         {
             soundEffectHolder.itemPrepared.HandleEvent(gameObject);
+        }
+    }
+
+    /// <summary>
+    /// Stops the cooking animation only (a burnable item taken off its cell before it burns).
+    /// </summary>
+    public void StopCookingAnimation()
+    {
+        if (cookingSpriteAnimator != null)
+        {
+            cookingSpriteAnimator.StopSpriteAnimation();
         }
     }
 

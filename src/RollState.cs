@@ -50,7 +50,7 @@ public class RollState : TutorialState
     /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
-        if (tutorialEvent != TutorialEvent.ItemUnlocked || source == null)
+        if (tutorialEvent != TutorialEvent.ItemUnlocked)
         {
             return false;
         }

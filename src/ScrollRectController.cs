@@ -8,10 +8,8 @@ using UnityEngine.UI;
 [RequireComponent(typeof(ScrollRect))]
 public class ScrollRectController : MonoBehaviour
 {
-    public float snapDuration = 0.3f;
-
     /// <summary>
-    /// Moves the list over snapDuration to the button at index out of count, from the top (index 0,
+    /// Moves the list over 0.3 s to the button at index out of count, from the top (index 0,
     /// position 1) to the bottom (index count - 1, position 0); e.g. index 2 of 5 gives 0.5.
     /// </summary>
     public IEnumerator SnapToIndexAnim(int index, int count)
@@ -20,9 +18,9 @@ public class ScrollRectController : MonoBehaviour
         float start = scrollRect.verticalNormalizedPosition;
         float target = count > 1 ? 1f - (float)index / (count - 1) : 1f;
         float elapsed = 0f;
-        while (elapsed < snapDuration)
+        while (elapsed < 0.3f)
         {
-            scrollRect.verticalNormalizedPosition = Mathf.Lerp(start, target, elapsed / snapDuration);
+            scrollRect.verticalNormalizedPosition = Mathf.Lerp(start, target, elapsed / 0.3f);
             yield return null;
             elapsed += Time.unscaledDeltaTime;
         }

@@ -25,11 +25,11 @@ public class SpriteChangableItem : DragAndDropItem
     /// <summary>
     /// Sprite the item shows when it is not held.
     /// </summary>
-    protected Sprite currentSprite;
+    private Sprite currentSprite;
     /// <summary>
     /// Index into onPlateSprites; -1 while the item is not on a plate.
     /// </summary>
-    protected int spriteIndex = -1;
+    private int spriteIndex = -1;
 
     private Image imageOfTheItem;
     private Sprite initialSprite;

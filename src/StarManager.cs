@@ -8,11 +8,6 @@ using UnityEngine;
 /// </summary>
 public class StarManager : MonoBehaviour
 {
-    /// <summary>
-    /// Seconds between two stars lighting up.
-    /// </summary>
-    public float starDelay = 0.5f;
-
     public void ResetStars()
     {
         for (int i = 0; i < transform.childCount; i++)
@@ -22,14 +17,14 @@ public class StarManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Lights stars 0 to lastStarIndex one after another, e.g. index 2 lights all three, then calls
-    /// onDone.
+    /// Lights stars 0 to lastStarIndex one after another, 0.5 s apart, e.g. index 2 lights all
+    /// three, then calls onDone.
     /// </summary>
     public IEnumerator StarAnimationInGame(int lastStarIndex, Action onDone)
     {
         for (int i = 0; i <= lastStarIndex; i++)
         {
-            yield return new WaitForSeconds(starDelay);
+            yield return new WaitForSeconds(0.5f);
             transform.GetChild(i).Find("StarActive").gameObject.SetActive(true);
         }
         onDone();

@@ -5,16 +5,11 @@ namespace Garnorex.KebabWorld
 {
     /// <summary>
     /// Swipe area over the doner machine (a child of it with a raycast target Image). A press
-    /// dragged at least swipeThreshold pixels downward cuts (DonerMachine.OnSwipeCut), leftward
-    /// turns the meat (DonerMachine.OnSwipeTurn). One gesture per press; nothing while disabled.
+    /// dragged at least 50 screen pixels downward cuts (DonerMachine.OnSwipeCut), leftward turns
+    /// the meat (DonerMachine.OnSwipeTurn). One gesture per press; nothing while disabled.
     /// </summary>
     public class SwipeListener : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
     {
-        /// <summary>
-        /// Distance in screen pixels the pointer must travel along the swipe's direction.
-        /// </summary>
-        public float swipeThreshold = 50f;
-
         private DonerMachine donerMachine;
         private Vector2 swipeBeginPosition;
         private bool isSwiping;
@@ -26,8 +21,7 @@ namespace Garnorex.KebabWorld
 
         public void OnPointerDown(PointerEventData eventData)
         {
-            // The tutorial disables the listener to block swipes on this machine.
-            isSwiping = isActiveAndEnabled;
+            isSwiping = true;
             swipeBeginPosition = eventData.position;
         }
 
@@ -44,19 +38,19 @@ namespace Garnorex.KebabWorld
 
         private void CheckTheSwipe(Vector2 pointerPosition)
         {
-            if (!isSwiping || !isActiveAndEnabled)
+            if (!isSwiping)
             {
                 return;
             }
 
             Vector2 delta = pointerPosition - swipeBeginPosition;
             // Screen y grows upward, so a downward swipe has a negative y; the larger axis decides.
-            if (-delta.y >= swipeThreshold && -delta.y >= Mathf.Abs(delta.x))
+            if (-delta.y >= 50f && -delta.y >= Mathf.Abs(delta.x))
             {
                 isSwiping = false;
                 donerMachine.OnSwipeCut();
             }
-            else if (-delta.x >= swipeThreshold && -delta.x > Mathf.Abs(delta.y))
+            else if (-delta.x >= 50f && -delta.x > Mathf.Abs(delta.y))
             {
                 isSwiping = false;
                 donerMachine.OnSwipeTurn();

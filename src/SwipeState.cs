@@ -57,12 +57,12 @@ public class SwipeState : TutorialState
     /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
-        if (tutorialEvent != TutorialEvent.Swiped || source == null)
+        if (tutorialEvent != TutorialEvent.Swiped)
         {
             return false;
         }
 
         DonerMachine machine = source.GetComponentInChildren<DonerMachine>();
-        return (machine != null && machine.foodTypeID == foodType && machine.slotType == slotType);
+        return (machine.foodTypeID == foodType && machine.slotType == slotType);
     }
 }

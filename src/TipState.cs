@@ -26,17 +26,10 @@ public class TipState : TutorialState
         tutor.ActivateTutorPerson(true);
         tutor.SetText(LocalizationManager.GetTranslation("Tutorial_Tip"));
 
-        DragItemState servingState = GetPrevious<DragItemState>();
-        if (servingState != null && servingState.DroppedOn != null)
-        {
-            CustomerCell customerCell = servingState.DroppedOn.GetComponentInChildren<CustomerCell>();
-            if (customerCell != null && customerCell.TipCell != null)
-            {
-                tutor.ChangeTutorPointerPosition(customerCell.TipCell.transform.position);
-                tutor.ActivateTutorPointer(true, false);
-                tutor.SetTutorPositionAccordingToPointer(customerCell.TipCell.GetComponent<RectTransform>());
-            }
-        }
+        CustomerCell customerCell = GetPrevious<DragItemState>().DroppedOn.GetComponentInChildren<CustomerCell>();
+        tutor.ChangeTutorPointerPosition(customerCell.TipCell.transform.position);
+        tutor.ActivateTutorPointer(true, false);
+        tutor.SetTutorPositionAccordingToPointer(customerCell.TipCell.GetComponent<RectTransform>());
     }
 
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)

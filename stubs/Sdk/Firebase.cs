@@ -24,8 +24,7 @@ namespace Firebase
 {
     public enum DependencyStatus
     {
-        Available,
-        UnavailableOther
+        Available
     }
 
     public class FirebaseApp
@@ -93,12 +92,6 @@ namespace Firebase.Analytics
             Value = parameterValue;
         }
 
-        public Parameter(string parameterName, long parameterValue)
-        {
-            Name = parameterName;
-            Value = parameterValue;
-        }
-
         public override string ToString()
         {
             return Name + "=" + Convert.ToString(Value, CultureInfo.InvariantCulture);
@@ -118,11 +111,6 @@ namespace Firebase.Analytics
         public const string ParameterTransactionId = "transaction_id";
         public const string ParameterStartDate = "start_date";
         public const string ParameterVirtualCurrencyName = "virtual_currency_name";
-
-        public static void LogEvent(string name)
-        {
-            LogEvent(name, new Parameter[0]);
-        }
 
         public static void LogEvent(string name, params Parameter[] parameters)
         {
@@ -387,37 +375,6 @@ namespace Firebase.Database
         {
             return Exists ? node.ToString(Formatting.None) : null;
         }
-
-        /// <summary>
-        /// The value as the SDK gives it: Dictionary&lt;string, object&gt; for an object,
-        /// List&lt;object&gt; for an array, long, double, bool or string for a leaf, null when
-        /// nothing is there.
-        /// </summary>
-        public object Value
-        {
-            get { return Exists ? ToValue(node) : null; }
-        }
-
-        private static object ToValue(JToken token)
-        {
-            switch (token.Type)
-            {
-                case JTokenType.Object:
-                    return ((JObject)token).Properties().ToDictionary(p => p.Name, p => ToValue(p.Value));
-                case JTokenType.Array:
-                    return token.Select(ToValue).ToList();
-                case JTokenType.Integer:
-                    return token.Value<long>();
-                case JTokenType.Float:
-                    return token.Value<double>();
-                case JTokenType.Boolean:
-                    return token.Value<bool>();
-                case JTokenType.Null:
-                    return null;
-                default:
-                    return token.ToString();
-            }
-        }
     }
 }
 
@@ -437,23 +394,6 @@ namespace Firebase.RemoteConfig
         {
             get { return value ?? ""; }
         }
-
-        /// <summary>True for "true" or "1" (any case); false otherwise.</summary>
-        public bool BooleanValue
-        {
-            get { return string.Equals(StringValue, "true", StringComparison.OrdinalIgnoreCase) || StringValue == "1"; }
-        }
-
-        /// <summary>0 for a value that is not a whole number.</summary>
-        public long LongValue
-        {
-            get
-            {
-                long result;
-                long.TryParse(StringValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out result);
-                return result;
-            }
-        }
     }
 
     /// <summary>
@@ -466,11 +406,6 @@ namespace Firebase.RemoteConfig
 
         private Dictionary<string, string> fetched;
         private Dictionary<string, string> active = new Dictionary<string, string>();
-
-        public IDictionary<string, ConfigValue> AllValues
-        {
-            get { return active.ToDictionary(p => p.Key, p => new ConfigValue(p.Value)); }
-        }
 
         public IEnumerable<string> Keys
         {
@@ -513,16 +448,6 @@ namespace Firebase.RemoteConfig
             active = fetched;
             fetched = null;
             return Task.FromResult(changed);
-        }
-
-        public Task<bool> FetchAndActivateAsync()
-        {
-            Task fetch = FetchAsync(TimeSpan.Zero);
-            if (fetch.IsFaulted)
-            {
-                return Task.FromException<bool>(fetch.Exception.InnerException);
-            }
-            return ActivateAsync();
         }
 
         public ConfigValue GetValue(string key)

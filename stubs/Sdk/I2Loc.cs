@@ -125,12 +125,6 @@ namespace I2.Loc
         [SerializeField]
         private string term;
 
-        public string Term
-        {
-            get { return term; }
-            set { term = value; }
-        }
-
         public void SetTerm(string term)
         {
             this.term = term;

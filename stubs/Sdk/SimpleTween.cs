@@ -120,11 +120,6 @@ namespace SimpleTween
         private static readonly List<Tween> tweens = new List<Tween>();
         private static SimpleTweenerRunner runner;
 
-        public static Tween AddTween(Func<float> getter, Action<float> setter, float target, float duration)
-        {
-            return Add(new Tween<float>(getter, setter, target, duration, (a, b, k) => a + (b - a) * k));
-        }
-
         /// <summary>
         /// Steps are rounded to the nearest whole number.
         /// </summary>

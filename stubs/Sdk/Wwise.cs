@@ -101,11 +101,6 @@ public static class AkSoundEngine
         Print("rtpc " + rtpcName + " = " + value.ToString(System.Globalization.CultureInfo.InvariantCulture) + " on " + NameOf(gameObject));
     }
 
-    public static void SetState(string stateGroup, string state)
-    {
-        Print("state " + stateGroup + " = " + state);
-    }
-
     private static string NameOf(GameObject gameObject)
     {
         return gameObject != null ? gameObject.name : "global";

@@ -70,7 +70,6 @@ namespace UnityEngine
     public enum RuntimeInitializeLoadType
     {
         AfterSceneLoad = 0,
-        BeforeSceneLoad = 1,
     }
 
     /// <summary>Marks a static method the engine calls once at start.</summary>
@@ -79,7 +78,6 @@ namespace UnityEngine
     {
         public RuntimeInitializeLoadType loadType { get; private set; }
         public RuntimeInitializeOnLoadMethodAttribute() { loadType = RuntimeInitializeLoadType.AfterSceneLoad; }
-        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { this.loadType = loadType; }
     }
 }
 

@@ -62,10 +62,7 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem)
         {
-            currentInputModule = eventSystem;
         }
-
-        internal EventSystem currentInputModule;
     }
 
     /// <summary>One pointer's state during a press.</summary>
@@ -73,9 +70,7 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
@@ -84,16 +79,12 @@ namespace UnityEngine.EventSystems
 
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
-        public Vector2 delta { get; set; }
         public InputButton button { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
-        public GameObject pointerEnter { get; set; }
         public bool dragging { get; set; }
         public bool eligibleForClick { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
     }
 
     /// <summary>A raycast hit.</summary>
@@ -252,18 +243,15 @@ namespace UnityEngine.EventSystems
             {
                 position = position,
                 pressPosition = position,
-                delta = Vector2.zero,
                 button = PointerEventData.InputButton.Left,
                 eligibleForClick = true
             };
             GameObject over = HitAt(position);
             e.pointerCurrentRaycast = new RaycastResult { gameObject = over };
-            e.pointerPressRaycast = e.pointerCurrentRaycast;
             UpdateHover(e, over);
             GameObject press = ExecuteEvents.ExecuteHierarchy(over, e, ExecuteEvents.pointerDownHandler);
             if (press == null) press = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             e.pointerPress = press;
-            e.rawPointerPress = over;
             e.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(over);
             pressed = e;
         }
@@ -272,7 +260,6 @@ namespace UnityEngine.EventSystems
         {
             PointerEventData e = pressed;
             if (e == null) return;
-            e.delta = to - e.position;
             e.position = to;
             GameObject over = HitAt(to);
             e.pointerCurrentRaycast = new RaycastResult { gameObject = over };
@@ -289,7 +276,6 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
                 e.eligibleForClick = false;
                 e.pointerPress = null;
-                e.rawPointerPress = null;
             }
             ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.dragHandler);
         }
@@ -298,7 +284,6 @@ namespace UnityEngine.EventSystems
         {
             PointerEventData e = pressed;
             if (e == null) return;
-            e.delta = position - e.position;
             e.position = position;
             GameObject over = HitAt(position);
             e.pointerCurrentRaycast = new RaycastResult { gameObject = over };
@@ -310,7 +295,6 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.endDragHandler);
             e.eligibleForClick = false;
             e.pointerPress = null;
-            e.rawPointerPress = null;
             e.pointerDrag = null;
             e.dragging = false;
             pressed = null;
@@ -323,21 +307,12 @@ namespace UnityEngine.EventSystems
             PointerUp(position);
         }
 
-        /// <summary>Press, move in steps to the target, release.</summary>
-        public static void DragFromTo(Vector2 from, Vector2 to, int steps)
-        {
-            PointerDown(from);
-            for (int i = 1; i <= steps; i++) Drag(Vector2.Lerp(from, to, (float)i / steps));
-            PointerUp(to);
-        }
-
         static void UpdateHover(PointerEventData e, GameObject over)
         {
             GameObject enter = ExecuteEvents.GetEventHandler<IPointerEnterHandler>(over);
             if (enter == hovered) return;
             if (hovered != null) ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerExitHandler>(hovered), e, ExecuteEvents.pointerExitHandler);
             hovered = enter;
-            e.pointerEnter = enter;
             if (enter != null) ExecuteEvents.Execute(enter, e, ExecuteEvents.pointerEnterHandler);
         }
 

@@ -14,10 +14,6 @@ namespace UnityEngine
         internal bool isAsset;
         internal bool dontDestroyOnLoad;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
         }
@@ -152,19 +148,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            Component own = GetComponent(type);
-            if (own != null) return own;
-            foreach (Transform child in transform.children)
-            {
-                if (!includeInactive && !child.m_GameObject.activeInHierarchy) continue;
-                Component found = child.m_GameObject.GetComponentInChildren(type, includeInactive);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return GetComponentsInChildren<T>(false);
@@ -238,8 +221,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
@@ -283,13 +264,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             IEnumerator routine = Engine.Send(this, methodName) as IEnumerator;
-            if (routine == null) return null;
-            return Coroutines.Start(this, routine, methodName);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = Engine.Send(this, methodName, value) as IEnumerator;
             if (routine == null) return null;
             return Coroutines.Start(this, routine, methodName);
         }

@@ -21,11 +21,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         public override string ToString()
         {
             return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
@@ -114,40 +109,11 @@ namespace UnityEngine
         {
             return (T)Cloner.Instantiate(original, parent, true, worldPositionStays);
         }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
-        {
-            return Cloner.Instantiate(original, parent, true, worldPositionStays);
-        }
     }
 
     /// <summary>A data asset. Awake and OnEnable run when it is created or loaded.</summary>
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.m_Name = "";
-            Serializer.ApplyDefaults(so);
-            Engine.Send(so, "Awake");
-            Engine.Send(so, "OnEnable");
-            return so;
-        }
     }
 
     /// <summary>Internal scene state: objects, message dispatch, activation, destruction.</summary>

@@ -10,10 +10,8 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
-        Exception = 4,
     }
 
     /// <summary>A logger the game can write tagged messages to.</summary>
@@ -37,11 +35,8 @@ namespace UnityEngine
         public static ILogger unityLogger { get; } = new Logger();
 
         public static void Log(object message) { Write(LogType.Log, Text(message)); }
-        public static void Log(object message, Object context) { Write(LogType.Log, Text(message)); }
         public static void LogWarning(object message) { Write(LogType.Warning, Text(message)); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, Text(message)); }
         public static void LogError(object message) { Write(LogType.Error, Text(message)); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, Text(message)); }
 
         internal static string Text(object message) => message == null ? "Null" : message.ToString();
 
@@ -71,7 +66,6 @@ namespace UnityEngine
         German = 15,
         Russian = 30,
         Turkish = 37,
-        Unknown = 42,
     }
 
     /// <summary>The running application.</summary>
@@ -98,8 +92,6 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool isEditor => false;
 
         /// <summary>Prints the URL instead of opening a browser.</summary>
         public static void OpenURL(string url)
@@ -128,46 +120,24 @@ namespace UnityEngine
     {
         public static string deviceModel => "Headless";
         public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
-        public static string deviceUniqueIdentifier => "headless-device";
     }
 
     /// <summary>Keys, with the engine's numbers.</summary>
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
-        Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
-        N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
-        Delete = 127,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-        Menu = 319,
     }
 
     /// <summary>The phase of a touch.</summary>
     public enum TouchPhase
     {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4,
     }
 
     /// <summary>Where text sits in its rectangle.</summary>
     public enum TextAnchor
     {
-        UpperLeft = 0, UpperCenter = 1, UpperRight = 2,
-        MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5,
-        LowerLeft = 6, LowerCenter = 7, LowerRight = 8,
+        UpperLeft = 0,
+        MiddleCenter = 4,
     }
 
     /// <summary>Font style.</summary>
@@ -175,8 +145,6 @@ namespace UnityEngine
     {
         Normal = 0,
         Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3,
     }
 
     /// <summary>The look of a GUI element in one state.</summary>
@@ -216,8 +184,6 @@ namespace UnityEngine
         public static Color backgroundColor { get; set; } = Color.white;
 
         public static GUISkin skin { get; set; } = new GUISkin();
-
-        public static void Label(Rect position, string text) { Show("Label", position, text); }
 
         public static void Label(Rect position, string text, GUIStyle style) { Show("Label", position, text); }
 
@@ -272,8 +238,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         private readonly HashSet<string> triggers = new HashSet<string>();
         private int stateHash;
 
@@ -296,33 +260,23 @@ namespace UnityEngine
 
         public void Play(int stateNameHash) { stateHash = stateNameHash; }
 
-        public void Play(string stateName) { Play(StringToHash(stateName)); }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { shortNameHash = stateHash };
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
-
-        public void SetInteger(string name, int value) { ints[name] = value; }
-
-        public void SetFloat(string name, float value) { floats[name] = value; }
 
         public void SetTrigger(string name) { triggers.Add(name); }
 
         public void ResetTrigger(string name) { triggers.Remove(name); }
     }
 
-    /// <summary>A particle system without particles: play, pause and stop flags.</summary>
+    /// <summary>A particle system without particles: a playing flag that Play sets and Pause and Stop clear.</summary>
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
 
         public void Play()
         {
             isPlaying = true;
-            isPaused = false;
         }
 
         public void Pause()
@@ -330,18 +284,12 @@ namespace UnityEngine
             if (isPlaying)
             {
                 isPlaying = false;
-                isPaused = true;
             }
         }
 
         public void Stop()
         {
             isPlaying = false;
-            isPaused = false;
-        }
-
-        public void Clear()
-        {
         }
     }
 

@@ -124,36 +124,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends OnApplicationFocus(hasFocus) to every active and enabled script.</summary>
-        public static void SendApplicationFocus(bool hasFocus)
-        {
-            SendToAll("OnApplicationFocus", hasFocus);
-        }
-
-        /// <summary>Sends OnApplicationPause(paused) to every active and enabled script.</summary>
-        public static void SendApplicationPause(bool paused)
-        {
-            SendToAll("OnApplicationPause", paused);
-        }
-
-        /// <summary>Sends OnApplicationQuit to every active and enabled script.</summary>
-        public static void SendApplicationQuit()
-        {
-            SendToAll("OnApplicationQuit");
-        }
-
-        static void SendToAll(string message, params object[] args)
-        {
-            foreach (GameObject go in Engine.objects.ToArray())
-            {
-                if (!go.IsLive) continue;
-                foreach (Component c in go.components.ToArray())
-                {
-                    if (c is MonoBehaviour mb && mb.enabledState && !mb.destroyed) Engine.Send(mb, message, args);
-                }
-            }
-        }
-
         /// <summary>Builds prefab objects outside every scene: objects created inside get no messages.</summary>
         public static GameObject BuildAsset(Func<GameObject> build)
         {
@@ -346,12 +316,9 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
 
-        public float progress { get; internal set; }
-
         internal void Complete()
         {
             isDone = true;
-            progress = 1f;
         }
     }
 

@@ -208,8 +208,6 @@ namespace UnityEngine
 
         public static void DeleteKey(string key) { Values.Remove(key); }
 
-        public static void DeleteAll() { Values.Clear(); }
-
         public static void Save()
         {
             string file = FilePath;
@@ -225,8 +223,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     /// <summary>A loaded scene, known by its name.</summary>

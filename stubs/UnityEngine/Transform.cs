@@ -179,12 +179,6 @@ namespace UnityEngine
             set { m_LocalRotation = m_Parent == null ? value : Inverse(m_Parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
@@ -415,10 +409,6 @@ namespace UnityEngine
         public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp(value, 0f, 1f); } }
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-        public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
-
-        public bool ignoreParentGroups { get { return m_IgnoreParentGroups; } set { m_IgnoreParentGroups = value; } }
 
         /// <summary>Whether the groups on the object and its parents let it take raycasts / interaction.</summary>
         internal static bool Allows(GameObject go, bool raycasts)

@@ -101,12 +101,9 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] bool m_IsOn;
-        [SerializeField] ToggleGroup m_Group;
         [SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
 
         public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public ToggleGroup group { get { return m_Group; } set { m_Group = value; } }
 
         public bool isOn
         {
@@ -118,7 +115,6 @@ namespace UnityEngine.UI
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
-            if (value && m_Group != null) m_Group.NotifyToggleOn(this);
             if (notify) m_OnValueChanged.Invoke(value);
         }
 
@@ -126,21 +122,6 @@ namespace UnityEngine.UI
         {
             if (!IsActive() || !IsInteractable()) return;
             isOn = !isOn;
-        }
-    }
-
-    /// <summary>Keeps one Toggle of a group on.</summary>
-    public class ToggleGroup : UIBehaviour
-    {
-        readonly List<Toggle> toggles = new List<Toggle>();
-
-        internal void NotifyToggleOn(Toggle on)
-        {
-            if (!toggles.Contains(on)) toggles.Add(on);
-            foreach (Toggle t in toggles.ToArray())
-            {
-                if (t != on) t.isOn = false;
-            }
         }
     }
 
@@ -227,22 +208,9 @@ namespace UnityEngine.UI
             if (m_CaptionText != null) m_CaptionText.text = m_Options.Count > 0 && m_Value < m_Options.Count ? m_Options[m_Value].text : "";
         }
 
-        public void AddOptions(List<OptionData> newOptions)
-        {
-            m_Options.AddRange(newOptions);
-            RefreshShownValue();
-        }
-
         public void AddOptions(List<string> newOptions)
         {
             foreach (string s in newOptions) m_Options.Add(new OptionData(s));
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            m_Options.Clear();
-            m_Value = 0;
             RefreshShownValue();
         }
 
@@ -301,18 +269,10 @@ namespace UnityEngine.UI
     /// <summary>A scrolling area: content and the normalized scroll position as plain values.</summary>
     public class ScrollRect : UIBehaviour
     {
-        [Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2>
-        {
-        }
-
         [SerializeField] RectTransform m_Content;
-        [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public Vector2 normalizedPosition
         {
@@ -322,14 +282,7 @@ namespace UnityEngine.UI
                 Vector2 v = new Vector2(Mathf.Clamp(value.x, 0f, 1f), Mathf.Clamp(value.y, 0f, 1f));
                 if (v == m_NormalizedPosition) return;
                 m_NormalizedPosition = v;
-                m_OnValueChanged.Invoke(v);
             }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.x; }
-            set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
         }
 
         public float verticalNormalizedPosition

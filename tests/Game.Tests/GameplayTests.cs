@@ -52,6 +52,7 @@ public class GameplayTests : GameTest
         Assert.Equal(27, GamePlayController.Instance.TotalEarnings);
         Assert.Equal(9, GamePlayController.Instance.TipEarnings);
         Assert.Equal("27", CoinText());
+        Assert.Equal("9/100", GameHost.Find("Level/UI/TopMenu/ButtonHolder/ExperienceContainer/ExperienceText").GetComponent<Text>().text);
         Assert.False(plateTip.IsActive);
         Assert.Empty(PlayerLoop.Errors);
     }
@@ -116,6 +117,7 @@ public class GameplayTests : GameTest
         GameHost.Wait(2.5f);
         Assert.False(pide.CheckPreparationAvailability());
         GameHost.Drag(Oven + "/Pide 1(Clone)/Item", PidePlace + "/Cell");
+        Assert.False(pide.GetComponentInChildren<CookingSpriteAnimator>(true).gameObject.activeSelf);
         GameHost.Wait(6f);
         Assert.False(pide.GetIsBurned());
         string customer = CustomerWith("Pide 1");
@@ -191,6 +193,18 @@ public class GameplayTests : GameTest
         Assert.Equal(6, last.TipCell.InGameEarnings);
         Assert.Equal(0, last.TipCell.TipEarnings);
         Assert.Equal(0, GamePlayController.Instance.CustomersServed);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    [Fact]
+    public void APlateOrderedByACustomerWhoLeftComesBackFromThePoolEmpty()
+    {
+        StartLevel(1);
+        // The first customer's order copy (a plate with a meatball) goes back to the pool when he leaves unserved.
+        GameHost.Wait(52f);
+        Assert.Null(CellOf(GamePlayController.Instance.DataManager.LevelInfo.CustomerDatas[0]));
+        Tap("PlateStation/PlateStack");
+        Assert.Empty(GameHost.Find(Plate + "/Locations").GetComponentsInChildren<DragAndDropItem>());
         Assert.Empty(PlayerLoop.Errors);
     }
 

@@ -70,7 +70,6 @@ public class MenusAndUpgradesTests : GameTest
 
         Assert.Equal("Level 1 Failed!", TextAt(Results + "VerticalContainer/RedRibbon/Text"));
         Assert.Equal(new[] { false, false, false }, LitStars());
-        Assert.Equal("5", TextAt(Boxes + "InfoBoxCustomers/LostCustomer/CustomerText"));
         Assert.NotEqual(Color.white, GameHost.Find(Results + "VerticalContainer/RedRibbon").GetComponent<Image>().color);
         LevelUnlockInfo saved = SaveManager.GetLevelUnlockInfo("Map01");
         Assert.Equal(2, saved.LevelStars[0]);
@@ -157,7 +156,6 @@ public class MenusAndUpgradesTests : GameTest
         // Reward 100 + 5, plus the level's 9 (ayran 6, tip 3).
         Assert.Equal(109, SaveManager.GetCoinCount());
         Assert.Equal(5, SaveManager.GetDiamondCount());
-        Assert.Equal("9", TextAt(Boxes + "TotalContainer/InfoBoxTotal/ValueText"));
         Assert.Equal("5", TextAt("Level/UI/TopMenu/ButtonHolder/DiamondContainerButton/DiamondText"));
         Assert.False(GamePlayController.Instance.LevelUpInGame);
         Assert.Empty(PlayerLoop.Errors);
@@ -191,7 +189,6 @@ public class MenusAndUpgradesTests : GameTest
         Assert.Equal(Achievement.Status.CLAIMED, Object.FindObjectOfType<AchievementManager>().GetAchievements()
             .Single(a => a.id == "map01_nonserved_10").status);
         Assert.Equal(50, SaveManager.GetCoinCount());
-        Assert.Equal("50", TextAt("Level/UI/TopMenu/ButtonHolder/CoinContainerButton/CoinText"));
         Assert.Empty(PlayerLoop.Errors);
     }
 

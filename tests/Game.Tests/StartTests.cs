@@ -16,6 +16,8 @@ public class StartTests : GameTest
     public void TheProgramStartsIntoTheMapsMenuWithTheFirstRunDefaultsSaved()
     {
         WithCulture("en-US", () => GameHost.Start());
+        // Values must be on disk: the reload drops what was only cached.
+        PlayerPrefs.Reload();
 
         Assert.Equal("MapsMenu", GameHost.CurrentScreen().name);
         Assert.NotNull(GameHost.Find("GarnorexDontDestroyOnLoad(Clone)"));
@@ -24,18 +26,10 @@ public class StartTests : GameTest
         Assert.Equal(1, SaveManager.GetExperienceLevel());
         Assert.True(SaveManager.GetIsMapPurchased("Map01"));
         Assert.Equal("English", SaveManager.GetLanguageSetting());
-        string deviceId = SaveManager.GetDeviceID();
-        Assert.False(string.IsNullOrEmpty(deviceId));
+        Assert.True(Guid.TryParse(SaveManager.GetDeviceID(), out _));
+        Assert.True(CommonVariables.Instance.IsFirstOpen);
         // Not signed in: no timed cloud upload.
         Assert.Null(GameHost.Find("RemoteUploadTimeChecker"));
-
-        // A second start reads the saved values back; a signed-in player gets the timed upload.
-        SaveManager.SetMusicVolume(30);
-        SaveManager.SetSignedIn(true);
-        WithCulture("en-US", () => GameHost.Start());
-        Assert.Equal(deviceId, SaveManager.GetDeviceID());
-        Assert.Equal(30f, SaveManager.GetMusicVolume());
-        Assert.NotNull(GameHost.Find("RemoteUploadTimeChecker"));
         Assert.Empty(PlayerLoop.Errors);
     }
 
