@@ -55,7 +55,7 @@ namespace Example
                 .On(controller, "QuitTheGame");
 
             Restart(screens, menu, controller);
-            Upgrade(screens, menu, controller);
+            Upgrade(screens, menu);
 
             // Level up.
             LevelUpPopupMenu levelUp = Common.Screen<LevelUpPopupMenu>("LevelUpPopupMenu", screens);
@@ -133,7 +133,7 @@ namespace Example
         /// UpgradeMenuHolder (UpgradeMenu) / UpgradeMenu (the screen) / UpgradeWindow / InfoBox with UpgradeMenu's
         /// Find paths, and a scroll list whose content carries the GarnorexToggleGroup the buttons go under.
         /// </summary>
-        static void Upgrade(Transform screens, MenuSystem menu, GamePlayController controller)
+        static void Upgrade(Transform screens, MenuSystem menu)
         {
             GameObject holder = Ui.Fill("UpgradeMenuHolder", screens);
             UpgradeMenu upgradeMenu = holder.AddComponent<UpgradeMenu>();
@@ -190,9 +190,6 @@ namespace Example
             content.AddComponent<VerticalLayoutGroup>().spacing = 25f;
             scrollRect.content = Ui.Rect(content);
 
-            Ui.Button("PlayButton", screen.transform, 750f, -440f, 300f, 120f, "Play")
-                .On(menu, "ShowScreen", "GameMenu")
-                .On(() => controller.StartTheGame(controller.LastPlayedLevelID + 1));
             Ui.Button("BackButton", screen.transform, -860f, 440f, 140f, 100f, "Levels").On(menu, "ShowScreen", "MainMenu(LevelMenu)");
         }
 

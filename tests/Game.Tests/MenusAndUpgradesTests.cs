@@ -218,8 +218,10 @@ public class MenusAndUpgradesTests : GameTest
         Assert.Equal("50", TextAt("Level/UI/TopMenu/ButtonHolder/CoinContainerButton/CoinText"));
         Assert.Equal(1, Object.FindObjectOfType<AchievementManager>().GetAchievements().Single(a => a.id == "map01_upgrade_Plate").currentValue);
 
-        // Play: the next level (2) has three plate places, and three taps on the stack fill them.
-        GameHost.Tap(Upgrade + "PlayButton");
+        // The next level (2), from the level menu, has three plate places, and three taps on the stack fill them.
+        GameHost.Tap(Upgrade + "BackButton");
+        GameHost.Wait(1f);
+        GameHost.Tap(Menus + "MainMenu(LevelMenu)/Level2");
         GameHost.Wait(1f);
         Assert.Equal("GameMenu", GameHost.CurrentScreen().name);
         Assert.Equal(1, GamePlayController.Instance.LastPlayedLevelID);
