@@ -238,20 +238,6 @@ public class GameplayTests : GameTest
         return GameHost.Find(Oven + "/Pide 1(Clone)/Item").GetComponent<BurnablePlateItem>();
     }
 
-    /// <summary>The customer slot whose order box shows an item of that name, or null.</summary>
-    static string CustomerWith(string itemName)
-    {
-        for (int i = 1; i <= 3; i++)
-        {
-            string path = "Level/GamePlay/Customers/Customer" + i;
-            GameObject dropArea = GameHost.Find(path + "/OrderBox/DropArea");
-            if (dropArea != null && dropArea.activeInHierarchy && dropArea.transform.Cast<Transform>()
-                    .Any(t => t.gameObject.activeSelf && t.name.StartsWith(itemName)))
-                return path;
-        }
-        return null;
-    }
-
     static CustomerCell CellOf(CustomerData customer)
     {
         return GameHost.Find("Level/GamePlay").GetComponentsInChildren<CustomerCell>().SingleOrDefault(c => c.CurrentCustomerData == customer);

@@ -351,19 +351,6 @@ public class MenusAndUpgradesTests : GameTest
         GameHost.Tap(GameHost.PathOf(tip.gameObject));
     }
 
-    static string CustomerWith(string itemName)
-    {
-        for (int i = 1; i <= 3; i++)
-        {
-            string path = "Level/GamePlay/Customers/Customer" + i;
-            GameObject dropArea = GameHost.Find(path + "/OrderBox/DropArea");
-            if (dropArea != null && dropArea.activeInHierarchy && dropArea.transform.Cast<Transform>()
-                    .Any(t => t.gameObject.activeSelf && t.name.StartsWith(itemName)))
-                return path;
-        }
-        return null;
-    }
-
     static bool[] LitStars()
     {
         return Enumerable.Range(1, 3).Select(i => GameHost.Find(Results + "StarManager/Star" + i + "/StarActive").activeSelf).ToArray();
@@ -372,10 +359,5 @@ public class MenusAndUpgradesTests : GameTest
     static bool[] PlatePlaces()
     {
         return Enumerable.Range(1, 4).Select(i => GameHost.Find(Kitchen + "PlateStation/PlateCounter/Slot" + i + "/Place").activeInHierarchy).ToArray();
-    }
-
-    static string TextAt(string path)
-    {
-        return GameHost.Find(path).GetComponent<Text>().text;
     }
 }

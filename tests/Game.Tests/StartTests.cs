@@ -81,22 +81,6 @@ public class StartTests : GameTest
         }
     }
 
-    static string Capture(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return writer.ToString();
-    }
-
     static int Count(string text, string part)
     {
         return Regex.Matches(text, Regex.Escape(part)).Count;

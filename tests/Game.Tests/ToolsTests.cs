@@ -126,25 +126,4 @@ public class ToolsTests : GameTest
         string[] names = { "Worst", "Average", "Best", "WorstMiss", "AverageMiss", "BestMiss", "Goal", "SecondStar", "ThirdStar" };
         return names.Select(n => TextAt("DataChecker/Prices/" + n)).ToArray();
     }
-
-    static string TextAt(string path)
-    {
-        return GameHost.Find(path).GetComponent<Text>().text;
-    }
-
-    static string Capture(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return writer.ToString();
-    }
 }
