@@ -132,7 +132,6 @@ namespace UnityEngine.EventSystems
                 Graphic g = drawn[i];
                 RectTransform rt = g.transform as RectTransform;
                 if (rt == null || !rt.ContainsWorldPoint(p)) continue;
-                if (!CanvasGroup.Allows(g.gameObject, true)) continue;
                 raycastResults.Add(new RaycastResult { gameObject = g.gameObject });
             }
         }

@@ -403,24 +403,20 @@ namespace UnityEngine
     {
         [SerializeField] float m_Alpha = 1f;
         [SerializeField] bool m_Interactable = true;
-        [SerializeField] bool m_BlocksRaycasts = true;
-        [SerializeField] bool m_IgnoreParentGroups;
 
         public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp(value, 0f, 1f); } }
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
-        /// <summary>Whether the groups on the object and its parents let it take raycasts / interaction.</summary>
-        internal static bool Allows(GameObject go, bool raycasts)
+        /// <summary>Whether the groups on the object and its parents let it be interacted with.</summary>
+        internal static bool Allows(GameObject go)
         {
             for (Transform t = go.transform; t != null; t = t.m_Parent)
             {
                 foreach (Component c in t.gameObject.components)
                 {
                     CanvasGroup g = c as CanvasGroup;
-                    if (g == null || !g.isActiveAndEnabled) continue;
-                    if (raycasts ? !g.m_BlocksRaycasts : !g.m_Interactable) return false;
-                    if (g.m_IgnoreParentGroups) return true;
+                    if (g != null && g.isActiveAndEnabled && !g.m_Interactable) return false;
                 }
             }
             return true;

@@ -55,7 +55,7 @@ namespace UnityEngine.UI
 
         public virtual bool IsInteractable()
         {
-            return m_Interactable && CanvasGroup.Allows(gameObject, false);
+            return m_Interactable && CanvasGroup.Allows(gameObject);
         }
 
         public virtual void OnPointerDown(PointerEventData eventData)

@@ -184,14 +184,6 @@ public class TutorialTests : GameTest
         return foodTerm == null ? text : string.Format(text, LocalizationManager.GetTranslation(foodTerm));
     }
 
-    /// <summary>The customer whose order holds an item of that name.</summary>
-    static string CustomerWith(string itemName)
-    {
-        string customer = Enumerable.Range(1, 3).Select(i => "Level/GamePlay/Customers/Customer" + i)
-            .First(c => GameHost.Find(c + "/OrderBox/DropArea").transform.Cast<Transform>().Any(t => t.gameObject.activeInHierarchy && t.name.StartsWith(itemName + " ")));
-        return customer;
-    }
-
     static string TipOf(string customer)
     {
         return "Level/GamePlay/Customers/Tip" + customer.Substring(customer.Length - 1);
