@@ -19,13 +19,13 @@ namespace Garnorex.KebabWorld
         public void StartSpriteAnimation()
         {
             StopSpriteAnimation();
-            // Started by name so that the string form of StopCoroutine can stop it.
             StartCoroutine("ShakeAnim");
         }
 
         public void StopSpriteAnimation()
         {
-            StopCoroutine("ShakeAnim");
+            // All: the lerp the shake is waiting on runs as a coroutine of its own and would go on moving it.
+            StopAllCoroutines();
             transform.localPosition = initialPos;
         }
 

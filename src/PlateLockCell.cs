@@ -17,6 +17,8 @@ public class PlateLockCell : LockCell
                 // Hooked after a successful placement only; the handler unhooks itself once it
                 // unlocks.
                 plateCell.OnItemPlaced += CheckToUnlock;
+                // A plate that comes back full (a baked pide) is released at once.
+                CheckToUnlock();
                 return true;
             }
         }

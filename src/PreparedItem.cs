@@ -85,7 +85,8 @@ public class PreparedItem : SpriteChangableItem
         }
 
         StopTheSounds();
-        if (soundEffectHolder != null && soundEffectHolder.itemPrepared != null)
+        // An order copy is prepared silently.
+        if (!IsOnCustomer() && soundEffectHolder != null && soundEffectHolder.itemPrepared != null)
         {
             soundEffectHolder.itemPrepared.HandleEvent(gameObject);
         }
@@ -103,13 +104,13 @@ public class PreparedItem : SpriteChangableItem
     }
 
     /// <summary>
-    /// A customer's order shows the item as it must be served: prepared (an order pide is a baked one).
+    /// A customer's order shows the item as it must be served: prepared (an order pide is a baked one;
+    /// an InvisiblePreparedItem is shown).
     /// </summary>
     public override void CreatedInCustomerOrderJobs()
     {
         base.CreatedInCustomerOrderJobs();
-        isPrepared = true;
-        ChangeImage(preparedSprite);
+        SetItemAsPrepared();
     }
 
     #region SoundMethods

@@ -51,16 +51,16 @@ namespace Example
                 Item("Plate", l, () => Plate("Plate", l));
                 Item("Wrap", l, () => Wrap(l));
                 Item("Pide", l, () => PideItem(l));
-                Item("Meatball", l, () => Prepared("Meatball", l, Food0));
-                Item("Chicken", l, () => Prepared("Chicken", l, Food1));
-                Item("Fries", l, () => Prepared("Fries", l, Fries));
-                Item("Tea", l, () => Prepared("Tea", l, Drink1));
+                Item("Meatball", l, () => Prepared<PreparedItem>("Meatball", l, Food0));
+                Item("Chicken", l, () => Prepared<PreparedItem>("Chicken", l, Food1));
+                Item("Fries", l, () => Prepared<PreparedItem>("Fries", l, Fries));
+                Item("Tea", l, () => Prepared<InvisiblePreparedItem>("Tea", l, Drink1));
                 Item("Ayran", l, () => Simple<SpriteChangableItem>("Ayran", l, Drink0));
                 Item("Baklava", l, () => Simple<SpriteChangableItem>("Baklava", l, Baklava));
-                Item("Doner", l, () => Simple<SpriteChangableItem>("Doner", l, Food2));
+                Item("Doner", l, () => DonerSlice(l));
                 Item("ChoppedLettuce", l, () => Simple<SpriteChangableItem>("ChoppedLettuce", l, ChoppedLettuce));
                 Item("Tomato", l, () => Ingredient("Tomato", l, Tomato));
-                Item("Onion", l, () => Ingredient("Onion", l, Onion));
+                Item("Onion", l, () => OnionItem(l));
                 Item("Lettuce", l, () => LettuceItem(l));
                 foreach (string slot in SlotNames)
                 {
@@ -119,6 +119,29 @@ namespace Example
             return root;
         }
 
+        /// <summary>A thin doner slice: its picture takes no touches, a larger ItemClickArea child does.</summary>
+        static GameObject DonerSlice(int level)
+        {
+            SpriteChangableItem item = Root<SpriteChangableItem>("Doner", level, Food2, out GameObject root);
+            item.inHandSprite = Ui.Sprite("doner_" + level + "_in_hand");
+            item.GetComponent<Image>().raycastTarget = false;
+            GameObject clickArea = Ui.Fill("ClickArea", item.transform);
+            ((RectTransform)clickArea.transform).sizeDelta = new Vector2(20f, 20f);
+            Ui.Image(clickArea, null).color = Color.clear;
+            clickArea.AddComponent<ItemClickArea>();
+            return root;
+        }
+
+        /// <summary>Onion: an ingredient that shows its raw rings once taken from the box (also on the plate,
+        /// whose onion place keeps the item's own picture).</summary>
+        static GameObject OnionItem(int level)
+        {
+            BurnableIngredientItem item = Root<BurnableIngredientItem>("Onion", level, Onion, out GameObject root);
+            item.readyToServeSprite = Ui.Sprite("onion_" + level + "_served");
+            item.rawSprite = Ui.Sprite("onion_" + level + "_raw");
+            return root;
+        }
+
         /// <summary>Lettuce: an ingredient that the tap board chops into ChoppedLettuce.</summary>
         static GameObject LettuceItem(int level)
         {
@@ -130,10 +153,10 @@ namespace Example
             return root;
         }
 
-        /// <summary>A cooked item: PreparedItem with an active cooking overlay (Image + CookingSpriteAnimator).</summary>
-        static GameObject Prepared(string name, int level, FoodTypeData food)
+        /// <summary>A cooked item: the PreparedItem kind T with an active cooking overlay (Image + CookingSpriteAnimator).</summary>
+        static GameObject Prepared<T>(string name, int level, FoodTypeData food) where T : PreparedItem
         {
-            PreparedItem item = Root<PreparedItem>(name, level, food, out GameObject root);
+            T item = Root<T>(name, level, food, out GameObject root);
             item.preparedSprite = Ui.Sprite(Art(name + " " + level) + "_prepared");
             item.inHandSprite = Ui.Sprite(Art(name + " " + level) + "_in_hand");
             item.onPlateSprites = new[] { Ui.Sprite(Art(name + " " + level) + "_on_plate") };
@@ -159,8 +182,10 @@ namespace Example
             Transform locations = Locations(root);
             Place(locations, "Main", 0f, 0f, Foods(Food0, Food1, Food2));
             Place(locations, "Tomato", -40f, 35f, Foods(Tomato));
-            Place(locations, "Onion", 40f, 35f, Foods(Onion));
-            Place(locations, "Lettuce", 0f, -40f, Foods(ChoppedLettuce));
+            Place(locations, "Onion", 40f, 35f, Foods(Onion)).GetComponent<LocationHolder>().onPlateSpriteIndex = -1;
+            // Raw lettuce dropped on the lettuce place is served chopped (the raw one goes back to its box).
+            GameObject lettuce = Place(locations, "Lettuce", 0f, -40f, Foods(ChoppedLettuce, Lettuce));
+            lettuce.AddComponent<PrefabChangerForLocationHolder>().PrefabLinkDictionary[Lettuce] = ChoppedLettuce;
             return root;
         }
 

@@ -49,6 +49,17 @@ namespace Example
             Ui.TextAt("ExperienceText", exp.transform, 30f, 0f, 420f, 40f, "");
             Ui.TextAt("ExperienceLevelText", exp.transform, -220f, 0f, 60f, 60f, "1");
 
+            // The rate-us button belongs to the main menu only: the bar is in both scenes, and its
+            // ScriptDeactivater (forGameLevels) turns the button's scripts (Image, Text, Button…) off in a level.
+            // RateUsButton pulses it; the link opens through a URLLinkClicker, as the settings link does.
+            Button rateUs = Ui.Button("RateUsButton", top.transform, 150f, 0f, 160f, 80f, "Rate us");
+            rateUs.gameObject.AddComponent<RateUsButton>();
+            URLLinkClicker rateLink = rateUs.gameObject.AddComponent<URLLinkClicker>();
+            rateLink.linkButton = rateUs;
+            rateLink.linkURL = "https://example.com/rate";
+            rateUs.On(rateLink, "LinkClick");
+            rateUs.gameObject.AddComponent<ScriptDeactivater>().forGameLevels = true;
+
             return top.AddComponent<TopMenuManager>();
         }
     }

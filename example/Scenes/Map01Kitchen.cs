@@ -34,7 +34,9 @@ namespace Example
             Transform plates = Station(kitchen, "PlateStation", Plate0);
             plateCounter = Upgrader(plates, "PlateCounter", SlotType.Plate);
             for (int i = 0; i < 4; i++) Holder(Slot(plateCounter, i + 1, X(1 + i), Row1), Foods(Plate0));
-            OneTap<OneTapCell>(plates, "PlateStack", X(0), Row1, Plate0, plateCounter);
+            OneTapCell plateStack = OneTap<OneTapCell>(plates, "PlateStack", X(0), Row1, Plate0, plateCounter);
+            // The stack's picture, which the upgrade menu shows for the plates.
+            Ui.Image(Ui.Fill("Art", plateStack.transform), "plate_stack_art", false).gameObject.AddComponent<UpgradableImage>();
             Lock(plates, X(0), Row1);
 
             Transform grillStation = Station(kitchen, "MeatballStation", Food0);
@@ -55,6 +57,7 @@ namespace Example
             for (int i = 0; i < 4; i++) Holder(Slot(cups, i + 1, X(1 + i), Row2), Foods(Drink0));
             SlotPreparedOneTapCell machine = OneTap<SlotPreparedOneTapCell>(ayran, "AyranMachine", X(0), Row2, Drink0, cups);
             machine.gameObject.AddComponent<SoundEffectHolder>();
+            PreparationAnimations(machine.transform);
             Lock(ayran, X(0), Row2);
 
             Transform tea = Station(kitchen, "TeaStation", Drink1);
@@ -62,15 +65,18 @@ namespace Example
             for (int i = 0; i < 2; i++)
             {
                 GameObject pot = Slot(teaPots, i + 1, X(6 + i), Row2);
-                Prepared<TeaPotCell>(pot, Foods(Drink1));
+                TeaPotCell teaPot = Prepared<TeaPotCell>(pot, Foods(Drink1));
                 Ui.Image(Ui.Make("TeaTop", pot.transform, 0f, 50f, 80f, 40f), "tea_top", false);
+                teaPot.OnPrepare.AddListener(() => teaPot.CellAnimationForPreparedItem(true));
+                teaPot.OnEndOfPrepared.AddListener(() => teaPot.CellAnimationForPreparedItem(false));
             }
             OneTap<OneTapCell>(tea, "TeaStack", X(5), Row2, Drink1, teaPots);
             Lock(tea, X(5), Row2);
 
             Transform baklava = Station(kitchen, "BaklavaStation", Baklava);
             SlotUpgrader baklavaPlaces = Upgrader(baklava, "BaklavaPlaces", SlotType.OneTapCell);
-            for (int i = 0; i < 2; i++) Holder(Slot(baklavaPlaces, i + 1, X(9 + i), Row2), Foods(Baklava));
+            // The tray fills these places; empty ones let touches through.
+            for (int i = 0; i < 2; i++) Holder<TransparentItemHolderCell>(Slot(baklavaPlaces, i + 1, X(9 + i), Row2), Foods(Baklava));
             OneTap<OneTapCell>(baklava, "BaklavaTray", X(8), Row2, Baklava, baklavaPlaces);
             Lock(baklava, X(8), Row2);
 
@@ -81,7 +87,18 @@ namespace Example
             // Row 3: fries, onion, lettuce and the tap board, doner, lavash.
             Transform fries = Station(kitchen, "FriesStation", Fries);
             SlotUpgrader fryer = Upgrader(fries, "Fryer", SlotType.Fryer);
-            for (int i = 0; i < 3; i++) Prepared<PreparedItemCell>(Slot(fryer, i + 1, X(1 + i), Row3), Foods(Fries));
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject basket = Slot(fryer, i + 1, X(1 + i), Row3);
+                // Oil bubbles while the fries cook (OnInitialized runs at every stop: pause, flush, end). Made
+                // and kept before the cell, so they are awake when the cell's OnEnable flushes it.
+                MusselAnimController bubbles = Ui.Fill("Bubbles", basket.transform).AddComponent<MusselAnimController>();
+                for (int b = 0; b < 3; b++) Ui.Fill("Bubble" + (b + 1), bubbles.transform).AddComponent<Animator>();
+                PreparedItemCell fryerCell = Prepared<PreparedItemCell>(basket, Foods(Fries));
+                bubbles.transform.SetAsFirstSibling();
+                fryerCell.OnPrepare.AddListener(bubbles.StartAnimation);
+                fryerCell.OnInitialized.AddListener(bubbles.FinishAnimation);
+            }
             OneTap<OneTapCell>(fries, "PotatoBox", X(0), Row3, Fries, fryer);
             Lock(fries, X(0), Row3);
 
@@ -111,6 +128,9 @@ namespace Example
             SlotUpgrader slices = Upgrader(doner, "DonerSlices", SlotType.Cooker_0);
             for (int i = 0; i < 2; i++) Holder(Slot(slices, i + 1, X(8 + i), Row3), Foods(Food2));
             Doner(doner, X(7), Row3, slices);
+            GameObject hint = Ui.At("SwipeHint", doner, X(7), Row3 - 40f, 120f, 40f);
+            hint.AddComponent<UpAndDownText>();
+            Ui.Label(hint, "Swipe");
             Lock(doner, X(7), Row3);
 
             // Row 4: wraps, pide and the oven.
@@ -126,7 +146,8 @@ namespace Example
 
             Transform pide = Station(kitchen, "PideStation", Pide);
             SlotUpgrader pides = Upgrader(pide, "PidePlaces", SlotType.PlateSlot_0);
-            for (int i = 0; i < 3; i++) Holder(Slot(pides, i + 1, X(4 + i), Row4), Foods(Pide));
+            // A pide dough stays on its place until its topping is on.
+            for (int i = 0; i < 3; i++) Holder<PlateLockCell>(Slot(pides, i + 1, X(4 + i), Row4), Foods(Pide));
             OneTap<OneTapCell>(pide, "PideDough", X(3), Row4, Pide, pides);
             SlotUpgrader oven = Upgrader(pide, "Oven", SlotType.PlateSlot_0);
             for (int i = 0; i < 2; i++)
@@ -136,6 +157,9 @@ namespace Example
                 shovel.OnPrepare.AddListener(() => shovel.CellAnimationForPreparedItem(true));
                 shovel.OnEndOfPrepared.AddListener(() => shovel.CellAnimationForPreparedItem(false));
             }
+            // No tap station fills the oven: its slots follow PlateSlot upgrades through this.
+            oven.slotSprite = Ui.Sprite("oven");
+            oven.gameObject.AddComponent<OnlyForSlotUpgrade>().targetSlotParent = oven;
             Lock(pide, X(3), Row4);
         }
 
@@ -218,7 +242,12 @@ namespace Example
 
         static ItemHolderCell Holder(GameObject root, List<FoodTypeData> accepted)
         {
-            ItemHolderCell cell = Cell<ItemHolderCell>(root, DragAndDropCell.CellType.DragAndDrop);
+            return Holder<ItemHolderCell>(root, accepted);
+        }
+
+        static T Holder<T>(GameObject root, List<FoodTypeData> accepted) where T : ItemHolderCell
+        {
+            T cell = Cell<T>(root, DragAndDropCell.CellType.DragAndDrop);
             cell.acceptedFoodTypeDatas = accepted;
             return cell;
         }
@@ -248,6 +277,21 @@ namespace Example
             IngredientCell cell = Cell<IngredientCell>(root, DragAndDropCell.CellType.UnlimitedSource);
             cell.foodTypeID = food;
             cell.HasBaseIngredient = true;
+        }
+
+        /// <summary>The ayran machine's preparation animations: particles, a shaking cup and pouring frames.</summary>
+        static void PreparationAnimations(Transform machine)
+        {
+            // The particles on the animator's own object: its pause hides that object, and the machine shows it again.
+            GameObject particles = Ui.Fill("Particles", machine);
+            particles.AddComponent<ParticleSystem>();
+            particles.AddComponent<ParticleAnimator>();
+            GameObject cup = Ui.Make("Cup", machine, 0f, -40f, 60f, 60f);
+            Ui.Image(cup, "ayran_machine_cup", false);
+            cup.AddComponent<PickleTransformAnimator>();
+            GameObject pour = Ui.Make("Pour", machine, 0f, 20f, 30f, 60f);
+            Ui.Image(pour, "ayran_pour_1", false);
+            pour.AddComponent<LavasAnimator>().sprites = Ui.Sprites("ayran_pour_1", "ayran_pour_2", "ayran_pour_3");
         }
 
         /// <summary>The doner machine: swipe left to turn, down to cut; slices go to the slice holders.</summary>

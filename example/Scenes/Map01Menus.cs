@@ -22,12 +22,21 @@ namespace Example
             {
                 float x = -600f + 400f * (i % 4);
                 float y = 150f - 300f * (i / 4);
-                Ui.Button("Level" + (i + 1), levelMenu.transform, x, y, 220f, 220f, (i + 1).ToString())
+                Button levelButton = Ui.Button("Level" + (i + 1), levelMenu.transform, x, y, 220f, 220f, (i + 1).ToString())
                     .On(menu, "ShowScreen", "GameMenu")
                     .On(controller, "StartTheGame", i);
+                // The first level's button is a step of the menu tutorial (a marker only; no code reads it).
+                if (i == 0) levelButton.gameObject.AddComponent<TutorializedUIObject>();
             }
             Ui.Button("BackButton", levelMenu.transform, -860f, 380f, 140f, 100f, "Back").On(menu, "BackToMainMenu");
-            Ui.Button("AchievementsButton", levelMenu.transform, 860f, 380f, 140f, 100f, "Achievements").On(menu, "ShowPopUp", "AchievementsPopup");
+            Button achievementsButton = Ui.Button("AchievementsButton", levelMenu.transform, 860f, 380f, 140f, 100f, "Achievements")
+                .On(menu, "ShowPopUp", "AchievementsPopup");
+            // The badge with the number of achievements waiting to be claimed.
+            GameObject badge = Ui.Make("NotificationHolder", achievementsButton.transform, 60f, 40f, 50f, 50f);
+            Ui.Image(badge, "notification_badge", false);
+            AchievementIcon achievementIcon = achievementsButton.gameObject.AddComponent<AchievementIcon>();
+            achievementIcon.notificationHolder = badge;
+            achievementIcon.notificationText = Ui.Label(badge, "0", "NotificationText");
 
             // Game HUD: no background, the kitchen stays reachable.
             MenuScreen game = Common.Screen<MenuScreen>("GameMenu", screens);
@@ -71,7 +80,7 @@ namespace Example
                 Ui.Button("CloseButton", window.transform, 0f, -180f, 300f, 100f, "OK").On(menu, "GoBack", 0.5f);
             }
 
-            Achievements(screens, menu);
+            achievementIcon.achievementMenu = Achievements(screens, menu);
 
             PopUpMenu loading = Common.Screen<PopUpMenu>("LoadingScreenPopup", screens);
             loading.BackButtonEnabled = false;
@@ -162,6 +171,7 @@ namespace Example
             GameObject buttons = Ui.Make("ButtonHolder", infoBox.transform, 0f, -300f, 800f, 150f);
             Button upgradeButton = Ui.Button("UpgradeButton", buttons.transform, 0f, 0f, 400f, 120f);
             upgradeButton.On(upgradeMenu, "UpradeButton");
+            upgradeButton.gameObject.AddComponent<TutorializedUIObject>();
             GameObject prices = Ui.Make("PriceInfoArea", upgradeButton.transform, 0f, 0f, 380f, 100f);
             foreach (string money in new[] { "CoinPrice", "DiamondPrice" })
             {
@@ -186,6 +196,7 @@ namespace Example
             Ui.Rect(content).pivot = new Vector2(0.5f, 1f);
             Ui.Rect(content).sizeDelta = new Vector2(0f, 850f);
             content.AddComponent<GarnorexToggleGroup>();
+            content.AddComponent<ContentPanel>();
             // UpgradeMenu sizes the content for buttons 25 apart.
             content.AddComponent<VerticalLayoutGroup>().spacing = 25f;
             scrollRect.content = Ui.Rect(content);
@@ -213,7 +224,7 @@ namespace Example
         }
 
         /// <summary>The achievements popup and its row prefab.</summary>
-        static void Achievements(Transform screens, MenuSystem menu)
+        static AchievementMenuUI Achievements(Transform screens, MenuSystem menu)
         {
             AchievementMenuUI popup = Common.Screen<AchievementMenuUI>("AchievementsPopup", screens);
             GameObject window = Common.Window(popup.transform, "Achievements", 1400f, 900f);
@@ -223,6 +234,7 @@ namespace Example
             popup.achievementContainer.AddComponent<VerticalLayoutGroup>().spacing = 10f;
             popup.achievementRowPrefab = PlayerLoop.BuildAsset(AchievementRowPrefab);
             Ui.Button("CloseButton", window.transform, 620f, 400f, 100f, 100f, "X").On(menu, "GoBack", 0.5f);
+            return popup;
         }
 
         static GameObject AchievementRowPrefab()

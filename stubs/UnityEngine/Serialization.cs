@@ -45,6 +45,8 @@ namespace UnityEngine
             if (IsUnityEvent(t)) return true;
             if (t.IsValueType) return t.Namespace == "UnityEngine" || t.IsDefined(typeof(SerializableAttribute), false);
             if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
+            // A [Serializable] dictionary class keeps its entries (in Unity through its own serialization callback).
+            if (typeof(IDictionary).IsAssignableFrom(t)) return t.IsDefined(typeof(SerializableAttribute), false);
             if (t.IsGenericType) return false;
             return t.IsDefined(typeof(SerializableAttribute), false);
         }
@@ -157,6 +159,12 @@ namespace UnityEngine
                 return boxed;
             }
             if (depth >= MaxDepth) return null;
+            if (v is IDictionary entries)
+            {
+                IDictionary dictionary = (IDictionary)New(t);
+                foreach (DictionaryEntry e in entries) dictionary.Add(CopyValue(e.Key, typeof(object), map, depth + 1), CopyValue(e.Value, typeof(object), map, depth + 1));
+                return dictionary;
+            }
             object obj = New(t);
             CopyFields(v, obj, map, depth + 1);
             return obj;

@@ -165,6 +165,37 @@ public class GameplayTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
+    // ---- Kitchen helpers ----
+
+    [Fact]
+    public void TeaShowsWhenBrewedAndInItsOrderRawLettuceIsPlatedChoppedAndAPausedAyranCupStopsInPlace()
+    {
+        StartLevel(5);
+        Transform cup = GameHost.Find(Kitchen + "AyranStation/AyranMachine/Cup").transform;
+        Vector3 cupAt = cup.localPosition;
+        Tap("TeaStation/TeaStack", "AyranStation/AyranMachine", "PlateStation/PlateStack");
+        Image tea = GameHost.Find(Kitchen + "TeaStation/TeaPots/Slot2/Place/Tea 1(Clone)/Item").GetComponent<Image>();
+        Assert.Equal(0f, tea.color.a);
+
+        // The lettuce place turns raw lettuce into chopped; the raw one goes back to its box.
+        GameHost.Drag(Kitchen + "LettuceStation/LettuceBox/Lettuce 1(Clone)#2/Item", Plate + "/Cell");
+        Assert.NotNull(GameHost.Find(Plate + "/Locations/Lettuce/ChoppedLettuce 1(Clone)"));
+        Assert.Equal(2, GameHost.Find(Kitchen + "LettuceStation/LettuceBox").GetComponentsInChildren<IngredientItem>().Length);
+
+        // A pause stops the ayran machine's shaking cup in its place.
+        GameHost.Tap("Level/UI/MenuSystem/GameMenu/PauseButton");
+        Assert.Equal(cupAt, cup.localPosition);
+        GameHost.Wait(1f);
+        GameHost.Tap("Level/UI/MenuSystem/PauseMenu/Window/ResumeButton");
+
+        // Tea and ayran take 4 s (the pause not counted): the tea shows, as does the first customer's ordered tea.
+        GameHost.Wait(6f);
+        Assert.Equal(1f, tea.color.a);
+        Assert.Equal(1f, GameHost.Find(CustomerWith("Tea 1") + "/OrderBox/DropArea/Tea 1(Clone)/Item").GetComponent<Image>().color.a);
+        Assert.NotNull(GameHost.Find(Ayran));
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
     // ---- Waiting customers ----
 
     [Fact]
