@@ -31,8 +31,6 @@ namespace Example
             RectTransform rt = (RectTransform)go.transform;
             rt.anchorMin = Vector2.zero;
             rt.anchorMax = Vector2.one;
-            rt.sizeDelta = Vector2.zero;
-            rt.anchoredPosition = Vector2.zero;
             return go;
         }
 
@@ -63,11 +61,11 @@ namespace Example
             return image;
         }
 
-        public static Text Text(GameObject go, string text, bool raycastTarget = false)
+        public static Text Text(GameObject go, string text)
         {
             Text t = go.AddComponent<Text>();
             t.text = text;
-            t.raycastTarget = raycastTarget;
+            t.raycastTarget = false;
             return t;
         }
 
@@ -83,10 +81,10 @@ namespace Example
             return Text(Make(name, parent, x, y, w, h), text);
         }
 
-        /// <summary>An Image object under parent.</summary>
-        public static Image ImageAt(string name, Transform parent, float x, float y, float w, float h, string art, bool raycastTarget = false)
+        /// <summary>An Image object under parent, taking no touches.</summary>
+        public static Image ImageAt(string name, Transform parent, float x, float y, float w, float h, string art)
         {
-            return Image(Make(name, parent, x, y, w, h), art, raycastTarget);
+            return Image(Make(name, parent, x, y, w, h), art, false);
         }
 
         /// <summary>A button (Image + Button + child Text) under parent; wire it with <see cref="On"/>.</summary>

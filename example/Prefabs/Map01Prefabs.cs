@@ -8,15 +8,13 @@ namespace Example
 {
     /// <summary>
     /// The Map01 prefabs: every food item at levels 1-4 (Prefabs/Map01/&lt;name&gt; &lt;level&gt;: the root named so,
-    /// the DragAndDropItem on its child "Item"), the slot sprites SlotUpgradableOneTapCell loads
-    /// (&lt;slot name&gt; &lt;level&gt;) and the deck sprites DeckUpgradableOneTapCell loads (&lt;name&gt;Deck &lt;level&gt;).
+    /// the DragAndDropItem on its child "Item") and the slot sprites the ayran machine (a SlotUpgradableOneTapCell
+    /// of the DrinkCounter slot) loads (DrinkCounter &lt;level&gt;).
     /// </summary>
     public static class Map01Prefabs
     {
         public const string Folder = "Prefabs/Map01/";
         public const float ItemSize = 110f;
-
-        static readonly string[] SlotNames = { "PlateCounter", "Grill", "DrinkCounter", "Fryer", "TapBoard", "PlateSlot" };
 
         public static FoodTypeData F(FoodType_Part1 part1, int part2)
         {
@@ -48,7 +46,7 @@ namespace Example
             for (int level = 1; level <= 4; level++)
             {
                 int l = level;
-                Item("Plate", l, () => Plate("Plate", l));
+                Item("Plate", l, () => Plate(l));
                 Item("Wrap", l, () => Wrap(l));
                 Item("Pide", l, () => PideItem(l));
                 Item("Meatball", l, () => Prepared<PreparedItem>("Meatball", l, Food0));
@@ -62,16 +60,7 @@ namespace Example
                 Item("Tomato", l, () => Ingredient("Tomato", l, Tomato));
                 Item("Onion", l, () => OnionItem(l));
                 Item("Lettuce", l, () => LettuceItem(l));
-                foreach (string slot in SlotNames)
-                {
-                    string s = slot;
-                    Item(s, l, () => Picture(s + " " + l));
-                }
-                foreach (string deck in new[] { "Plate", "Meatball", "Chicken", "Fries", "Tea", "Baklava", "Wrap", "Pide" })
-                {
-                    string d = deck + "Deck";
-                    Item(d, l, () => Picture(d + " " + l));
-                }
+                Item("DrinkCounter", l, () => Picture("DrinkCounter " + l));
             }
         }
 
@@ -80,7 +69,7 @@ namespace Example
             Resources.Register(Folder + name + " " + level, build);
         }
 
-        /// <summary>A slot or deck sprite: an Image named after its art.</summary>
+        /// <summary>A slot sprite: an Image named after its art.</summary>
         static GameObject Picture(string name)
         {
             GameObject go = Ui.Make(name, null, 0f, 0f, 200f, 200f);
@@ -94,14 +83,33 @@ namespace Example
         }
 
         /// <summary>The item root "&lt;name&gt; &lt;level&gt;" and its "Item" child with the item component T and an Image.</summary>
-        static T Root<T>(string name, int level, FoodTypeData food, out GameObject root, float size = ItemSize) where T : DragAndDropItem
+        static T Root<T>(string name, int level, FoodTypeData food, out GameObject root) where T : DragAndDropItem
         {
-            root = Ui.Make(name + " " + level, null, 0f, 0f, size, size);
+            root = Ui.Make(name + " " + level, null, 0f, 0f, ItemSize, ItemSize);
+            return ItemOf<T>(root, name, level, food);
+        }
+
+        /// <summary>The "Item" child of root with the item component T and the Image of "&lt;name&gt; &lt;level&gt;".</summary>
+        static T ItemOf<T>(GameObject root, string name, int level, FoodTypeData food) where T : DragAndDropItem
+        {
             GameObject itemObject = Ui.Fill("Item", root.transform);
             Ui.Image(itemObject, Art(name + " " + level));
             T item = itemObject.AddComponent<T>();
             item.initialFoodTypeID = food;
             return item;
+        }
+
+        /// <summary>A plate's root "&lt;name&gt; &lt;level&gt;" and its first child "Cell": the drop-only plate cell T of
+        /// slotType (the "Item" made next is drawn above it, so a press picks the plate).</summary>
+        static T PlateRoot<T>(string name, int level, SlotType slotType, out GameObject root) where T : PlateCell
+        {
+            root = Ui.Make(name + " " + level, null, 0f, 0f, 150f, 150f);
+            GameObject cellObject = Ui.Fill("Cell", root.transform);
+            Ui.Image(cellObject, Art(name) + "_cell");
+            T cell = cellObject.AddComponent<T>();
+            cell.slotType = slotType;
+            cell.cellType = DragAndDropCell.CellType.DropOnly;
+            return cell;
         }
 
         static GameObject Simple<T>(string name, int level, FoodTypeData food) where T : SpriteChangableItem
@@ -167,18 +175,10 @@ namespace Example
         }
 
         /// <summary>A plate: Cell (PlateCell), Item (drawn above, so a press picks the plate), Locations.</summary>
-        static GameObject Plate(string name, int level)
+        static GameObject Plate(int level)
         {
-            GameObject root = Ui.Make(name + " " + level, null, 0f, 0f, 150f, 150f);
-            GameObject cellObject = Ui.Fill("Cell", root.transform);
-            Ui.Image(cellObject, "plate_cell");
-            PlateCell cell = cellObject.AddComponent<PlateCell>();
-            cell.slotType = SlotType.Plate;
-            cell.cellType = DragAndDropCell.CellType.DropOnly;
-            GameObject itemObject = Ui.Fill("Item", root.transform);
-            Ui.Image(itemObject, Art(name + " " + level));
-            SpriteChangableItem item = itemObject.AddComponent<SpriteChangableItem>();
-            item.initialFoodTypeID = Plate0;
+            PlateRoot<PlateCell>("Plate", level, SlotType.Plate, out GameObject root);
+            ItemOf<SpriteChangableItem>(root, "Plate", level, Plate0);
             Transform locations = Locations(root);
             Place(locations, "Main", 0f, 0f, Foods(Food0, Food1, Food2));
             Place(locations, "Tomato", -40f, 35f, Foods(Tomato));
@@ -192,18 +192,10 @@ namespace Example
         /// <summary>The wrap: a rollable plate (fill doner and lettuce, swipe to roll).</summary>
         static GameObject Wrap(int level)
         {
-            GameObject root = Ui.Make("Wrap " + level, null, 0f, 0f, 150f, 150f);
-            GameObject cellObject = Ui.Fill("Cell", root.transform);
-            Ui.Image(cellObject, "wrap_cell");
-            RollablePlateCell cell = cellObject.AddComponent<RollablePlateCell>();
-            cell.slotType = SlotType.Plate;
-            cell.cellType = DragAndDropCell.CellType.DropOnly;
+            RollablePlateCell cell = PlateRoot<RollablePlateCell>("Wrap", level, SlotType.Plate, out GameObject root);
             cell.rollFrames = Ui.Sprites("wrap_roll_1", "wrap_roll_2", "wrap_roll_3");
             cell.frameRate = 12f;
-            GameObject itemObject = Ui.Fill("Item", root.transform);
-            Ui.Image(itemObject, "wrap_" + level);
-            SpriteChangableItem item = itemObject.AddComponent<SpriteChangableItem>();
-            item.initialFoodTypeID = Plate1;
+            ItemOf<SpriteChangableItem>(root, "Wrap", level, Plate1);
             Transform locations = Locations(root);
             Place(locations, "Doner", 0f, 15f, Foods(Food2));
             Place(locations, "Lettuce", 0f, -30f, Foods(ChoppedLettuce));
@@ -213,28 +205,18 @@ namespace Example
         /// <summary>The pide: a burnable oven plate with the meatball topping.</summary>
         static GameObject PideItem(int level)
         {
-            GameObject root = Ui.Make("Pide " + level, null, 0f, 0f, 150f, 150f);
-            GameObject cellObject = Ui.Fill("Cell", root.transform);
-            Ui.Image(cellObject, "pide_cell");
-            PlateCell cell = cellObject.AddComponent<PlateCell>();
-            cell.slotType = SlotType.PlateSlot_0;
-            cell.cellType = DragAndDropCell.CellType.DropOnly;
-            GameObject itemObject = Ui.Fill("Item", root.transform);
-            Ui.Image(itemObject, "pide_" + level);
-            BurnablePlateItem item = itemObject.AddComponent<BurnablePlateItem>();
-            item.initialFoodTypeID = Pide;
+            PlateRoot<PlateCell>("Pide", level, SlotType.PlateSlot_0, out GameObject root);
+            BurnablePlateItem item = ItemOf<BurnablePlateItem>(root, "Pide", level, Pide);
             item.preparedSprite = Ui.Sprite("pide_" + level + "_baked");
             item.burnedSprite = Ui.Sprite("pide_burned");
-            GameObject cooking = Ui.Fill("Cooking", itemObject.transform);
+            GameObject cooking = Ui.Fill("Cooking", item.transform);
             Ui.Image(cooking, "cooking_smoke", false);
             cooking.AddComponent<CookingSpriteAnimator>();
-            GameObject burn = Ui.Fill("BurnParticles", itemObject.transform);
+            GameObject burn = Ui.Fill("BurnParticles", item.transform);
             burn.AddComponent<ParticleSystem>();
             burn.AddComponent<ParticleBurnAnimator>();
-            GameObject burnImage = Ui.Fill("BurnImage", itemObject.transform);
-            Ui.Image(burnImage, "pide_burn", false);
-            Transform locations = Locations(root);
-            GameObject topping = Place(locations, "Topping", 0f, 0f, Foods(Food0));
+            Ui.Image(Ui.Fill("BurnImage", item.transform), "pide_burn", false);
+            Place(Locations(root), "Topping", 0f, 0f, Foods(Food0));
             return root;
         }
 

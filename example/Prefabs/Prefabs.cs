@@ -1,5 +1,5 @@
+using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Example
 {
@@ -45,7 +45,7 @@ namespace Example
         }
 
         /// <summary>The Cheater tool; with cheater on, its options are ticked as the editor's toggles would
-        /// (the main test toggle turns on its group, except the focus mask), and item upgrades start at one star.</summary>
+        /// (the main test toggle's OnValueChanged turns on its group), and item upgrades start at one star.</summary>
         static GameObject BuildCheater(bool cheater)
         {
             GameObject go = new GameObject("Cheater");
@@ -55,12 +55,7 @@ namespace Example
             {
                 c.CheaterOptions.EnableSelfInstantiate = true;
                 c.CheaterOptions.EnableMainTestVariables = true;
-                c.CheaterOptions.EnableUnlockLevels = true;
-                c.CheaterOptions.EnableExpUnlock = true;
-                c.CheaterOptions.EnableTutorial = true;
-                c.CheaterOptions.NextButtonChanged = true;
-                c.CheaterOptions.EnableFPSCounter = true;
-                c.CheaterOptions.EnableRemovalOfUnlockedItems = true;
+                Ui.Call(typeof(Cheater.CheaterValues).GetMethod("OnEnableMainTestAttributes", BindingFlags.NonPublic | BindingFlags.Instance), c.CheaterOptions, new object[0]);
                 c.MinItemUpgradeStars = 1;
             }
             return go;

@@ -27,8 +27,17 @@ namespace Example
         {
             GameObject window = Ui.Make("Window", screen, 0f, 0f, w, h);
             Ui.Image(window, "popup_window");
-            if (title != null) Ui.TextAt("Title", window.transform, 0f, h / 2f - 50f, w - 100f, 80f, title);
+            Ui.TextAt("Title", window.transform, 0f, h / 2f - 50f, w - 100f, 80f, title);
             return window;
+        }
+
+        /// <summary>The loading popup MenuSystem.ShowPopUp opens; the back key does not close it.</summary>
+        public static void LoadingPopup(Transform menuSystem)
+        {
+            PopUpMenu loading = Screen<PopUpMenu>("LoadingScreenPopup", menuSystem);
+            loading.BackButtonEnabled = false;
+            Ui.Image(loading.gameObject, "loading_screen");
+            Ui.Label(loading.gameObject, "Loading...");
         }
 
         /// <summary>The top bar: coins, diamonds and the experience (TopMenuManager's Find paths).</summary>
@@ -44,8 +53,7 @@ namespace Example
 
             GameObject exp = Ui.Make("ExperienceContainer", holder.transform, -650f, 0f, 500f, 80f);
             Ui.Image(exp, "experience_bar_back", false);
-            Image bar = Ui.ImageAt("ExperienceBarBlue", exp.transform, 30f, 0f, 420f, 40f, "experience_bar_blue");
-            bar.fillAmount = 0f;
+            Ui.ImageAt("ExperienceBarBlue", exp.transform, 30f, 0f, 420f, 40f, "experience_bar_blue");
             Ui.TextAt("ExperienceText", exp.transform, 30f, 0f, 420f, 40f, "");
             Ui.TextAt("ExperienceLevelText", exp.transform, -220f, 0f, 60f, 60f, "1");
 

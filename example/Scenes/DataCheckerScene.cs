@@ -29,7 +29,7 @@ namespace Example
 
             GameObject toggle = Ui.Make("WriteDataToggle", root.transform, 600f, 300f, 300f, 80f);
             Ui.Image(toggle, "toggle");
-            toggle.AddComponent<Toggle>().isOn = false;
+            toggle.AddComponent<Toggle>();
             Ui.Label(toggle, "Write data");
 
             GameObject prices = Ui.Make("Prices", root.transform, -300f, 20f, 1200f, 360f);

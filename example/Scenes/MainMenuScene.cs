@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 namespace Example
 {
@@ -50,12 +49,9 @@ namespace Example
             GameObject quitWindow = Common.Window(quit.transform, "Quit?");
             Ui.Button("NoButton", quitWindow.transform, 150f, -180f, 220f, 100f, "No").On(menu, "GoBack", 0.5f);
 
-            PopUpMenu loading = Common.Screen<PopUpMenu>("LoadingScreenPopup", menuObject.transform);
-            loading.BackButtonEnabled = false;
-            Ui.Image(loading.gameObject, "loading_screen");
-            Ui.Label(loading.gameObject, "Loading...");
+            Common.LoadingPopup(menuObject.transform);
 
-            SettingsParts.Build(canvas.transform, menu, maps.transform);
+            SettingsParts.Build(menu, maps.transform);
 
             Common.TopBar(canvas.transform);
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Garnorex.KebabWorld;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using static Example.Map01Prefabs;
 
@@ -30,9 +29,8 @@ namespace Example
             Transform kitchen = Ui.Fill("Kitchen", gamePlay).transform;
 
             // Row 1: plates, meatball and chicken on the grill, the bin.
-            SlotUpgrader plateCounter;
             Transform plates = Station(kitchen, "PlateStation", Plate0);
-            plateCounter = Upgrader(plates, "PlateCounter", SlotType.Plate);
+            SlotUpgrader plateCounter = Upgrader(plates, "PlateCounter", SlotType.Plate);
             for (int i = 0; i < 4; i++) Holder(Slot(plateCounter, i + 1, X(1 + i), Row1), Foods(Plate0));
             OneTapCell plateStack = OneTap<OneTapCell>(plates, "PlateStack", X(0), Row1, Plate0, plateCounter);
             // The stack's picture, which the upgrade menu shows for the plates.
@@ -41,7 +39,7 @@ namespace Example
 
             Transform grillStation = Station(kitchen, "MeatballStation", Food0);
             SlotUpgrader grill = Upgrader(grillStation, "Grill", SlotType.Cooker_0);
-            for (int i = 0; i < 4; i++) Prepared<PreparedItemCell>(Slot(grill, i + 1, X(7 + i), Row1), Foods(Food0, Food1));
+            for (int i = 0; i < 4; i++) Holder<PreparedItemCell>(Slot(grill, i + 1, X(7 + i), Row1), Foods(Food0, Food1));
             OneTap<OneTapCell>(grillStation, "MeatballBox", X(5), Row1, Food0, grill);
             Lock(grillStation, X(5), Row1);
 
@@ -65,10 +63,8 @@ namespace Example
             for (int i = 0; i < 2; i++)
             {
                 GameObject pot = Slot(teaPots, i + 1, X(6 + i), Row2);
-                TeaPotCell teaPot = Prepared<TeaPotCell>(pot, Foods(Drink1));
+                AnimatedWhilePreparing(Holder<TeaPotCell>(pot, Foods(Drink1)));
                 Ui.Image(Ui.Make("TeaTop", pot.transform, 0f, 50f, 80f, 40f), "tea_top", false);
-                teaPot.OnPrepare.AddListener(() => teaPot.CellAnimationForPreparedItem(true));
-                teaPot.OnEndOfPrepared.AddListener(() => teaPot.CellAnimationForPreparedItem(false));
             }
             OneTap<OneTapCell>(tea, "TeaStack", X(5), Row2, Drink1, teaPots);
             Lock(tea, X(5), Row2);
@@ -80,9 +76,7 @@ namespace Example
             OneTap<OneTapCell>(baklava, "BaklavaTray", X(8), Row2, Baklava, baklavaPlaces);
             Lock(baklava, X(8), Row2);
 
-            Transform tomato = Station(kitchen, "TomatoStation", Tomato);
-            Source(tomato, "TomatoBox", X(11), Row2, Tomato);
-            Lock(tomato, X(11), Row2);
+            Source(kitchen, "TomatoStation", "TomatoBox", X(11), Row2, Tomato);
 
             // Row 3: fries, onion, lettuce and the tap board, doner, lavash.
             Transform fries = Station(kitchen, "FriesStation", Fries);
@@ -94,7 +88,7 @@ namespace Example
                 // and kept before the cell, so they are awake when the cell's OnEnable flushes it.
                 MusselAnimController bubbles = Ui.Fill("Bubbles", basket.transform).AddComponent<MusselAnimController>();
                 for (int b = 0; b < 3; b++) Ui.Fill("Bubble" + (b + 1), bubbles.transform).AddComponent<Animator>();
-                PreparedItemCell fryerCell = Prepared<PreparedItemCell>(basket, Foods(Fries));
+                PreparedItemCell fryerCell = Holder<PreparedItemCell>(basket, Foods(Fries));
                 bubbles.transform.SetAsFirstSibling();
                 fryerCell.OnPrepare.AddListener(bubbles.StartAnimation);
                 fryerCell.OnInitialized.AddListener(bubbles.FinishAnimation);
@@ -102,24 +96,14 @@ namespace Example
             OneTap<OneTapCell>(fries, "PotatoBox", X(0), Row3, Fries, fryer);
             Lock(fries, X(0), Row3);
 
-            Transform onion = Station(kitchen, "OnionStation", Onion);
-            Source(onion, "OnionBox", X(4), Row3, Onion);
-            Lock(onion, X(4), Row3);
-
-            Transform lettuce = Station(kitchen, "LettuceStation", Lettuce);
-            Source(lettuce, "LettuceBox", X(5), Row3, Lettuce);
-            Lock(lettuce, X(5), Row3);
+            Source(kitchen, "OnionStation", "OnionBox", X(4), Row3, Onion);
+            Source(kitchen, "LettuceStation", "LettuceBox", X(5), Row3, Lettuce);
 
             Transform board = Station(kitchen, "ChoppedLettuceStation", ChoppedLettuce);
             SlotUpgrader tapBoard = Upgrader(board, "TapBoard", SlotType.TapBoard_0);
-            GameObject boardRoot = Slot(tapBoard, 1, X(6), Row3);
-            TapBoardCell boardCell = Cell<TapBoardCell>(boardRoot, DragAndDropCell.CellType.DragAndDrop);
-            boardCell.acceptedFoodTypeDatas = Foods(Lettuce);
-            boardCell.slotType = SlotType.TapBoard_0;
+            Holder<TapBoardCell>(Slot(tapBoard, 1, X(6), Row3), Foods(Lettuce)).slotType = SlotType.TapBoard_0;
             // ChoppedLettuce has no station of its own: an untappable OneTapCell registers its pool.
             OneTapCell choppedPool = OneTap<OneTapCell>(board, "ChoppedLettucePool", X(6), Row3 - 60f, ChoppedLettuce, tapBoard);
-            Ui.Rect(choppedPool.gameObject).sizeDelta = new Vector2(20f, 20f);
-            choppedPool.GetComponent<Image>().raycastTarget = false;
             choppedPool.GetComponent<Image>().enabled = false;
             choppedPool.isSlotUpgradesDifferently = true;
             Lock(board, X(6), Row3);
@@ -136,11 +120,7 @@ namespace Example
             // Row 4: wraps, pide and the oven.
             Transform wrap = Station(kitchen, "WrapStation", Plate1);
             SlotUpgrader wraps = Upgrader(wrap, "WrapPlaces", SlotType.PlateSlot_0);
-            for (int i = 0; i < 3; i++)
-            {
-                RollablePlateLockCell c = Cell<RollablePlateLockCell>(Slot(wraps, i + 1, X(i), Row4), DragAndDropCell.CellType.DragAndDrop);
-                c.acceptedFoodTypeDatas = Foods(Plate1);
-            }
+            for (int i = 0; i < 3; i++) Holder<RollablePlateLockCell>(Slot(wraps, i + 1, X(i), Row4), Foods(Plate1));
             OneTap<OneTapCell>(wrap, "LavashStack", X(10), Row3, Plate1, wraps);
             Lock(wrap, X(10), Row3);
 
@@ -152,10 +132,9 @@ namespace Example
             SlotUpgrader oven = Upgrader(pide, "Oven", SlotType.PlateSlot_0);
             for (int i = 0; i < 2; i++)
             {
-                OvenShovelCell shovel = Prepared<OvenShovelCell>(Slot(oven, i + 1, X(8 + 2 * i), Row4), Foods(Pide));
+                OvenShovelCell shovel = Holder<OvenShovelCell>(Slot(oven, i + 1, X(8 + 2 * i), Row4), Foods(Pide));
                 shovel.oppositeOfOrdinaryFoodReadySound = true;
-                shovel.OnPrepare.AddListener(() => shovel.CellAnimationForPreparedItem(true));
-                shovel.OnEndOfPrepared.AddListener(() => shovel.CellAnimationForPreparedItem(false));
+                AnimatedWhilePreparing(shovel);
             }
             // No tap station fills the oven: its slots follow PlateSlot upgrades through this.
             oven.slotSprite = Ui.Sprite("oven");
@@ -245,6 +224,7 @@ namespace Example
             return Holder<ItemHolderCell>(root, accepted);
         }
 
+        /// <summary>The drag-and-drop cell T (an ItemHolderCell kind) on root, taking the accepted foods.</summary>
         static T Holder<T>(GameObject root, List<FoodTypeData> accepted) where T : ItemHolderCell
         {
             T cell = Cell<T>(root, DragAndDropCell.CellType.DragAndDrop);
@@ -252,11 +232,11 @@ namespace Example
             return cell;
         }
 
-        static T Prepared<T>(GameObject root, List<FoodTypeData> accepted) where T : PreparedItemCell
+        /// <summary>The cell's own animation runs while its item prepares (the scene's OnPrepare / OnEndOfPrepared listeners).</summary>
+        static void AnimatedWhilePreparing(PreparedItemCell cell)
         {
-            T cell = Cell<T>(root, DragAndDropCell.CellType.DragAndDrop);
-            cell.acceptedFoodTypeDatas = accepted;
-            return cell;
+            cell.OnPrepare.AddListener(() => cell.CellAnimationForPreparedItem(true));
+            cell.OnEndOfPrepared.AddListener(() => cell.CellAnimationForPreparedItem(false));
         }
 
         /// <summary>A tap station at (x, y): the OneTapCell kind T with its Image, filling targetSlotParent.</summary>
@@ -270,13 +250,15 @@ namespace Example
             return cell;
         }
 
-        /// <summary>An endless source: root with "Cell" (IngredientCell, UnlimitedSource).</summary>
-        static void Source(Transform parent, string name, float x, float y, FoodTypeData food)
+        /// <summary>The station of an endless source: the box (root with "Cell": IngredientCell, UnlimitedSource) and its Lock.</summary>
+        static void Source(Transform kitchen, string stationName, string name, float x, float y, FoodTypeData food)
         {
-            GameObject root = Ui.At(name, parent, x, y, Size, Size);
+            Transform station = Station(kitchen, stationName, food);
+            GameObject root = Ui.At(name, station, x, y, Size, Size);
             IngredientCell cell = Cell<IngredientCell>(root, DragAndDropCell.CellType.UnlimitedSource);
             cell.foodTypeID = food;
             cell.HasBaseIngredient = true;
+            Lock(station, x, y);
         }
 
         /// <summary>The ayran machine's preparation animations: particles, a shaking cup and pouring frames.</summary>

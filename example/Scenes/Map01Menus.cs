@@ -40,9 +40,7 @@ namespace Example
 
             // Game HUD: no background, the kitchen stays reachable.
             MenuScreen game = Common.Screen<MenuScreen>("GameMenu", screens);
-            Image timeBar = Ui.ImageAt("RemainingTimeBar", game.transform, -100f, 490f, 300f, 30f, "remaining_time_bar");
-            timeBar.fillAmount = 1f;
-            menuManager.RemainingTimeBar = timeBar;
+            menuManager.RemainingTimeBar = Ui.ImageAt("RemainingTimeBar", game.transform, -100f, 490f, 300f, 30f, "remaining_time_bar");
             menuManager.CustomerNumberText = Ui.TextAt("CustomerNumberText", game.transform, 120f, 490f, 80f, 60f, "0");
             menuManager.inGameCoinText = Ui.TextAt("InGameCoinText", game.transform, 260f, 490f, 120f, 60f, "0");
             Button pause = Ui.Button("PauseButton", game.transform, -910f, 490f, 80f, 80f, "II");
@@ -80,12 +78,9 @@ namespace Example
                 Ui.Button("CloseButton", window.transform, 0f, -180f, 300f, 100f, "OK").On(menu, "GoBack", 0.5f);
             }
 
-            achievementIcon.achievementMenu = Achievements(screens, menu);
+            Achievements(screens, menu);
 
-            PopUpMenu loading = Common.Screen<PopUpMenu>("LoadingScreenPopup", screens);
-            loading.BackButtonEnabled = false;
-            Ui.Image(loading.gameObject, "loading_screen");
-            Ui.Label(loading.gameObject, "Loading...");
+            Common.LoadingPopup(screens);
         }
 
         /// <summary>The end-of-level screen with RestartMenu's Find paths and the StarManager's three stars.</summary>
@@ -190,11 +185,10 @@ namespace Example
             Ui.Image(scroll, "upgrade_list", false);
             ScrollRect scrollRect = scroll.AddComponent<ScrollRect>();
             scroll.AddComponent<ScrollRectController>();
-            GameObject content = Ui.Make("Content", scroll.transform, 0f, 0f, 480f, 850f);
+            GameObject content = Ui.Make("Content", scroll.transform, 0f, 0f, 0f, 850f);
             Ui.Rect(content).anchorMin = new Vector2(0f, 1f);
             Ui.Rect(content).anchorMax = new Vector2(1f, 1f);
             Ui.Rect(content).pivot = new Vector2(0.5f, 1f);
-            Ui.Rect(content).sizeDelta = new Vector2(0f, 850f);
             content.AddComponent<GarnorexToggleGroup>();
             content.AddComponent<ContentPanel>();
             // UpgradeMenu sizes the content for buttons 25 apart.
@@ -224,7 +218,7 @@ namespace Example
         }
 
         /// <summary>The achievements popup and its row prefab.</summary>
-        static AchievementMenuUI Achievements(Transform screens, MenuSystem menu)
+        static void Achievements(Transform screens, MenuSystem menu)
         {
             AchievementMenuUI popup = Common.Screen<AchievementMenuUI>("AchievementsPopup", screens);
             GameObject window = Common.Window(popup.transform, "Achievements", 1400f, 900f);
@@ -234,7 +228,6 @@ namespace Example
             popup.achievementContainer.AddComponent<VerticalLayoutGroup>().spacing = 10f;
             popup.achievementRowPrefab = PlayerLoop.BuildAsset(AchievementRowPrefab);
             Ui.Button("CloseButton", window.transform, 620f, 400f, 100f, 100f, "X").On(menu, "GoBack", 0.5f);
-            return popup;
         }
 
         static GameObject AchievementRowPrefab()

@@ -61,9 +61,8 @@ namespace Example
             GameObject tutor = Ui.Fill("Tutor", level);
             tutor.AddComponent<global::Tutor>();
 
-            // The speech text sits on TutorPerson itself (Tutor looks it up while the person is hidden); the art is a child.
+            // The speech text sits on TutorPerson itself (Tutor looks it up while the person is hidden).
             GameObject person = Ui.Make("TutorPerson", tutor.transform, 0f, -340f, 700f, 300f);
-            Ui.ImageAt("Art", person.transform, 0f, 0f, 700f, 300f, "tutor_person");
             person.AddComponent<TutorPerson>();
             Ui.Text(person, "");
 
@@ -74,8 +73,7 @@ namespace Example
             tutorPointer.frameRate = 10f;
 
             GameObject tap = Ui.Fill("TapToContinue", tutor.transform);
-            Image tapImage = Ui.Image(tap, null, true);
-            tapImage.color = new Color(1f, 1f, 1f, 0f);
+            Ui.Image(tap, null).color = new Color(1f, 1f, 1f, 0f);
             tap.AddComponent<RalveRo.Scene.TapToContinue>();
 
             GameObject toggleObject = Ui.Make("ContinueToggle", tutor.transform, 700f, -460f, 300f, 80f);

@@ -10,7 +10,7 @@ namespace Example
     /// </summary>
     public static class SettingsParts
     {
-        public static void Build(Transform canvas, MenuSystem menu, Transform mapsMenu)
+        public static void Build(MenuSystem menu, Transform mapsMenu)
         {
             SettingsController controller = menu.gameObject.AddComponent<SettingsController>();
 
@@ -65,7 +65,6 @@ namespace Example
             GameObject go = Ui.Make(name, parent, x, y, 400f, 60f);
             Ui.Image(go, "slider");
             Slider slider = go.AddComponent<Slider>();
-            slider.minValue = 0f;
             slider.maxValue = 100f;
             return slider;
         }
