@@ -61,6 +61,7 @@ namespace Example
                 Item("Onion", l, () => OnionItem(l));
                 Item("Lettuce", l, () => LettuceItem(l));
                 Item("DrinkCounter", l, () => Picture("DrinkCounter " + l));
+                Item("BaklavaDeck", l, () => Picture("BaklavaDeck " + l));
             }
         }
 

@@ -73,7 +73,7 @@ namespace Example
             SlotUpgrader baklavaPlaces = Upgrader(baklava, "BaklavaPlaces", SlotType.OneTapCell);
             // The tray fills these places; empty ones let touches through.
             for (int i = 0; i < 2; i++) Holder<TransparentItemHolderCell>(Slot(baklavaPlaces, i + 1, X(9 + i), Row2), Foods(Baklava));
-            OneTap<OneTapCell>(baklava, "BaklavaTray", X(8), Row2, Baklava, baklavaPlaces);
+            OneTap<DeckUpgradableOneTapCell>(baklava, "BaklavaTray", X(8), Row2, Baklava, baklavaPlaces);
             Lock(baklava, X(8), Row2);
 
             Source(kitchen, "TomatoStation", "TomatoBox", X(11), Row2, Tomato);
