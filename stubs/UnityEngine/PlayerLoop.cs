@@ -36,10 +36,9 @@ namespace UnityEngine
             try
             {
                 Time.unscaledDeltaTime = FrameTime;
-                Time.unscaledTime += FrameTime;
-                Time.realtimeSinceStartup += FrameTime;
+                Time.unscaledSeconds += 1.0 / 60;
                 Time.deltaTime = FrameTime * Time.timeScale;
-                Time.time += Time.deltaTime;
+                Time.seconds += Time.timeScale / 60.0;
                 Time.frameCount++;
                 Input.BeginFrame();
 
@@ -162,10 +161,13 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
+        // The clocks are summed in double and handed out as floats, so they gather no rounding over a session.
+        internal static double seconds, unscaledSeconds;
+
+        public static float time { get { return (float)seconds; } }
+        public static float unscaledTime { get { return (float)unscaledSeconds; } }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
+        public static float realtimeSinceStartup { get { return (float)unscaledSeconds; } }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
@@ -174,10 +176,9 @@ namespace UnityEngine
         internal static void Reset()
         {
             deltaTime = 0f;
-            time = 0f;
-            unscaledTime = 0f;
+            seconds = 0;
+            unscaledSeconds = 0;
             unscaledDeltaTime = 0f;
-            realtimeSinceStartup = 0f;
             fixedTime = 0f;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;
@@ -294,7 +295,7 @@ namespace UnityEngine
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingFor;
-        internal float resumeAt;
+        internal double resumeAt;
         internal bool done;
 
         internal Coroutine()
@@ -384,7 +385,7 @@ namespace UnityEngine
                     continue;
                 }
                 co.waitingFor = y;
-                if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
+                if (y is WaitForSeconds w) co.resumeAt = Time.seconds + w.seconds;
                 if (y is CustomYieldInstruction custom && !custom.keepWaiting) co.waitingFor = null;
                 return;
             }
@@ -411,7 +412,8 @@ namespace UnityEngine
                 case null:
                     return true;
                 case WaitForSeconds _:
-                    return Time.time >= co.resumeAt;
+                    // A wait given in float seconds (0.1f is a little over 0.1) ends on the frame it is due.
+                    return Time.seconds >= co.resumeAt - 1e-6;
                 case Coroutine nested:
                     return nested.done;
                 case AsyncOperation op:

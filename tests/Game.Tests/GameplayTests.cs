@@ -88,15 +88,18 @@ public class GameplayTests : GameTest
         StartLevel(1);
         Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox");
 
-        // The grill takes 6 s at level 1 (counted in 0.1 s steps of whole frames): until then the meatball is raw
-        // and stays locked on the grill.
+        // The grill takes 6 s at level 1 in 0.1 s steps of 6 frames; its float countdown takes a 61st step, from the
+        // spawn 0.1 s after the press, so the meatball is ready 6 s after the tap's 0.2 s, give or take two frames.
+        // Until then it is raw and stays locked on the grill.
         GameHost.Wait(5f);
         PreparedItem meatball = GameHost.Find(Meatball + "/Item").GetComponent<PreparedItem>();
         Assert.True(meatball.CheckPreparationAvailability());
         GameHost.Drag(Meatball + "/Item", Plate + "/Cell");
         AssertBackInPlace(Meatball);
 
-        GameHost.Wait(2.5f);
+        GameHost.Wait(0.75f);
+        Assert.True(meatball.CheckPreparationAvailability());
+        GameHost.Wait(5f / 60f);
         Assert.False(meatball.CheckPreparationAvailability());
         Assert.Equal("meatball_1_prepared", meatball.GetComponent<Image>().sprite.name);
         GameHost.Drag(Meatball + "/Item", Plate + "/Cell");
