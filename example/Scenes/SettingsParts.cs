@@ -33,6 +33,7 @@ namespace Example
             GameObject support = Ui.Make("SupportPanel", right.transform, 0f, -150f, 450f, 250f);
             SupportManager supportManager = support.AddComponent<SupportManager>();
             supportManager.UserIDText = Ui.TextAt("UserIDText", support.transform, 0f, 60f, 440f, 60f, "");
+            Ui.Button("CopyButton", support.transform, 190f, -60f, 70f, 90f, "Copy").On(supportManager, "CopyUserID");
             Button mail = Ui.Button("SendMailButton", support.transform, 0f, -60f, 300f, 90f, "Support");
             SendEmail sendEmail = mail.gameObject.AddComponent<SendEmail>();
             sendEmail.EmailAddress = "support@example.com";

@@ -202,7 +202,18 @@ namespace UnityEngine
     /// <summary>GUI helpers: the system clipboard.</summary>
     public static class GUIUtility
     {
-        public static string systemCopyBuffer { get; set; } = "";
+        private static string copyBuffer = "";
+
+        /// <summary>Prints what is put on the clipboard, as there is no system clipboard.</summary>
+        public static string systemCopyBuffer
+        {
+            get => copyBuffer;
+            set
+            {
+                copyBuffer = value;
+                System.Console.Out.WriteLine("Copied: " + value);
+            }
+        }
     }
 
     /// <summary>A text editing state; Copy puts the selected text on the clipboard (GUIUtility.systemCopyBuffer).</summary>

@@ -139,6 +139,20 @@ public class CloudSaveTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
+    [Fact]
+    public void CopyButtonPutsTheShownUserIdOnTheClipboard()
+    {
+        Device("data");
+        SignIn();
+        OpenSettings();
+
+        string shown = TextAt(Window + "RightPanel/SupportPanel/UserIDText");
+        Assert.Equal(GarnorexFirebaseAuthentication.GetInstance().GetUserInfo().UserId, shown);
+        Assert.Contains("Copied: " + shown, Capture(() => GameHost.Tap(Window + "RightPanel/SupportPanel/CopyButton")));
+        Assert.Equal(shown, GUIUtility.systemCopyBuffer);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
     // ---- Remote config ----
 
     [Fact]
