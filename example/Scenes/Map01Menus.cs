@@ -15,9 +15,10 @@ namespace Example
         {
             Transform screens = menu.transform;
 
-            // Level menu: one button per level.
-            MenuScreen levelMenu = Common.Screen<MenuScreen>("MainMenu(LevelMenu)", screens);
+            // Level menu: one button per level, with its stars.
+            LevelMenu levelMenu = Common.Screen<LevelMenu>("MainMenu(LevelMenu)", screens);
             Ui.Image(levelMenu.gameObject, "level_menu_background");
+            levelMenu.levelButtons = new Button[Map01Scene.LevelCount];
             for (int i = 0; i < Map01Scene.LevelCount; i++)
             {
                 float x = -600f + 400f * (i % 4);
@@ -25,6 +26,8 @@ namespace Example
                 Button levelButton = Ui.Button("Level" + (i + 1), levelMenu.transform, x, y, 220f, 220f, (i + 1).ToString())
                     .On(menu, "ShowScreen", "GameMenu")
                     .On(controller, "StartTheGame", i);
+                StarGroup(levelButton.transform, 0f, -80f);
+                levelMenu.levelButtons[i] = levelButton;
                 // The first level's button is a step of the menu tutorial (a marker only; no code reads it).
                 if (i == 0) levelButton.gameObject.AddComponent<TutorializedUIObject>();
             }
@@ -205,7 +208,14 @@ namespace Example
             Ui.Image(go, "upgrade_object_button");
             go.AddComponent<Button>();
             go.AddComponent<UpgradeObject>();
-            GameObject stars = Ui.Make("StarGroup", go.transform, 120f, 0f, 200f, 60f);
+            StarGroup(go.transform, 120f, 0f);
+            return go;
+        }
+
+        /// <summary>Three unlit stars, each with a "StarActive" child.</summary>
+        static void StarGroup(Transform parent, float x, float y)
+        {
+            GameObject stars = Ui.Make("StarGroup", parent, x, y, 200f, 60f);
             for (int i = 0; i < 3; i++)
             {
                 GameObject star = Ui.Make("Star" + (i + 1), stars.transform, -60f + 60f * i, 0f, 50f, 50f);
@@ -214,7 +224,6 @@ namespace Example
                 Ui.Image(active, "star_active", false);
                 active.SetActive(false);
             }
-            return go;
         }
 
         /// <summary>The achievements popup and its row prefab.</summary>

@@ -50,6 +50,14 @@ public class MenusAndUpgradesTests : GameTest
         Assert.Equal(GameState.GameIsFinished, GameStateManager.Instance.CurrentGameState);
         Assert.Empty(PlayerLoop.Errors);
 
+        // The level menu shows the new stars and opens level 2.
+        GameHost.Tap(Results + "BackButton");
+        GameHost.Wait(1f);
+        Assert.Equal(new[] { true, true, false }, Enumerable.Range(1, 3)
+            .Select(i => GameHost.Find(Menus + "MainMenu(LevelMenu)/Level1/StarGroup/Star" + i + "/StarActive").activeSelf));
+        GameHost.Tap(Menus + "MainMenu(LevelMenu)/Level2");
+        Assert.Equal(1, GamePlayController.Instance.LastPlayedLevelID);
+
         // A restart of the program reads the better star count, the coins and the rebuilt map totals.
         GameHost.Start("MainMenu");
         Assert.Equal("54", TextAt("Canvas/TopMenu/ButtonHolder/CoinContainerButton/CoinText"));
@@ -59,6 +67,19 @@ public class MenusAndUpgradesTests : GameTest
         Assert.Equal(new[] { 7, 0, 1, 0 }, map.StarCountForLevels);
         Assert.Equal(1, SaveManager.GetProgressInfo().CompletedLevelCounts[0]);
         Assert.Equal(2, SaveManager.GetProgressInfo().TotalStarCounts[0]);
+    }
+
+    [Fact]
+    public void AFreshSaveStartsOnlyTheFirstLevel()
+    {
+        GameHost.Start("Map01");
+        GameHost.Wait(1f);
+        GameHost.Tap(Menus + "MainMenu(LevelMenu)/Level3");
+        GameHost.Wait(1f);
+        Assert.Equal("MainMenu(LevelMenu)", GameHost.CurrentScreen().name);
+        Assert.Equal(-1, GamePlayController.Instance.LastPlayedLevelID);
+        GameHost.Tap(Menus + "MainMenu(LevelMenu)/Level1");
+        Assert.Equal(0, GamePlayController.Instance.LastPlayedLevelID);
     }
 
     [Fact]

@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The level menu: a level's button can be tapped once every level before it has a star, and shows
+/// the level's best stars. Both are read again each time the menu is shown.
+/// </summary>
+public class LevelMenu : MenuScreen
+{
+    /// <summary>
+    /// In level order; each holds a StarGroup of three stars, each with a "StarActive" child.
+    /// </summary>
+    public Button[] levelButtons;
+
+    public override void OnShow()
+    {
+        base.OnShow();
+        DataManager dataManager = GamePlayController.Instance.DataManager;
+        int[] levelStars = dataManager.LevelUnlockInfo.LevelStars;
+        for (int i = 0; i < levelButtons.Length; i++)
+        {
+            levelButtons[i].interactable = i <= dataManager.GetLastUnlockedLevelId();
+            Transform starGroup = levelButtons[i].transform.Find("StarGroup");
+            for (int star = 0; star < starGroup.childCount; star++)
+            {
+                starGroup.GetChild(star).Find("StarActive").gameObject.SetActive(star < levelStars[i]);
+            }
+        }
+    }
+}
