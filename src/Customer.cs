@@ -34,6 +34,24 @@ public class Customer : MonoBehaviour
     {
         // A pooled customer comes back happy.
         ActivateTheMood(0);
+        GamePlayController.OnResetGameMechanics += Leave;
+    }
+
+    private void OnDisable()
+    {
+        GamePlayController.OnResetGameMechanics -= Leave;
+    }
+
+    /// <summary>
+    /// A restart, quit or level end takes every customer of the run away, also one walking in or
+    /// out, whom no cell holds. Objects that did not come from the pool are destroyed instead.
+    /// </summary>
+    private void Leave()
+    {
+        if (MF_AutoPool.Despawn(gameObject) == false)
+        {
+            Destroy(gameObject);
+        }
     }
 
     public void ActivateTheMood(int mood)

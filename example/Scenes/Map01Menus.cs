@@ -60,7 +60,10 @@ namespace Example
             Button restart = Ui.Button("RestartButton", pauseWindow.transform, 0f, -30f, 400f, 100f, "Restart");
             restart.gameObject.AddComponent<RestartButton>();
             restart.On(menu, "ShowScreen", "GameMenu");
+            // Each Levels button leaves the level's screens out of the history, as the first entry into the level menu
+            // does, so that the back key there goes to the maps menu.
             Ui.Button("QuitButton", pauseWindow.transform, 0f, -160f, 400f, 100f, "Levels")
+                .On(menu, "ExitAll", 0.5f, null)
                 .On(menu, "ShowScreen", "MainMenu(LevelMenu)")
                 .On(controller, "QuitTheGame");
 
@@ -122,6 +125,7 @@ namespace Example
             restart.On(menu, "ShowScreen", "GameMenu");
             Button next = Ui.Button("NextButton", window.transform, 0f, -320f, 250f, 100f, "Next").On(controller, "GoToNextLevel");
             Button back = Ui.Button("BackButton", window.transform, 300f, -320f, 250f, 100f, "Levels")
+                .On(menu, "ExitAll", 0.5f, null)
                 .On(menu, "ShowScreen", "MainMenu(LevelMenu)")
                 .On(controller, "QuitTheGame");
             restartMenu.navigationButtons = new System.Collections.Generic.List<Button> { restart, next, back };
@@ -198,7 +202,9 @@ namespace Example
             content.AddComponent<VerticalLayoutGroup>().spacing = 25f;
             scrollRect.content = Ui.Rect(content);
 
-            Ui.Button("BackButton", screen.transform, -860f, 440f, 140f, 100f, "Levels").On(menu, "ShowScreen", "MainMenu(LevelMenu)");
+            Ui.Button("BackButton", screen.transform, -860f, 440f, 140f, 100f, "Levels")
+                .On(menu, "ExitAll", 0.5f, null)
+                .On(menu, "ShowScreen", "MainMenu(LevelMenu)");
         }
 
         /// <summary>The upgrade list button: Image, Button, UpgradeObject, child StarGroup with three stars.</summary>

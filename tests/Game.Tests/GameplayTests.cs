@@ -242,7 +242,38 @@ public class GameplayTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
+    [Fact]
+    public void ARestartOrAQuitTakesTheRunsCustomersAwayAndTheBackKeyThenLeavesTheLevelMenu()
+    {
+        StartLevel(3);
+        GameHost.Wait(12f);
+        Assert.NotEmpty(SeatedCustomers());
+
+        // The next run's customers are still walking in from the creation areas.
+        GameHost.Tap("Level/UI/MenuSystem/GameMenu/PauseButton");
+        GameHost.Wait(1f);
+        GameHost.Tap("Level/UI/MenuSystem/PauseMenu/Window/RestartButton");
+        Assert.Empty(SeatedCustomers());
+        GameHost.Wait(30f);
+        Assert.All(SeatedCustomers().GroupBy(c => c.transform.parent), seat => Assert.Single(seat));
+
+        GameHost.Tap("Level/UI/MenuSystem/GameMenu/PauseButton");
+        GameHost.Wait(1f);
+        GameHost.Tap("Level/UI/MenuSystem/PauseMenu/Window/QuitButton");
+        GameHost.Wait(1f);
+        Assert.Empty(GameHost.Find("Level/GamePlay/Customers").GetComponentsInChildren<Customer>());
+        GameHost.Key("Escape");
+        GameHost.Wait(3f);
+        Assert.Equal("MapsMenu", GameHost.CurrentScreen().name);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
     // ---- Helpers ----
+
+    static Customer[] SeatedCustomers()
+    {
+        return Enumerable.Range(1, 3).SelectMany(i => GameHost.Find("Level/GamePlay/Customers/Customer" + i).GetComponentsInChildren<Customer>()).ToArray();
+    }
 
     /// <summary>Map01 with the levels before this one starred (so it has no tutorial), then the level started
     /// from the level menu and the customer order fixed.</summary>
