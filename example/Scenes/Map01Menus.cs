@@ -173,7 +173,6 @@ namespace Example
             GameObject buttons = Ui.Make("ButtonHolder", infoBox.transform, 0f, -300f, 800f, 150f);
             Button upgradeButton = Ui.Button("UpgradeButton", buttons.transform, 0f, 0f, 400f, 120f);
             upgradeButton.On(upgradeMenu, "UpradeButton");
-            upgradeButton.gameObject.AddComponent<TutorializedUIObject>();
             GameObject prices = Ui.Make("PriceInfoArea", upgradeButton.transform, 0f, 0f, 380f, 100f);
             foreach (string money in new[] { "CoinPrice", "DiamondPrice" })
             {

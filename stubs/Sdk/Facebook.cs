@@ -58,7 +58,6 @@ namespace Facebook.Unity
     {
         private class Login
         {
-            public string UserName;
             public AccessToken AccessToken;
         }
 
@@ -111,7 +110,7 @@ namespace Facebook.Unity
 
             string path = LoginFile();
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, JsonConvert.SerializeObject(new Login { UserName = userName, AccessToken = accessToken }));
+            File.WriteAllText(path, JsonConvert.SerializeObject(new Login { AccessToken = accessToken }));
             Console.WriteLine("[facebook] login " + userName + " (" + userId + ") permissions " + string.Join(",", permissions));
 
             LoginResult result = new LoginResult
@@ -144,16 +143,6 @@ namespace Facebook.Unity
         public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)
         {
             Console.WriteLine("[facebook] purchase " + logPurchase.ToString(CultureInfo.InvariantCulture) + " " + currency + " " + Format(parameters));
-        }
-
-        /// <summary>
-        /// The name of the user this device logged in with the token, for Firebase's profile; null
-        /// for another token.
-        /// </summary>
-        internal static string ProfileNameOf(string tokenString)
-        {
-            Login login = ReadLogin();
-            return login != null && login.AccessToken.TokenString == tokenString ? login.UserName : null;
         }
 
         private static string Format(Dictionary<string, object> parameters)

@@ -50,10 +50,6 @@ namespace Firebase.Extensions
         /// </summary>
         public static Task ContinueWithOnMainThread(this Task task, Action<Task> continuation)
         {
-            if (!task.IsCompleted)
-            {
-                return task.ContinueWith(continuation, TaskContinuationOptions.ExecuteSynchronously);
-            }
             try
             {
                 continuation(task);
@@ -149,13 +145,11 @@ namespace Firebase.Auth
     public class FirebaseUser
     {
         public string UserId { get; private set; }
-        public string DisplayName { get; private set; }
 
         [JsonConstructor]
-        internal FirebaseUser(string userId, string displayName)
+        internal FirebaseUser(string userId)
         {
             UserId = userId;
-            DisplayName = displayName;
         }
     }
 
@@ -186,7 +180,7 @@ namespace Firebase.Auth
                 return Task.FromException<FirebaseUser>(new ArgumentException("The supplied auth credential is malformed."));
             }
             string userId = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(credential.Provider + ":" + credential.Token))).Substring(0, 28).ToLowerInvariant();
-            FirebaseUser user = new FirebaseUser(userId, Facebook.Unity.FB.ProfileNameOf(credential.Token));
+            FirebaseUser user = new FirebaseUser(userId);
             string path = UserFile();
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, JsonConvert.SerializeObject(user));
@@ -300,11 +294,6 @@ namespace Firebase.Database
             WriteTree(root);
             Console.WriteLine("[firebase] database remove /" + string.Join("/", path));
             return Task.CompletedTask;
-        }
-
-        public override string ToString()
-        {
-            return "/" + string.Join("/", path);
         }
 
         /// <summary>

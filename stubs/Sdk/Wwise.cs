@@ -1,7 +1,7 @@
 // Stand-in for the Wwise sound engine's Unity integration (AkSoundEngine, AkAmbient,
 // AkCurveInterpolation, AkActionOnEventType): a plain audio device with no sound. Each call prints a
-// line such as "[audio] post ui_button_pressed on Customer_1" to stdout, and the events posted and
-// still playing are kept in static lists.
+// line such as "[audio] post ui_button_pressed on Customer_1" to stdout, and the events still playing
+// are kept in a static list.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,14 +27,10 @@ public class AkPlayingEvent
     public uint PlayingId;
     public string EventName;
     public GameObject GameObject;
-    public bool Paused;
 }
 
 public static class AkSoundEngine
 {
-    /// <summary>Every event posted, oldest first.</summary>
-    public static readonly List<AkPlayingEvent> Posted = new List<AkPlayingEvent>();
-
     /// <summary>The posted events not stopped yet. Nothing ends by itself, since there is no sound.</summary>
     public static readonly List<AkPlayingEvent> Playing = new List<AkPlayingEvent>();
 
@@ -43,7 +39,6 @@ public static class AkSoundEngine
     public static uint PostEvent(string eventName, GameObject gameObject)
     {
         AkPlayingEvent playing = new AkPlayingEvent { PlayingId = ++lastPlayingId, EventName = eventName, GameObject = gameObject };
-        Posted.Add(playing);
         Playing.Add(playing);
         Print("post " + eventName + " on " + NameOf(gameObject));
         return playing.PlayingId;
@@ -71,16 +66,9 @@ public static class AkSoundEngine
     public static void ExecuteActionOnEvent(string eventName, AkActionOnEventType action, GameObject gameObject, int transitionDuration, AkCurveInterpolation curve)
     {
         List<AkPlayingEvent> matches = Playing.FindAll(p => p.EventName == eventName && (gameObject == null || ReferenceEquals(p.GameObject, gameObject)));
-        foreach (AkPlayingEvent playing in matches)
+        if (action == AkActionOnEventType.AkActionOnEventType_Stop)
         {
-            if (action == AkActionOnEventType.AkActionOnEventType_Stop)
-            {
-                Playing.Remove(playing);
-            }
-            else
-            {
-                playing.Paused = action == AkActionOnEventType.AkActionOnEventType_Pause;
-            }
+            matches.ForEach(p => Playing.Remove(p));
         }
         string verb = action == AkActionOnEventType.AkActionOnEventType_Stop ? "stop" : action == AkActionOnEventType.AkActionOnEventType_Pause ? "pause" : "resume";
         Print(verb + " " + eventName + " on " + NameOf(gameObject) + " fade " + transitionDuration + " ms (" + matches.Count + " playing)");

@@ -33,29 +33,9 @@ namespace UnityEngine.EventSystems
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public interface IBeginDragHandler : IEventSystemHandler
-    {
-        void OnBeginDrag(PointerEventData eventData);
-    }
-
     public interface IDragHandler : IEventSystemHandler
     {
         void OnDrag(PointerEventData eventData);
-    }
-
-    public interface IEndDragHandler : IEventSystemHandler
-    {
-        void OnEndDrag(PointerEventData eventData);
-    }
-
-    public interface IPointerEnterHandler : IEventSystemHandler
-    {
-        void OnPointerEnter(PointerEventData eventData);
-    }
-
-    public interface IPointerExitHandler : IEventSystemHandler
-    {
-        void OnPointerExit(PointerEventData eventData);
     }
 
     public class BaseEventData
@@ -84,7 +64,6 @@ namespace UnityEngine.EventSystems
         public GameObject pointerDrag { get; set; }
         public bool dragging { get; set; }
         public bool eligibleForClick { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
     }
 
     /// <summary>A raycast hit.</summary>
@@ -203,11 +182,7 @@ namespace UnityEngine.EventSystems
         public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, e) => h.OnPointerDown((PointerEventData)e);
         public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, e) => h.OnPointerUp((PointerEventData)e);
         public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, e) => h.OnPointerClick((PointerEventData)e);
-        public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, e) => h.OnBeginDrag((PointerEventData)e);
         public static readonly EventFunction<IDragHandler> dragHandler = (h, e) => h.OnDrag((PointerEventData)e);
-        public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, e) => h.OnEndDrag((PointerEventData)e);
-        public static readonly EventFunction<IPointerEnterHandler> pointerEnterHandler = (h, e) => h.OnPointerEnter((PointerEventData)e);
-        public static readonly EventFunction<IPointerExitHandler> pointerExitHandler = (h, e) => h.OnPointerExit((PointerEventData)e);
     }
 
     /// <summary>
@@ -218,7 +193,6 @@ namespace UnityEngine.EventSystems
     public static class PointerInput
     {
         internal static PointerEventData pressed;
-        static GameObject hovered;
 
         /// <summary>The topmost raycast hit at a position, or null.</summary>
         public static GameObject HitAt(Vector2 position)
@@ -246,8 +220,6 @@ namespace UnityEngine.EventSystems
                 eligibleForClick = true
             };
             GameObject over = HitAt(position);
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = over };
-            UpdateHover(e, over);
             GameObject press = ExecuteEvents.ExecuteHierarchy(over, e, ExecuteEvents.pointerDownHandler);
             if (press == null) press = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             e.pointerPress = press;
@@ -260,15 +232,9 @@ namespace UnityEngine.EventSystems
             PointerEventData e = pressed;
             if (e == null) return;
             e.position = to;
-            GameObject over = HitAt(to);
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = over };
-            UpdateHover(e, over);
             if (e.pointerDrag == null) return;
             if (!e.dragging && (to - e.pressPosition).sqrMagnitude >= EventSystem.current.pixelDragThreshold * EventSystem.current.pixelDragThreshold)
-            {
-                ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.beginDragHandler);
                 e.dragging = true;
-            }
             if (!e.dragging) return;
             if (e.pointerPress != e.pointerDrag && e.pointerPress != null)
             {
@@ -285,13 +251,10 @@ namespace UnityEngine.EventSystems
             if (e == null) return;
             e.position = position;
             GameObject over = HitAt(position);
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = over };
             ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
             GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             if (e.pointerPress != null && e.pointerPress == clickHandler && e.eligibleForClick)
                 ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerClickHandler);
-            if (e.pointerDrag != null && e.dragging)
-                ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.endDragHandler);
             e.eligibleForClick = false;
             e.pointerPress = null;
             e.pointerDrag = null;
@@ -306,19 +269,9 @@ namespace UnityEngine.EventSystems
             PointerUp(position);
         }
 
-        static void UpdateHover(PointerEventData e, GameObject over)
-        {
-            GameObject enter = ExecuteEvents.GetEventHandler<IPointerEnterHandler>(over);
-            if (enter == hovered) return;
-            if (hovered != null) ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerExitHandler>(hovered), e, ExecuteEvents.pointerExitHandler);
-            hovered = enter;
-            if (enter != null) ExecuteEvents.Execute(enter, e, ExecuteEvents.pointerEnterHandler);
-        }
-
         internal static void Reset()
         {
             pressed = null;
-            hovered = null;
         }
     }
 }

@@ -245,11 +245,9 @@ namespace UnityEngine
         public int shortNameHash { get; internal set; }
     }
 
-    /// <summary>An animator without animations: it remembers its parameters and the state Play set (0 at first); triggers never change the state.</summary>
+    /// <summary>An animator without animations: it remembers the state Play set (0 at first); parameters and triggers change nothing.</summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private readonly HashSet<string> triggers = new HashSet<string>();
         private int stateHash;
 
         public float speed { get; set; } = 1f;
@@ -273,11 +271,11 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { shortNameHash = stateHash };
 
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        public void SetBool(string name, bool value) { }
 
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name) { }
 
-        public void ResetTrigger(string name) { triggers.Remove(name); }
+        public void ResetTrigger(string name) { }
     }
 
     /// <summary>A particle system without particles: a playing flag that Play sets and Pause and Stop clear.</summary>

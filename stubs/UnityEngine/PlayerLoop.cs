@@ -49,7 +49,6 @@ namespace UnityEngine
                 while (fixedTimeAccumulated >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
                 {
                     fixedTimeAccumulated -= Time.fixedDeltaTime;
-                    Time.fixedTime += Time.fixedDeltaTime;
                     Time.deltaTime = Time.fixedDeltaTime;
                     SendToUpdatables("FixedUpdate");
                 }
@@ -168,7 +167,6 @@ namespace UnityEngine
         public static float unscaledTime { get { return (float)unscaledSeconds; } }
         public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get { return (float)unscaledSeconds; } }
-        public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
@@ -179,7 +177,6 @@ namespace UnityEngine
             seconds = 0;
             unscaledSeconds = 0;
             unscaledDeltaTime = 0f;
-            fixedTime = 0f;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;
             frameCount = 0;

@@ -398,7 +398,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Alpha, interactable and blocksRaycasts for a UI subtree.</summary>
+    /// <summary>Alpha and interactable for a UI subtree.</summary>
     public class CanvasGroup : Behaviour
     {
         [SerializeField] float m_Alpha = 1f;

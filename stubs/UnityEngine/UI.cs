@@ -219,7 +219,7 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>A value between minValue and maxValue; a changed value fires onValueChanged. Pressing or dragging
+    /// <summary>A value between 0 and maxValue; a changed value fires onValueChanged. Pressing or dragging
     /// on it (left to right) sets the value from the pointer's x within its rect.</summary>
     public class Slider : Selectable, IDragHandler
     {
@@ -234,8 +234,6 @@ namespace UnityEngine.UI
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
 
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
 
