@@ -2,9 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Prepared item cell whose items keep cooking after they are ready: a prepared burnable item that
-/// is not taken within burnTime seconds burns (its type becomes Garbage). Taking the item stops the
-/// countdown; an item that comes back to the cell after a refused drop starts it again.
+/// A prepared burnable item not taken within burnTime seconds burns (its type becomes Garbage).
+/// Taking it stops the countdown; an item back after a refused drop starts it again.
 /// </summary>
 public class BurnableItemCell : PreparedItemCell
 {
@@ -25,9 +24,6 @@ public class BurnableItemCell : PreparedItemCell
         }
     }
 
-    /// <summary>
-    /// Runs when the preparation ends: the item is released and starts to burn.
-    /// </summary>
     protected override void UnlockItem(DragAndDropItem draggedItem)
     {
         base.UnlockItem(draggedItem);

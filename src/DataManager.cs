@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Holds one map's data (items, slots, levels, unlock levels, prefab names) from
-/// Resources/Data/MapNN and the player's saved progress on that map. A fresh save gets default
-/// progress, which is first saved by whoever changes it.
+/// One map's data from Resources/Data/MapNN and the player's saved progress on it. A fresh
+/// save gets default progress, which is first saved by whoever changes it.
 /// </summary>
 public class DataManager
 {
@@ -33,23 +32,10 @@ public class DataManager
     /// Food type to its unlock entry; itemValue is the 1-based level number that introduces it.
     /// </summary>
     public Dictionary<FoodTypeData, LevelBasedInfoItem> LevelBasedUpgradeMap { get { return levelBasedUpgradeMap; } }
-    /// <summary>
-    /// Slot type to the 1-based level number that introduces it.
-    /// </summary>
     public Dictionary<SlotType, int> SlotLevelBasedUpgradeMap { get { return slotLevelBasedUpgradeMap; } }
-    /// <summary>
-    /// Food type to the base name of its prefabs, "Prefabs/MapNN/&lt;name&gt; &lt;level&gt;".
-    /// </summary>
     public Dictionary<FoodTypeData, string> FoodTypeMap { get { return foodTypeMap; } }
-    /// <summary>
-    /// Slot type to the base name of its prefabs.
-    /// </summary>
     public Dictionary<SlotType, string> SlotTypeMap { get { return slotTypeMap; } }
 
-    /// <summary>
-    /// Loads the map's data from "Data/MapNN/&lt;TypeName&gt;" and the saved progress under
-    /// "MapNN".
-    /// </summary>
     public void SetTheData(int mapID)
     {
         string mapName = string.Format("Map{0:D2}", mapID);
@@ -93,18 +79,11 @@ public class DataManager
         levelInfo = levelInfoList.LevelList[levelID];
     }
 
-    /// <summary>
-    /// Re-reads the saved upgrades; a fresh save starts every food and slot at level 1.
-    /// </summary>
     public void ChangeUpgradeInfo(int mapID)
     {
         upgradeInfo = SaveManager.GetMapUpgradeInfo(string.Format("Map{0:D2}", mapID)) ?? new UpgradeInfo(mapID, 1);
     }
 
-    /// <summary>
-    /// 0-based index of the furthest playable level: the first level without stars, or the last
-    /// level when all have stars.
-    /// </summary>
     public int GetLastUnlockedLevelId()
     {
         for (int i = 0; i < levelUnlockInfo.LevelStars.Length; i++)
@@ -117,9 +96,6 @@ public class DataManager
         return levelUnlockInfo.LevelStars.Length - 1;
     }
 
-    /// <summary>
-    /// The food's prefab base name from FoodTypeMap, null when it has none.
-    /// </summary>
     public string GetFoodTypeString(FoodTypeData foodType)
     {
         string prefabName;
@@ -127,9 +103,6 @@ public class DataManager
         return prefabName;
     }
 
-    /// <summary>
-    /// The slot's prefab base name from SlotTypeMap, null when it has none.
-    /// </summary>
     public string GetSlotTypeString(SlotType slotType)
     {
         string prefabName;

@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Caches the Dropdown on the same object so callers avoid repeated GetComponent lookups, and
-/// tells how many entries it offers.
-/// </summary>
 public class DropdownType : MonoBehaviour
 {
     private Dropdown dropdown;
@@ -19,9 +15,6 @@ public class DropdownType : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Number of options of the dropdown, read when asked so options added later count.
-    /// </summary>
     public int dropdownCount
     {
         get

@@ -24,17 +24,11 @@ namespace Stores
             return new FirebaseStorageData();
         }
 
-        /// <summary>
-        /// Replaces the whole remote entry with this data.
-        /// </summary>
         public void UploadUserData(IStorageData storageData)
         {
             userReference.SetRawJsonValueAsync(JsonConvert.SerializeObject(storageData));
         }
 
-        /// <summary>
-        /// The device that made the last upload, or null when the user has no remote data.
-        /// </summary>
         public void RetrieveDeviceID(Action<string> onDone)
         {
             RetrieveData(storageData => onDone(storageData == null ? null : storageData.GetDeviceID()));
@@ -64,9 +58,6 @@ namespace Stores
             userReference.RemoveValueAsync();
         }
 
-        /// <summary>
-        /// Gives null when the entry is missing or the read fails.
-        /// </summary>
         private void RetrieveData(Action<FirebaseStorageData> onDone)
         {
             userReference.GetValueAsync().ContinueWithOnMainThread(task =>

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Focus mask of the menu tutorial; while one is in the scene MenuSystem ignores the back key in
-/// the main menu.
+/// While one is in the scene, MenuSystem ignores the back key in the main menu.
 /// </summary>
 public class FocusMaskManager : MonoBehaviour
 {

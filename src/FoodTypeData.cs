@@ -1,9 +1,8 @@
 using System;
 
 /// <summary>
-/// Identifies a food by kind and variant. The default value is Garbage/_0. ToString gives
-/// "&lt;Part1&gt;&lt;Part2&gt;", e.g. "Food_0", which is the food's key in the upgrade values, the
-/// prefab pool and the achievement keys.
+/// The default value is Garbage/_0. ToString gives e.g. "Food_0", the food's key in the upgrade
+/// values, the prefab pool and the achievement keys.
 /// </summary>
 [Serializable]
 public struct FoodTypeData : IEquatable<FoodTypeData>
@@ -20,8 +19,7 @@ public struct FoodTypeData : IEquatable<FoodTypeData>
     }
 
     /// <summary>
-    /// Inverts ToString: "Food_0" gives Food/_0. A text that is not a food, such as a slot name
-    /// like "Cooker_0", gives fallbackPart1/_0.
+    /// A text that is not a food, such as the slot name "Cooker_0", gives fallbackPart1/_0.
     /// </summary>
     public static FoodTypeData Parse(string s, FoodType_Part1 fallbackPart1)
     {

@@ -1,6 +1,3 @@
-/// <summary>
-/// Variant index of a food within its FoodType_Part1, e.g. Food/_1 is the second main food.
-/// </summary>
 public enum FoodType_Part2
 {
     _0 = 0,

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Keeps the current GameState on the persistent object. The state follows the screen MenuSystem
-/// has finished showing; screens not named here (popups) leave it unchanged.
-/// </summary>
 public class GameStateManager : MonoBehaviour
 {
     public static GameStateManager Instance;

@@ -4,8 +4,8 @@ using Firebase.Extensions;
 using UnityEngine;
 
 /// <summary>
-/// The player's Firebase account, shared by the settings popup and the cloud save. Firebase keeps
-/// the signed-in user on the device, so a sign-in lasts across launches until SignOut.
+/// Firebase keeps the signed-in user on the device, so a sign-in lasts across launches until
+/// SignOut.
 /// </summary>
 public class GarnorexFirebaseAuthentication
 {
@@ -32,17 +32,13 @@ public class GarnorexFirebaseAuthentication
         return auth.CurrentUser != null;
     }
 
-    /// <summary>
-    /// Null while nobody is signed in.
-    /// </summary>
     public FirebaseUser GetUserInfo()
     {
         return auth.CurrentUser;
     }
 
     /// <summary>
-    /// Signs in with the Facebook access token. onDone runs on the game's thread and gets null when
-    /// Firebase refuses the token or the sign-in is cancelled.
+    /// onDone runs on the game's thread and gets null when the sign-in fails or is cancelled.
     /// </summary>
     public void SigninWithFacebook(string fbAccessToken, Action<SignInResult> onDone)
     {

@@ -1,7 +1,3 @@
-/// <summary>
-/// Implemented by everything a tutorial step locks or unlocks: GameTutorialManager.OnTutorialize
-/// calls it with the food and slot type the step teaches.
-/// </summary>
 public interface ITutorialize
 {
     /// <summary>

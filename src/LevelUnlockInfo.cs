@@ -10,9 +10,6 @@ public class LevelUnlockInfo
     public int[] LevelStars;
     public int[] PlayCountForStar;
 
-    /// <summary>
-    /// Sized for a map of 40 levels.
-    /// </summary>
     public LevelUnlockInfo() : this(40)
     {
     }

@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Shown at the end of a level in which the player reached a new experience level; it shows the
-/// reward and its continue button pays it and goes on to the level results.
-/// </summary>
 public class LevelUpPopupMenu : PopUpMenu
 {
     public Text levelUpCoinText;
@@ -18,8 +14,7 @@ public class LevelUpPopupMenu : PopUpMenu
     }
 
     /// <summary>
-    /// Adds the reward to the saved money, then ends the level the way the back key does here,
-    /// which leads to the restart menu.
+    /// Pays the reward, then ends the level as the back key does here, which leads to the restart menu.
     /// </summary>
     public void ContinueButton()
     {

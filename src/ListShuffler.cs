@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 public static class ListShuffler
 {
-    /// <summary>
-    /// Shuffles the list in place (Fisher-Yates with UnityEngine.Random).
-    /// </summary>
     public static void Shuffle<T>(List<T> list)
     {
         for (int i = list.Count - 1; i > 0; i--)

@@ -14,9 +14,6 @@ namespace Garnorex.KebabWorld
 
         private LocationHolder[] locationHolders;
         private AcceptancePhase acceptancePhase;
-        /// <summary>
-        /// One entry per accepted type of every place still empty in the current phase.
-        /// </summary>
         private List<FoodTypeData> currentAcceptedTypeIDs = new List<FoodTypeData>();
 
         /// <summary>
@@ -34,9 +31,6 @@ namespace Garnorex.KebabWorld
             }
         }
 
-        /// <summary>
-        /// Back to a fresh, unprepared plate.
-        /// </summary>
         public void ResetTheValues()
         {
             acceptancePhase = AcceptancePhase.BeforePreparation;
@@ -80,9 +74,6 @@ namespace Garnorex.KebabWorld
             }
         }
 
-        /// <summary>
-        /// Removes the items placed on the plate (before the plate itself is removed).
-        /// </summary>
         public void RemoveTheItems()
         {
             foreach (LocationHolder locationHolder in LocationHolders)
@@ -116,9 +107,6 @@ namespace Garnorex.KebabWorld
             return currentAcceptedTypeIDs.Contains(draggedItem.CurrentTypeID) && GetLocationHolderForFoodType(draggedItem.CurrentTypeID) != null;
         }
 
-        /// <summary>
-        /// The first empty place that takes the type in the current phase; null when there is none.
-        /// </summary>
         public LocationHolder GetLocationHolderForFoodType(FoodTypeData foodType)
         {
             foreach (LocationHolder locationHolder in LocationHolders)
@@ -138,8 +126,7 @@ namespace Garnorex.KebabWorld
         }
 
         /// <summary>
-        /// Called just before the item is put in its place: that place's types are no longer
-        /// accepted.
+        /// Must run just before the item is put in its place, while that place is still empty.
         /// </summary>
         public void RemoveTypeFromCurrentAcceptedTypeIDs(DragAndDropItem draggedItem)
         {
@@ -153,9 +140,6 @@ namespace Garnorex.KebabWorld
             }
         }
 
-        /// <summary>
-        /// On-plate sprite index of the place that takes the type; -1 when no place takes it.
-        /// </summary>
         public int GetOnPlateSpriteIndex(FoodTypeData foodType)
         {
             foreach (LocationHolder locationHolder in LocationHolders)
@@ -171,9 +155,6 @@ namespace Garnorex.KebabWorld
             return -1;
         }
 
-        /// <summary>
-        /// Number of places still empty that take something in the current phase.
-        /// </summary>
         public int GetRemainingItemCount()
         {
             int count = 0;

@@ -23,9 +23,6 @@ public class MapInfo
         StarCountForLevels = new int[4];
     }
 
-    /// <summary>
-    /// A fresh map: every level has 0 stars.
-    /// </summary>
     public MapInfo(int levelCount)
     {
         StarCountForLevels = new int[4] { levelCount, 0, 0, 0 };

@@ -26,17 +26,10 @@ public class MenuScreen : MonoBehaviour
         canvasGroup = GetComponent<CanvasGroup>();
     }
 
-    /// <summary>
-    /// Runs when the screen has finished fading in, just before the show callback.
-    /// </summary>
     public virtual void OnShow()
     {
     }
 
-    /// <summary>
-    /// Activates the screen and fades it in; a fade of 0 shows it at once. The direction only
-    /// tells where the screen comes from; both directions fade the same way.
-    /// </summary>
     public void Show(float fade, TransitionDirection direction, Callback callback)
     {
         gameObject.SetActive(true);
@@ -50,9 +43,6 @@ public class MenuScreen : MonoBehaviour
         }));
     }
 
-    /// <summary>
-    /// Fades the screen out, deactivates it, then calls the callback, which may be null.
-    /// </summary>
     public void Hide(float fade, TransitionDirection direction, Callback callback)
     {
         if (transition != null)
@@ -66,10 +56,6 @@ public class MenuScreen : MonoBehaviour
         }));
     }
 
-    /// <summary>
-    /// Steps the alpha once per frame with Time.unscaledDeltaTime, so the fade also runs while
-    /// the game is paused.
-    /// </summary>
     IEnumerator Fade(float from, float to, float duration, Callback onDone)
     {
         float elapsed = 0f;

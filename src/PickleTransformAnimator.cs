@@ -3,10 +3,6 @@ using UnityEngine;
 
 namespace Garnorex.KebabWorld
 {
-    /// <summary>
-    /// Preparation animation of a tap station: shakes its object up and down by 10 local units, one
-    /// shake every 0.3 seconds, until stopped; stopping puts it back in place.
-    /// </summary>
     public class PickleTransformAnimator : MonoBehaviour
     {
         private Vector3 initialPos;

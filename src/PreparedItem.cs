@@ -1,21 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Item that a PreparedItemCell cooks: BeforePreparationJobs starts the cooking animation and
-/// sound, SetItemAsPrepared ends them and shows the prepared sprite. A prepared item cannot be
-/// prepared again until the pool reuses it.
+/// Item that a PreparedItemCell cooks. A prepared item cannot be prepared again until the pool
+/// reuses it.
 /// </summary>
 public class PreparedItem : SpriteChangableItem
 {
-    /// <summary>
-    /// Shown once the item is prepared; null keeps the current sprite.
-    /// </summary>
     public Sprite preparedSprite;
 
-    /// <summary>
-    /// Object holding the item's animations (cooking overlay, burn particles, burn image): the
-    /// item's own object.
-    /// </summary>
     protected Transform animationHolder;
 
     protected CookingSpriteAnimator cookingSpriteAnimator;
@@ -46,17 +38,11 @@ public class PreparedItem : SpriteChangableItem
         }
     }
 
-    /// <summary>
-    /// True while the item has not been prepared yet.
-    /// </summary>
     public virtual bool CheckPreparationAvailability()
     {
         return !isPrepared;
     }
 
-    /// <summary>
-    /// Starts the cooking animation and the preparation sound.
-    /// </summary>
     public virtual void BeforePreparationJobs()
     {
         if (cookingSpriteAnimator != null)
@@ -71,9 +57,6 @@ public class PreparedItem : SpriteChangableItem
         }
     }
 
-    /// <summary>
-    /// Marks the item prepared, stops cooking and plays the item's own ready sound.
-    /// </summary>
     public virtual void SetItemAsPrepared()
     {
         isPrepared = true;
@@ -92,9 +75,6 @@ public class PreparedItem : SpriteChangableItem
         }
     }
 
-    /// <summary>
-    /// Stops the cooking animation only (a burnable item taken off its cell before it burns).
-    /// </summary>
     public void StopCookingAnimation()
     {
         if (cookingSpriteAnimator != null)
@@ -104,8 +84,7 @@ public class PreparedItem : SpriteChangableItem
     }
 
     /// <summary>
-    /// A customer's order shows the item as it must be served: prepared (an order pide is a baked one;
-    /// an InvisiblePreparedItem is shown).
+    /// A customer's order shows the item as it must be served: prepared.
     /// </summary>
     public override void CreatedInCustomerOrderJobs()
     {

@@ -2,15 +2,11 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Scrolls the vertical upgrade list so a given button comes into view.
-/// </summary>
 [RequireComponent(typeof(ScrollRect))]
 public class ScrollRectController : MonoBehaviour
 {
     /// <summary>
-    /// Moves the list over 0.3 s to the button at index out of count, from the top (index 0,
-    /// position 1) to the bottom (index count - 1, position 0); e.g. index 2 of 5 gives 0.5.
+    /// Over 0.3 s, index 0 of count goes to the top (position 1) and index count - 1 to the bottom (0).
     /// </summary>
     public IEnumerator SnapToIndexAnim(int index, int count)
     {

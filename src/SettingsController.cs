@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Volume sliders of the settings popup. They start at the saved volumes, and every change is saved
-/// through SaveManager and applied by the sound manager.
-/// </summary>
 public class SettingsController : MonoBehaviour
 {
     public Slider MusicSlider;

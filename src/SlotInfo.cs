@@ -6,8 +6,7 @@ public class SlotInfo
 {
     public SlotType SlotType;
     /// <summary>
-    /// Base name of the slot's prefabs, "Prefabs/MapNN/&lt;prefabName&gt; &lt;level&gt;"; it must
-    /// have no space.
+    /// Prefabs are "Prefabs/MapNN/&lt;prefabName&gt; &lt;level&gt;", so it must have no space.
     /// </summary>
     public string prefabName;
     /// <summary>

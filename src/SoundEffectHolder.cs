@@ -2,10 +2,6 @@ using UnityEngine;
 
 namespace Garnorex.KebabWorld
 {
-    /// <summary>
-    /// The sounds of one item or station, each an AkAmbient set up in the prefab. Any of them may
-    /// be left empty; playing or stopping an empty one does nothing.
-    /// </summary>
     public class SoundEffectHolder : MonoBehaviour
     {
         public AkAmbient itemPlaced;
@@ -19,9 +15,6 @@ namespace Garnorex.KebabWorld
         /// </summary>
         public SerializableDictionary<string, AkAmbient> customSounds = new SerializableDictionary<string, AkAmbient>();
 
-        /// <summary>
-        /// Plays the sound on this object.
-        /// </summary>
         public void PlaySound(AkAmbient sound)
         {
             if (sound != null)
@@ -47,9 +40,6 @@ namespace Garnorex.KebabWorld
             }
         }
 
-        /// <summary>
-        /// Stops every sound of the holder.
-        /// </summary>
         public void StopSounds()
         {
             StopSound(itemPlaced);

@@ -4,9 +4,8 @@ using UnityEngine.EventSystems;
 namespace Garnorex.KebabWorld
 {
     /// <summary>
-    /// Swipe area over the doner machine (a child of it with a raycast target Image). A press
-    /// dragged at least 50 screen pixels downward cuts (DonerMachine.OnSwipeCut), leftward turns
-    /// the meat (DonerMachine.OnSwipeTurn). One gesture per press; nothing while disabled.
+    /// Swipe area over the doner machine. A press dragged at least 50 screen pixels down cuts, left
+    /// turns the meat; one gesture per press.
     /// </summary>
     public class SwipeListener : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
     {

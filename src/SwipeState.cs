@@ -1,10 +1,6 @@
 using I2.Loc;
 using UnityEngine;
 
-/// <summary>
-/// Tutorial step that waits until the player swipes the machine of the given food and slot: left
-/// turns the meat, down cuts it.
-/// </summary>
 public class SwipeState : TutorialState
 {
     public enum Direction { LEFT, DOWN };
@@ -28,10 +24,6 @@ public class SwipeState : TutorialState
         this.ConfigureTutor();
     }
 
-    /// <summary>
-    /// The message term is "Tutorial_Swipe_LEFT" or "Tutorial_Swipe_DOWN"; the pointer drags 150
-    /// units from the machine in that direction.
-    /// </summary>
     private void ConfigureTutor()
     {
         string foodLocTerm = null;
@@ -52,8 +44,7 @@ public class SwipeState : TutorialState
     }
 
     /// <summary>
-    /// Returns true only for a Swiped event of the matching machine. The machine accepts only the
-    /// gesture its state expects, so a reported swipe is the one this step asks for.
+    /// The direction is not checked: the machine reports only the gesture its state expects.
     /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {

@@ -35,9 +35,6 @@ public class TapBoardState : TutorialState
         }
     }
 
-    /// <summary>
-    /// Returns true only for an ItemUnlocked event of a tap board.
-    /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
         if (tutorialEvent != TutorialEvent.ItemUnlocked || destination == null)

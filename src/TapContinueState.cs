@@ -20,10 +20,6 @@ public class TapContinueState : TutorialState
         this.ConfigureTutor();
     }
 
-    /// <summary>
-    /// The food names are the translations of their FoodTypeMap terms, joined by commas. The
-    /// prompt covers the screen, so no other object takes a tap meanwhile.
-    /// </summary>
     private void ConfigureTutor()
     {
         string text = string.Empty;

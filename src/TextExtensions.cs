@@ -1,8 +1,5 @@
 namespace RalveRo
 {
-    /// <summary>
-    /// Helpers for UI texts.
-    /// </summary>
     public static class TextExtensions
     {
         public static void SetText(this UnityEngine.UI.Text t, string s)

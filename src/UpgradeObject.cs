@@ -10,10 +10,6 @@ public class UpgradeObject : MonoBehaviour
     public SlotType slotObject;
     public FoodTypeData foodObject;
 
-    /// <summary>
-    /// The key of this object in UpgradeInfo.UpgradeValues: the food type for an item, the slot
-    /// type for a station.
-    /// </summary>
     public string GetUpgradeName()
     {
         if (slotObject == SlotType.None)
@@ -22,9 +18,6 @@ public class UpgradeObject : MonoBehaviour
             return slotObject.ToString();
     }
 
-    /// <summary>
-    /// A locked object's button cannot be selected.
-    /// </summary>
     public void ChangeInteractable(bool condition)
     {
         GetComponent<Button>().interactable = condition;
