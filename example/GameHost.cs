@@ -24,10 +24,10 @@ namespace Example
         public const int TapFrames = 12;
 
         /// <summary>A fresh program: registers everything, loads the scene and runs its first frame.</summary>
-        public static void Start(string scene = "MainMenu", bool cheater = false)
+        public static void Start(string scene = "MainMenu", bool cheater = false, bool earnMore = false)
         {
             PlayerLoop.Reset();
-            Prefabs.Register(cheater);
+            Prefabs.Register(cheater, earnMore);
             SceneManager.Register("MainMenu", MainMenuScene.Build);
             SceneManager.Register("Map01", Map01Scene.Build);
             SceneManager.Register("DataChecker", DataCheckerScene.Build);
@@ -52,8 +52,10 @@ namespace Example
                     case "wait": return Wait(Num(Need(args, 1)));
                     case "show": return Show(args.Count > 1 ? Rest(args, 1) : null);
                     case "invoke": return Invoke(Need(args, 1), Need(args, 2));
+                    case "type": return Type(Need(args, 1), Need(args, 2));
+                    case "select": return Select(Need(args, 1), (int)Num(Need(args, 2)));
                     case "quit": return null;
-                    default: return "unknown command: " + args[0] + " (tap, drag, swipe, key, wait, show, invoke, quit)";
+                    default: return "unknown command: " + args[0] + " (tap, drag, swipe, key, wait, show, invoke, type, select, quit)";
                 }
             }
             catch (HostException e)
@@ -143,6 +145,27 @@ namespace Example
             Ui.Call(m, c, new object[0]);
             PlayerLoop.Step();
             return "invoked " + typeName + "." + methodName + " on " + path;
+        }
+
+        /// <summary>Puts the text into the InputField at path as typing does (onValueChanged fires), then runs a frame.</summary>
+        public static string Type(string path, string text)
+        {
+            InputField input = Need(path).GetComponent<InputField>();
+            if (input == null) throw new HostException("no InputField at " + path);
+            input.text = text;
+            PlayerLoop.Step();
+            return "typed \"" + text + "\" into " + path;
+        }
+
+        /// <summary>Picks the Dropdown's entry at index (clamped to its options, as Unity does; a change fires
+        /// onValueChanged), then runs a frame.</summary>
+        public static string Select(string path, int index)
+        {
+            Dropdown dropdown = Need(path).GetComponent<Dropdown>();
+            if (dropdown == null) throw new HostException("no Dropdown at " + path);
+            dropdown.value = index;
+            PlayerLoop.Step();
+            return "selected entry " + dropdown.value + " of " + path;
         }
 
         /// <summary>The scene, the active screen and, under path (default: the active screen), the active objects.</summary>

@@ -13,11 +13,12 @@ namespace Example
         public const string CheaterPath = "Prefabs/Utils/Cheater";
         public const int CustomerCount = 3;
 
-        /// <summary>Registers every prefab; cheater ticks the Cheater's self-instantiate and main test options.</summary>
-        public static void Register(bool cheater)
+        /// <summary>Registers every prefab; cheater ticks the Cheater's self-instantiate and main test options, earnMore
+        /// its earn-more option.</summary>
+        public static void Register(bool cheater, bool earnMore)
         {
             Resources.Register(Persistent, BuildPersistent);
-            Resources.Register(CheaterPath, () => BuildCheater(cheater));
+            Resources.Register(CheaterPath, () => BuildCheater(cheater, earnMore));
             for (int i = 1; i <= CustomerCount; i++)
             {
                 int n = i;
@@ -45,8 +46,8 @@ namespace Example
         }
 
         /// <summary>The Cheater tool; with cheater on, its options are ticked as the editor's toggles would
-        /// (the main test toggle's OnValueChanged turns on its group), and item upgrades start at one star.</summary>
-        static GameObject BuildCheater(bool cheater)
+        /// (the main test and earn-more toggles' OnValueChanged turn on their groups), and item upgrades start at one star.</summary>
+        static GameObject BuildCheater(bool cheater, bool earnMore)
         {
             GameObject go = new GameObject("Cheater");
             Cheater c = go.AddComponent<Cheater>();
@@ -57,6 +58,11 @@ namespace Example
                 c.CheaterOptions.EnableMainTestVariables = true;
                 Ui.Call(typeof(Cheater.CheaterValues).GetMethod("OnEnableMainTestAttributes", BindingFlags.NonPublic | BindingFlags.Instance), c.CheaterOptions, new object[0]);
                 c.MinItemUpgradeStars = 1;
+            }
+            if (earnMore)
+            {
+                c.CheaterOptions.EnableEarnMore = true;
+                Ui.Call(typeof(Cheater.CheaterValues).GetMethod("OnEnableEarnMore", BindingFlags.NonPublic | BindingFlags.Instance), c.CheaterOptions, new object[0]);
             }
             return go;
         }

@@ -3,9 +3,21 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    /// <summary>Parts both the main menu and the level scene hold: the canvas, menu screens and the top bar.</summary>
+    /// <summary>Parts both the main menu and the level scene hold: the persistent prefab's copy, the canvas, menu screens
+    /// and the top bar.</summary>
     public static class Common
     {
+        /// <summary>A copy of the persistent prefab placed in the scene (as GarnorexDontDestroyOnLoad's comment describes
+        /// for the first scene): it awakes before the scene's own objects and before every RuntimeInitializeOnLoadMethod,
+        /// whose order Unity leaves open, and the prefab's own method then spawns none. Later loads keep the first copy.</summary>
+        public static void Persistent()
+        {
+            if (GarnorexDontDestroyOnLoad.Instance == null)
+            {
+                Object.Instantiate(Resources.Load<GameObject>(Prefabs.Persistent));
+            }
+        }
+
         /// <summary>A root canvas (1920x1080 screen space).</summary>
         public static GameObject Canvas(string name)
         {

@@ -11,13 +11,8 @@ namespace Example
     {
         public static void Build()
         {
-            // A copy of the persistent prefab placed in the first scene (as GarnorexDontDestroyOnLoad's comment
-            // describes): it awakes before the scene's own objects, so SettingsMenu finds GarnorexFacebook, and the
-            // RuntimeInitializeOnLoadMethod then spawns none. Later loads keep the first copy.
-            if (GarnorexDontDestroyOnLoad.Instance == null)
-            {
-                Object.Instantiate(Resources.Load<GameObject>(Prefabs.Persistent));
-            }
+            // So SettingsMenu finds GarnorexFacebook.
+            Common.Persistent();
 
             GameObject canvas = Common.Canvas("Canvas");
             canvas.AddComponent<MainMenuController>();

@@ -16,6 +16,9 @@ namespace Example
 
         public static void Build()
         {
+            // A start here (the editor's play from this scene) has CommonDataManager before the Cheater's first OnEnable
+            // fills the top bar.
+            Common.Persistent();
             GameObject level = Common.Canvas("Level");
             level.AddComponent<CanvasInfo>();
             level.AddComponent<GameTutorialManager>();

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Example;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -17,7 +16,9 @@ public class ToolsTests : GameTest
     [Fact]
     public void CheatersFirstStartGrantsItsAmountsOnceAndUnlocksTheLevels()
     {
-        GameHost.Start("MainMenu", true);
+        // Started in Map01: the Cheater's first start also refreshes the level scene's top bar, which reads
+        // CommonDataManager.
+        GameHost.Start("Map01", true);
 
         Assert.NotNull(GameHost.Find("Cheater(Clone)").GetComponent<FPSCounter>());
         Assert.Equal(100000, SaveManager.GetCoinCount());
@@ -28,11 +29,13 @@ public class ToolsTests : GameTest
         // MinItemUpgradeStars 1: every item and slot at upgrade 2.
         Assert.All(SaveManager.GetMapUpgradeInfo("Map01").UpgradeValues.Values, value => Assert.Equal(2, value));
 
-        // Kept across a scene load; a second program start on the same save grants nothing more.
-        GameHost.Tap("Canvas/MenuSystem/MapsMenu/Map01");
-        GameHost.Wait(1);
+        // Kept across a scene load (the main menu, 1.5 s after its back button); a second program start on the same save
+        // grants nothing more.
+        GameHost.Tap("Level/UI/MenuSystem/MainMenu(LevelMenu)/BackButton");
+        GameHost.Wait(2);
         Assert.NotNull(GameHost.Find("Cheater(Clone)"));
         Assert.True(Cheater.IsActive);
+        Assert.Empty(PlayerLoop.Errors);
         GameHost.Start("MainMenu", true);
         Assert.Equal(100000, SaveManager.GetCoinCount());
         Assert.Equal(100, SaveManager.GetDiamondCount());
@@ -44,7 +47,7 @@ public class ToolsTests : GameTest
     {
         // Level 1 has a star now, yet the tutorial runs; stations unlocked after level 2 stay locked.
         GameHost.Start("MainMenu", true);
-        PlayLevel1();
+        PlayLevel(1);
         Assert.True(GamePlayController.Instance.TutorialManager.IsTutorialActive);
         Assert.True(GameHost.Find("Level/GamePlay/Kitchen/DonerStation/Lock").activeSelf);
 
@@ -52,18 +55,40 @@ public class ToolsTests : GameTest
         GameHost.Start("MainMenu", true);
         Cheater.Instance.CheaterOptions.EnableTutorial = false;
         Cheater.Instance.CheaterOptions.EnableLessCustomer = true;
-        PlayLevel1();
+        PlayLevel(1);
         GameHost.Wait(25);
         Assert.False(GamePlayController.Instance.TutorialManager.IsTutorialActive);
         Assert.True(GamePlayController.Instance.NoCustomerLeft);
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    static void PlayLevel1()
+    [Fact]
+    public void EarnMoreMakesATipTenfoldOnceTheLastOfThreeCustomersCame()
+    {
+        // Level 3 has no tutorial; by 25 s its third customer has come, the last one with EnableLessCustomer.
+        GameHost.Start("MainMenu", true, true);
+        PlayLevel(3);
+        UnityEngine.Random.InitState(5);
+        GameHost.Wait(25);
+        Assert.True(GamePlayController.Instance.NoCustomerLeft);
+
+        GameHost.Tap("Level/GamePlay/Kitchen/BaklavaStation/BaklavaTray");
+        GameHost.Wait(1);
+        string customer = CustomerWith("Baklava 2");
+        GameHost.Drag("Level/GamePlay/Kitchen/BaklavaStation/BaklavaPlaces/Slot2/Place/Baklava 2(Clone)/Item", customer + "/Cell");
+        GameHost.Wait(1);
+        GameHost.Tap("Level/GamePlay/Customers/Tip" + customer[customer.Length - 1]);
+        // Baklava 14 at upgrade 2 and its tip 7, each 10x.
+        Assert.Equal(210, GamePlayController.Instance.TotalEarnings);
+        Assert.Equal(70, GamePlayController.Instance.TipEarnings);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    static void PlayLevel(int level)
     {
         GameHost.Tap("Canvas/MenuSystem/MapsMenu/Map01");
         GameHost.Wait(1);
-        GameHost.Tap("Level/UI/MenuSystem/MainMenu(LevelMenu)/Level1");
+        GameHost.Tap("Level/UI/MenuSystem/MainMenu(LevelMenu)/Level" + level);
     }
 
     // ---- DataChecker ----
@@ -79,10 +104,17 @@ public class ToolsTests : GameTest
         Assert.Equal("2", TextAt("DataChecker/LevelText"));
         Assert.Equal("6", TextAt("DataChecker/CustomerText"));
         Assert.False(GameHost.Find("DataChecker/WarningText").activeSelf);
+        Assert.Empty(PlayerLoop.Errors);
+    }
 
-        // Upgrade 4: sum 120.
-        GameHost.Find("DataChecker/UpgradeDropdown").GetComponent<Dropdown>().value = 3;
-        Assert.Equal(new[] { "120", "150", "180", "90", "113", "135", "45", "59", "72" }, Prices());
+    [Fact]
+    public void SelectingAnotherUpgradeLevelShowsItsBands()
+    {
+        GameHost.Start("DataChecker");
+
+        // Map01 level 1 at upgrade 4: FirstDetail sum 84 (54 at upgrade 1); the goal bands stay.
+        Assert.Equal("selected entry 3 of DataChecker/UpgradeDropdown", GameHost.Execute("select DataChecker/UpgradeDropdown 3"));
+        Assert.Equal(new[] { "84", "105", "126", "63", "79", "95", "35", "46", "56" }, Prices());
         Assert.Empty(PlayerLoop.Errors);
     }
 
