@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Garnorex
 {
-    /// <summary>
-    /// Put on the game canvas: makes it the canvas dragged items move on (CanvasInfo.canvas).
-    /// </summary>
     [RequireComponent(typeof(Canvas))]
     public class CanvasInfo : MonoBehaviour
     {

@@ -1,13 +1,7 @@
 using UnityEngine;
 
-/// <summary>
-/// Game-wide data that does not belong to one map; it lives on the persistent prefab.
-/// </summary>
 public class CommonDataManager : MonoBehaviour
 {
-    /// <summary>
-    /// Number of maps whose data ships; map IDs run from 1 to this value.
-    /// </summary>
     public const int TOTAL_MAP_COUNT = 1;
 
     public static CommonDataManager Instance;
@@ -29,9 +23,6 @@ public class CommonDataManager : MonoBehaviour
         experienceInfo = Resources.Load<ExperienceInfo>("Data/ExperienceInfo");
     }
 
-    /// <summary>
-    /// Experience points needed to finish the given experience level; levels start at 1.
-    /// </summary>
     public int GetExperienceValue(int experienceLevel)
     {
         return experienceInfo.LevelExperienceInfo[experienceLevel - 1];

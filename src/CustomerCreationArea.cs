@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A place off the counter where customers appear and to which they walk away. Each area adds
-/// itself to GamePlayController.CustomerCreationAreas; a level needs two of them, one further west.
+/// A level needs two areas, one further west than the other.
 /// </summary>
 public class CustomerCreationArea : MonoBehaviour
 {

@@ -2,8 +2,7 @@ using I2.Loc;
 using UnityEngine;
 
 /// <summary>
-/// Tutorial step that waits until the player throws the burnt item into the bin. It is started with
-/// the burnt item as source and the bin as destination.
+/// Started with the burnt item as source and the bin as destination.
 /// </summary>
 public class DisposeState : TutorialState
 {
@@ -30,9 +29,6 @@ public class DisposeState : TutorialState
         tutor.SetTutorPositionAccordingToPointer(source.GetComponent<RectTransform>(), destination.GetComponent<RectTransform>());
     }
 
-    /// <summary>
-    /// Returns true only for an ItemDropped event into the bin.
-    /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
         if (tutorialEvent != TutorialEvent.ItemDropped)

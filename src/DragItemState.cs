@@ -1,10 +1,6 @@
 using I2.Loc;
 using UnityEngine;
 
-/// <summary>
-/// Tutorial step that waits until the player drops the given food into a cell of the given slot
-/// type, such as a plate, a cooker or a customer.
-/// </summary>
 public class DragItemState : TutorialState
 {
     private FoodTypeData foodType;
@@ -17,10 +13,6 @@ public class DragItemState : TutorialState
         this.slotType = slotType;
     }
 
-    /// <summary>
-    /// The root of the cell the food was dropped on when the step ended; TipState reads the
-    /// customer from here.
-    /// </summary>
     public GameObject DroppedOn { get { return droppedOn; } }
 
     public override void StartState(GameObject source, GameObject destination)
@@ -31,9 +23,8 @@ public class DragItemState : TutorialState
     }
 
     /// <summary>
-    /// Shows the slot's message with the food's translated name and moves the pointer from the
-    /// first taught item of this food to the first taught cell of this slot type. Without such a
-    /// cell yet, for example before the customer arrives, the pointer taps on the item.
+    /// Without a taught cell of this slot type yet, e.g. before the customer arrives, the pointer
+    /// taps on the item.
     /// </summary>
     private void ConfigureTutor()
     {
@@ -61,10 +52,6 @@ public class DragItemState : TutorialState
         }
     }
 
-    /// <summary>
-    /// Returns true only for an ItemDropped event whose item is this food and whose cell has this
-    /// slot type; a drop of another food or into another cell keeps the state active.
-    /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
         if (tutorialEvent != TutorialEvent.ItemDropped)

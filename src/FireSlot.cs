@@ -3,9 +3,6 @@ using UnityEngine;
 
 namespace Garnorex.KebabWorld
 {
-    /// <summary>
-    /// A flame of the doner machine that is shown from a given upgrade level on.
-    /// </summary>
     [Serializable]
     public class FireSlot
     {

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 namespace Stores
 {
-    /// <summary>
-    /// The IStorageData that FirebaseStorageService writes to and reads from the database as JSON.
-    /// Map parts are keyed by map ID; a map missing from a dictionary has no such part.
-    /// </summary>
     [Serializable]
     public class FirebaseStorageData : IStorageData
     {
@@ -112,9 +108,6 @@ namespace Stores
             return ProgressInfo;
         }
 
-        /// <summary>
-        /// A map the data does not list counts as not purchased.
-        /// </summary>
         public bool GetMapPurchased(string mapId)
         {
             bool isPurchased;

@@ -1,6 +1,5 @@
 /// <summary>
-/// Kind of a food. Garbage is 0, so a default FoodTypeData is Garbage/_0, the burnt or "none"
-/// marker.
+/// Garbage is 0, so a default FoodTypeData is Garbage/_0, the burnt or "none" marker.
 /// </summary>
 public enum FoodType_Part1
 {

@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Runs the scripted tutorial of a level: it starts each step of the chain that TutorialStateList
-/// holds for the level, hands every reported event to the running step and moves on when the step
-/// is done. While a chain runs, only the objects the step teaches take input.
+/// Runs a level's tutorial chain from TutorialStateList step by step. While a chain runs, only the
+/// objects the running step teaches take input.
 /// </summary>
 public class GameTutorialManager : MonoBehaviour
 {
@@ -16,9 +15,6 @@ public class GameTutorialManager : MonoBehaviour
     /// </summary>
     public static event TutorializeEvent OnTutorialize;
 
-    /// <summary>
-    /// The objects that answered the last OnTutorialize as the taught ones; a step points at them.
-    /// </summary>
     public List<GameObject> tutorializedObjects = new List<GameObject>();
 
     private Tutor tutor;
@@ -62,9 +58,7 @@ public class GameTutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends a chain still running and takes the chain of the level just started. Level IDs are
-    /// 0-based and the keys 1-based, so level ID 0 of map 1 reads "01_01". A level without a chain
-    /// leaves nothing to start.
+    /// Level IDs are 0-based and the chain keys 1-based, so level ID 0 of map 1 reads "01_01".
     /// </summary>
     public void Init()
     {
@@ -83,10 +77,6 @@ public class GameTutorialManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Teaches the bin once per save: called when an item burns. Does nothing while another chain
-    /// runs, so a later burn starts it instead.
-    /// </summary>
     public void StartGarbageTutorial(GameObject burnedItem)
     {
         if (!isTutorialActive && !SaveManager.GetIsGarbageTutorialCompleted())
@@ -99,10 +89,6 @@ public class GameTutorialManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Called by the game on every drop, unlock, tap, swipe and tip, with or without a running
-    /// chain. The step that ends gets its successor started with the same objects.
-    /// </summary>
     public void UpdateState(TutorialEvent tutorialEvent, GameObject source, GameObject destination = null)
     {
         if (isTutorialActive && currentState.EndState(tutorialEvent, source, destination))
@@ -132,9 +118,8 @@ public class GameTutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the running chain, at its last step or when the level is reset, and gives input back
-    /// to every item and cell: no food is Garbage/_0 and no drop cell has the tap-station slot
-    /// type, so the false condition unlocks all of them.
+    /// No food is Garbage/_0 and no drop cell has the OneTapCell slot type, so the false condition
+    /// gives input back to every item and cell.
     /// </summary>
     private void EndTutorial()
     {

@@ -1,6 +1,5 @@
 /// <summary>
-/// One player's progress as the remote store keeps it: the balances and, per purchased map
-/// ("MapNN"), its level stars, upgrades, achievements and totals.
+/// Map parts are keyed "MapNN" and kept for purchased maps only.
 /// </summary>
 public interface IStorageData
 {

@@ -3,8 +3,7 @@ using System;
 namespace Stores
 {
     /// <summary>
-    /// Remote store of the signed-in player's progress. Reads answer through callbacks, with null
-    /// when there is nothing stored.
+    /// Remote store of the signed-in player's progress. Reads answer null when nothing is stored.
     /// </summary>
     public interface IStorageService
     {

@@ -2,14 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The level menu: a level's button can be tapped once every level before it has a star, and shows
-/// the level's best stars. Both are read again each time the menu is shown.
+/// A level's button can be tapped once every level before it has a star.
 /// </summary>
 public class LevelMenu : MenuScreen
 {
-    /// <summary>
-    /// In level order; each holds a StarGroup of three stars, each with a "StarActive" child.
-    /// </summary>
     public Button[] levelButtons;
 
     public override void OnShow()

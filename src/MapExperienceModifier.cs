@@ -1,6 +1,3 @@
-/// <summary>
-/// Experience multiplier of each map, applied to the experience a tip gives.
-/// </summary>
 public class MapExperienceModifier
 {
     private static MapExperienceModifier instance;

@@ -1,20 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The level's HUD: time bar, customers-left count and in-game coin counter. It also turns the
-/// running earnings into the level's star count and saves the experience that tips bring.
-/// </summary>
 public class MenuManager : MonoBehaviour
 {
     public Image RemainingTimeBar;
     public Text CustomerNumberText;
     public Text inGameCoinText;
 
-    /// <summary>
-    /// Paid by the level-up popup when a tip raises the experience level; the popup shows only
-    /// when both are above zero.
-    /// </summary>
     [Header("Level Up Reward")]
     public int levelUpRewardCoin;
     public int levelUpRewardDiamond;
@@ -39,9 +31,6 @@ public class MenuManager : MonoBehaviour
         GamePlayController.OnGameStart -= ResetCoinCounter;
     }
 
-    /// <summary>
-    /// Every level and restart starts counting from zero.
-    /// </summary>
     void ResetCoinCounter()
     {
         if (coinRoutine != null)
@@ -50,10 +39,8 @@ public class MenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// kind is the money kind of the counter; 1, the coins, is the only one the level has. The
-    /// counter counts from current to updated, and the star count follows the updated total:
-    /// the goal gives 1 star, goal × secondStarRatio 2 and goal × thirdStarRatio 3, e.g. goal 100
-    /// at ratios 1.3 and 1.6 needs 100, 130 and 160; below the goal the level is failed (0).
+    /// kind is not read. The star count follows updated: the goal gives 1 star, goal ×
+    /// secondStarRatio 2 and goal × thirdStarRatio 3; below the goal the level is failed (0).
     /// </summary>
     public void SetTotalInGameCoin(int kind, int current, int updated)
     {
@@ -77,7 +64,7 @@ public class MenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// startPos is where the coins were taken on screen; the counter counts the same either way.
+    /// startPos, where the coins were taken on screen, is not used.
     /// </summary>
     public void SetTotalInGameCoin(int kind, int current, int updated, Vector3 startPos)
     {
@@ -85,10 +72,8 @@ public class MenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves updated as the player's experience points. On a level-up the points above the
-    /// current level's threshold carry into the next level, e.g. 130 points over a threshold of
-    /// 120 leave 10 at the next level, and the level-up reward is handed to the level. The top bar
-    /// shows the new experience at once.
+    /// On a level-up the points above the current level's threshold carry into the next level, and
+    /// the level-up reward is handed to the level.
     /// </summary>
     public void SetTotalExperience(int current, int updated, bool levelUp)
     {

@@ -1,9 +1,6 @@
 using I2.Loc;
 using UnityEngine;
 
-/// <summary>
-/// Tutorial step that waits until the player taps the tap station of the given food.
-/// </summary>
 public class OneTapCellState : TutorialState
 {
     private FoodTypeData foodType;
@@ -21,9 +18,6 @@ public class OneTapCellState : TutorialState
         this.ConfigureTutor();
     }
 
-    /// <summary>
-    /// Points at the station that answered the raycast change as the taught one.
-    /// </summary>
     private void ConfigureTutor()
     {
         string foodLocTerm = null;
@@ -42,9 +36,6 @@ public class OneTapCellState : TutorialState
         }
     }
 
-    /// <summary>
-    /// Returns true only for a CellTapped event from a tap station of this food.
-    /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {
         if (tutorialEvent != TutorialEvent.CellTapped)

@@ -8,9 +8,6 @@ namespace Garnorex.KebabWorld
     /// </summary>
     public class PrefabChangerForLocationHolder : MonoBehaviour
     {
-        /// <summary>
-        /// Dropped type -> type spawned in its place.
-        /// </summary>
         public SerializableDictionary<FoodTypeData, FoodTypeData> PrefabLinkDictionary = new SerializableDictionary<FoodTypeData, FoodTypeData>();
     }
 }

@@ -5,9 +5,8 @@ using Firebase.RemoteConfig;
 using UnityEngine;
 
 /// <summary>
-/// Lives on the persistent prefab. Fetches the remote config and hands its values to the BaseConfig
-/// components on this object and its children. A config's key is its class name without "Config",
-/// in lower case: GeneralConfig gets "general" and reads the values "general_...".
+/// Hands the fetched remote config to the BaseConfig components on this object and its children.
+/// A config's key is its class name without "Config", in lower case: GeneralConfig gets "general".
 /// </summary>
 public class RemoteConfigContainer : MonoBehaviour
 {
@@ -48,9 +47,6 @@ public class RemoteConfigContainer : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The config given the values of key; throws when no such config has received values.
-    /// </summary>
     public static T GetConfig<T>(string key) where T : BaseConfig
     {
         return (T)configs[key];

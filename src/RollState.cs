@@ -1,10 +1,6 @@
 using I2.Loc;
 using UnityEngine;
 
-/// <summary>
-/// Tutorial step that waits until the player has rolled the filled plate of the given food by
-/// swiping over it.
-/// </summary>
 public class RollState : TutorialState
 {
     private FoodTypeData foodType;
@@ -23,9 +19,6 @@ public class RollState : TutorialState
         this.ConfigureTutor();
     }
 
-    /// <summary>
-    /// Shows the swipe over the plate as a short drag to the right.
-    /// </summary>
     private void ConfigureTutor()
     {
         string foodLocTerm = null;
@@ -45,8 +38,7 @@ public class RollState : TutorialState
     }
 
     /// <summary>
-    /// Returns true only for an ItemUnlocked event of a rollable plate, which comes when its roll
-    /// animation ends.
+    /// A rollable plate reports ItemUnlocked when its roll animation ends.
     /// </summary>
     public override bool EndState(TutorialEvent tutorialEvent, GameObject source, GameObject destination)
     {

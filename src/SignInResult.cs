@@ -1,8 +1,5 @@
 using Firebase.Auth;
 
-/// <summary>
-/// Outcome of a successful Firebase sign-in; a failed sign-in is reported as a null result instead.
-/// </summary>
 public class SignInResult
 {
     public FirebaseUser User { get; private set; }

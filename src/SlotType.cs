@@ -1,6 +1,5 @@
 /// <summary>
-/// Kind of a station or slot. None marks a food rather than a slot. The name is the slot's key in
-/// UpgradeInfo.UpgradeValues.
+/// The name is the slot's key in UpgradeInfo.UpgradeValues. None marks a food rather than a slot.
 /// </summary>
 public enum SlotType
 {

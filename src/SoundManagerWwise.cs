@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Game-wide sound player over the Wwise sound engine, living on the persistent prefab. Events are
-/// posted by name (the constants below); music and effect volumes are the saved settings (0-100),
-/// given to Wwise as RTPC values.
+/// Plays sound through Wwise. Music and effect volumes are the saved settings (0-100), given to
+/// Wwise as RTPC values.
 /// </summary>
 public class SoundManagerWwise : MonoBehaviour
 {
@@ -32,13 +31,7 @@ public class SoundManagerWwise : MonoBehaviour
     public const string ui_coin_collected = "ui_coin_collected";
     public const string ui_coin_spent = "ui_coin_spent";
 
-    /// <summary>
-    /// Ambience of a map, chosen by the "map" switch.
-    /// </summary>
     private const string play_ambience = "play_ambience";
-    /// <summary>
-    /// Music, chosen by the "music" switch: "menu" or a map ("Map01").
-    /// </summary>
     private const string play_music = "play_music";
 
     #endregion
@@ -50,23 +43,18 @@ public class SoundManagerWwise : MonoBehaviour
     private const string time_passed = "time_passed";
     private const string gender_switch = "gender";
     private const string status_switch = "status";
-    /// <summary>
-    /// States of the status switch by customer mood: 0 happy, 1 impatient, 2 angry.
-    /// </summary>
     private static readonly string[] statusStates = { "happy", "impatient", "angry" };
 
     #endregion
 
-    /// <summary>
-    /// Map whose ambience has been posted; 0 for none.
-    /// </summary>
     private int ambienceMapID;
     private uint ambiencePlayingID;
     private uint musicPlayingID;
 
     private void Awake()
     {
-        // Only the first copy of the persistent prefab plays; a later copy destroys itself.
+        // A later copy leaves Instance as it is; on the persistent prefab, GarnorexDontDestroyOnLoad
+        // destroys that copy.
         if (Instance == null)
         {
             Instance = this;
@@ -79,9 +67,6 @@ public class SoundManagerWwise : MonoBehaviour
         ApplyVolumes();
     }
 
-    /// <summary>
-    /// Gives Wwise the saved music and effect volumes; called again when the settings change.
-    /// </summary>
     public void ApplyVolumes()
     {
         AkSoundEngine.SetRTPCValue(music_volume, SaveManager.GetMusicVolume());
@@ -100,9 +85,6 @@ public class SoundManagerWwise : MonoBehaviour
         AkSoundEngine.PostEvent(eventName, emitter);
     }
 
-    /// <summary>
-    /// Stops the event playing on the emitter, fading out over fadeMs milliseconds.
-    /// </summary>
     public void StopEvent(string eventName, int fadeMs, GameObject emitter)
     {
         AkSoundEngine.ExecuteActionOnEvent(eventName, AkActionOnEventType.AkActionOnEventType_Stop, emitter, fadeMs, AkCurveInterpolation.AkCurveInterpolation_Linear);
@@ -167,9 +149,6 @@ public class SoundManagerWwise : MonoBehaviour
 
     #region Parameters
 
-    /// <summary>
-    /// Seconds a preparation has been running, for sounds that change while food cooks.
-    /// </summary>
     public void ChangeTimePassedValue(float seconds)
     {
         AkSoundEngine.SetRTPCValue(time_passed, seconds, gameObject);
@@ -183,9 +162,6 @@ public class SoundManagerWwise : MonoBehaviour
         AkSoundEngine.SetSwitch(gender_switch, gender, gameObject);
     }
 
-    /// <summary>
-    /// Mood of the next human reaction: 0 happy, 1 impatient, 2 angry.
-    /// </summary>
     public void SwitchTheStatus(int status)
     {
         AkSoundEngine.SetSwitch(status_switch, statusStates[status], gameObject);

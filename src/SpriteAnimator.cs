@@ -2,10 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Frame animation: shows the sprites one after another on the Image of the same object and loops
-/// until it is stopped.
-/// </summary>
 public class SpriteAnimator : MonoBehaviour
 {
     public Sprite[] sprites = new Sprite[0];
@@ -32,9 +28,6 @@ public class SpriteAnimator : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Stops the loop and leaves the first sprite on the image.
-    /// </summary>
     public void StopSpriteAnimation()
     {
         if (image != null)

@@ -3,32 +3,16 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Item whose picture changes with where it is: its own sprite in a cell, inHandSprite while it is
-/// dragged, one of onPlateSprites once it is dropped on a plate, and whatever ChangeImage set
-/// (ready to serve, raw, burned) from then on.
+/// Item whose picture follows where it is: inHandSprite while dragged, one of onPlateSprites once
+/// dropped on a plate, otherwise its own picture or the last one ChangeImage set.
 /// </summary>
 public class SpriteChangableItem : DragAndDropItem
 {
-    /// <summary>
-    /// Shown while the item is held; null keeps the current sprite.
-    /// </summary>
     public Sprite inHandSprite;
-    /// <summary>
-    /// Shown when the item is taken out of an ingredient cell; null keeps the current sprite.
-    /// </summary>
     public Sprite readyToServeSprite;
-    /// <summary>
-    /// Pictures of the item on a plate, chosen by the index the plate gives in SetSpriteIndex.
-    /// </summary>
     public Sprite[] onPlateSprites;
 
-    /// <summary>
-    /// Sprite the item shows when it is not held.
-    /// </summary>
     private Sprite currentSprite;
-    /// <summary>
-    /// Index into onPlateSprites; -1 while the item is not on a plate.
-    /// </summary>
     private int spriteIndex = -1;
 
     private Image imageOfTheItem;
@@ -54,9 +38,6 @@ public class SpriteChangableItem : DragAndDropItem
         imageOfTheItem.sprite = initialSprite;
     }
 
-    /// <summary>
-    /// Shows the sprite from now on; a null sprite changes nothing.
-    /// </summary>
     public void ChangeImage(Sprite sprite)
     {
         if (sprite != null)
@@ -92,10 +73,6 @@ public class SpriteChangableItem : DragAndDropItem
         ChangeSpriteOnEndDrag(dropped);
     }
 
-    /// <summary>
-    /// Dropped on a plate that chose an on-plate picture: that picture; otherwise back to the
-    /// picture the item had before it was taken.
-    /// </summary>
     public virtual void ChangeSpriteOnEndDrag(bool isDropped)
     {
         if (isDropped && onPlateSprites != null && spriteIndex >= 0 && spriteIndex < onPlateSprites.Length)

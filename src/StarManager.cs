@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// The result stars of the restart menu: each child is one star, in order, with a "StarActive"
-/// child that is shown when the star is earned.
-/// </summary>
 public class StarManager : MonoBehaviour
 {
     public void ResetStars()
@@ -16,10 +12,6 @@ public class StarManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Lights stars 0 to lastStarIndex one after another, 0.5 s apart, e.g. index 2 lights all
-    /// three, then calls onDone.
-    /// </summary>
     public IEnumerator StarAnimationInGame(int lastStarIndex, Action onDone)
     {
         for (int i = 0; i <= lastStarIndex; i++)

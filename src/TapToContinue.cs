@@ -3,10 +3,6 @@ using UnityEngine.EventSystems;
 
 namespace RalveRo.Scene
 {
-    /// <summary>
-    /// Full-screen prompt under the Tutor. While it is shown it takes every tap, and a tap tells
-    /// the tutorial that the player wants to go on.
-    /// </summary>
     public class TapToContinue : MonoBehaviour, IPointerClickHandler
     {
         public void OnPointerClick(PointerEventData eventData)

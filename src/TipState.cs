@@ -2,8 +2,7 @@ using I2.Loc;
 using UnityEngine;
 
 /// <summary>
-/// Tutorial step that waits until the player takes a tip. Input stays as the serving step before
-/// it left it.
+/// Waits for a tip to be taken; input stays as the serving step before it left it.
 /// </summary>
 public class TipState : TutorialState
 {
@@ -17,9 +16,6 @@ public class TipState : TutorialState
         this.ConfigureTutor();
     }
 
-    /// <summary>
-    /// Points at the tip of the customer the previous serving step dropped its food on.
-    /// </summary>
     private void ConfigureTutor()
     {
         Tutor tutor = GamePlayController.Instance.TutorialManager.Tutor;

@@ -1,6 +1,5 @@
 /// <summary>
-/// The penalty text next to the bin: the rise-and-fade text of CopyTextAnim under the name
-/// GarbageCell looks it up by.
+/// Empty subclass, so GarbageCell can find the bin's penalty text by type.
 /// </summary>
 public class TrashTextAnim : CopyTextAnim
 {

@@ -16,10 +16,6 @@ public class UpgradeInfo
         UpgradeValues = new Dictionary<string, int>();
     }
 
-    /// <summary>
-    /// Every food of the map's ItemInfoList and every slot of its SlotInfoList starts at
-    /// initialValue.
-    /// </summary>
     public UpgradeInfo(int mapID, int initialValue) : this()
     {
         ItemInfoList itemInfoList = Resources.Load<ItemInfoList>(string.Format("Data/Map{0:D2}/ItemInfoList", mapID));
