@@ -21,48 +21,28 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All)]
     public class ToggleGroupAttribute : Attribute
     {
-        public string ToggleMemberName;
-
-        public ToggleGroupAttribute(string toggleMemberName)
-        {
-            ToggleMemberName = toggleMemberName;
-        }
+        public ToggleGroupAttribute(string toggleMemberName) { }
     }
 
     /// <summary>Draws an object behind the toggle named by its bool member.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public class ToggleAttribute : Attribute
     {
-        public string ToggleMemberName;
-
-        public ToggleAttribute(string toggleMemberName)
-        {
-            ToggleMemberName = toggleMemberName;
-        }
+        public ToggleAttribute(string toggleMemberName) { }
     }
 
     /// <summary>A button beside a field calling the named method; a field may carry several.</summary>
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class InlineButtonAttribute : Attribute
     {
-        public string Action;
-
-        public InlineButtonAttribute(string action)
-        {
-            Action = action;
-        }
+        public InlineButtonAttribute(string action) { }
     }
 
     /// <summary>Calls the named method when the value is changed in the inspector.</summary>
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class OnValueChangedAttribute : Attribute
     {
-        public string Action;
-
-        public OnValueChangedAttribute(string action)
-        {
-            Action = action;
-        }
+        public OnValueChangedAttribute(string action) { }
     }
 
     /// <summary>Draws members side by side.</summary>
@@ -87,70 +67,36 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All)]
     public class ButtonAttribute : Attribute
     {
-        public string Name;
-        public ButtonSizes Size;
+        public ButtonAttribute(string name) { }
 
-        public ButtonAttribute(string name)
-        {
-            Name = name;
-        }
-
-        public ButtonAttribute(string name, ButtonSizes size)
-        {
-            Name = name;
-            Size = size;
-        }
+        public ButtonAttribute(string name, ButtonSizes size) { }
     }
 
     /// <summary>Tints a member in the inspector.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public class GUIColorAttribute : Attribute
     {
-        public float R, G, B;
-
-        public GUIColorAttribute(float r, float g, float b)
-        {
-            R = r;
-            G = g;
-            B = b;
-        }
+        public GUIColorAttribute(float r, float g, float b) { }
     }
 
     /// <summary>Hides a member while the named member is true.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public class HideIfAttribute : Attribute
     {
-        public string MemberName;
-        public bool Animate;
-
-        public HideIfAttribute(string memberName, bool animate)
-        {
-            MemberName = memberName;
-            Animate = animate;
-        }
+        public HideIfAttribute(string memberName, bool animate) { }
     }
 
     /// <summary>Moves a member up or down in the inspector.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public class PropertyOrderAttribute : Attribute
     {
-        public int Order;
-
-        public PropertyOrderAttribute(int order)
-        {
-            Order = order;
-        }
+        public PropertyOrderAttribute(int order) { }
     }
 
     /// <summary>Offers the values returned by the named member in a dropdown.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public class ValueDropdownAttribute : Attribute
     {
-        public string ValuesGetter;
-
-        public ValueDropdownAttribute(string valuesGetter)
-        {
-            ValuesGetter = valuesGetter;
-        }
+        public ValueDropdownAttribute(string valuesGetter) { }
     }
 }
