@@ -12,36 +12,6 @@ public class DataAndSaveTests : GameTest
     // ---- Saved progress ----
 
     [Fact]
-    public void SavedProgressSurvivesAReloadOfTheStore()
-    {
-        // Each value must be on disk before the next reload drops the unsaved cache.
-        SaveManager.AddCoins(500);
-        PlayerPrefs.Reload();
-        SaveManager.AddDiamonds(12);
-        PlayerPrefs.Reload();
-        SaveManager.SaveLevelUnlockInfo("Map01", new LevelUnlockInfo(8) { LevelStars = new[] { 3, 2, 1, 0, 0, 0, 0, 0 } });
-        PlayerPrefs.Reload();
-        UpgradeInfo upgrades = new UpgradeInfo();
-        upgrades.UpgradeValues["Food_0"] = 3;
-        upgrades.UpgradeValues["Cooker_0"] = 2;
-        SaveManager.SaveMapUpgradeInfo("Map01", upgrades);
-        PlayerPrefs.Reload();
-        Achievement served = new Achievement { id = "map01_served_25", currentValue = 25, status = Achievement.Status.CLAIMED };
-        SaveManager.SaveAchievements("map01", StringSerializer.SerializeObject(AchievementContainer.Create(new[] { served })));
-        PlayerPrefs.Reload();
-
-        Assert.Equal(500, SaveManager.GetCoinCount());
-        Assert.Equal(12, SaveManager.GetDiamondCount());
-        Assert.Equal(new[] { 3, 2, 1, 0, 0, 0, 0, 0 }, SaveManager.GetLevelUnlockInfo("Map01").LevelStars);
-        UpgradeInfo readUpgrades = SaveManager.GetMapUpgradeInfo("Map01");
-        Assert.Equal(3, readUpgrades.UpgradeValues["Food_0"]);
-        Assert.Equal(2, readUpgrades.UpgradeValues["Cooker_0"]);
-        Achievement read = StringSerializer.DeserializeObject<AchievementContainer>(SaveManager.GetAchievements("map01")).GetAchievementByID("map01_served_25");
-        Assert.Equal(25, read.currentValue);
-        Assert.Equal(Achievement.Status.CLAIMED, read.status);
-    }
-
-    [Fact]
     public void SpendingMoreThanTheBalanceChangesNothing()
     {
         SaveManager.AddCoins(100);

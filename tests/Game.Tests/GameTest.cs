@@ -15,6 +15,14 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+    protected const string Menus = "Level/UI/MenuSystem/";
+    protected const string Kitchen = "Level/GamePlay/Kitchen/";
+    protected const string Plate = Kitchen + "PlateStation/PlateCounter/Slot4/Place/Plate 1(Clone)";
+    protected const string Meatball = Kitchen + "MeatballStation/Grill/Slot4/Place/Meatball 1(Clone)";
+    protected const string Ayran = Kitchen + "AyranStation/DrinkCounter/Slot4/Place/Ayran 1(Clone)";
+    protected const string SecondAyran = Kitchen + "AyranStation/DrinkCounter/Slot3/Place/Ayran 1(Clone)";
+    protected const string Pide = Kitchen + "PideStation/PidePlaces/Slot3/Place/Pide 1(Clone)";
+
     protected readonly string DataDir;
     protected readonly string CloudDir;
 
@@ -34,6 +42,36 @@ public abstract class GameTest : IDisposable
     {
         PlayerLoop.Reset();
         Directory.Delete(Path.GetDirectoryName(DataDir), true);
+    }
+
+    protected static void SaveStars(params int[] firstLevels)
+    {
+        int[] stars = new int[Map01Scene.LevelCount];
+        firstLevels.CopyTo(stars, 0);
+        SaveManager.SaveLevelUnlockInfo("Map01", new LevelUnlockInfo(Map01Scene.LevelCount) { LevelStars = stars });
+    }
+
+    /// <summary>Saves the stars of the first levels, starts the program in Map01 and the level there (a level without
+    /// stars runs its tutorial), with a fixed seed for the customers.</summary>
+    protected static void StartLevel(int level, params int[] stars)
+    {
+        SaveStars(stars);
+        GameHost.Start("Map01");
+        GameHost.Wait(1f);
+        GameHost.Tap(Menus + "MainMenu(LevelMenu)/Level" + level);
+        UnityEngine.Random.InitState(5);
+        GameHost.Wait(1f);
+    }
+
+    protected static void TapStations(params string[] stations)
+    {
+        foreach (string station in stations) GameHost.Tap(Kitchen + station);
+    }
+
+    protected static TipCell TipOf(string customer)
+    {
+        CustomerCell cell = GameHost.Find(customer + "/Cell").GetComponent<CustomerCell>();
+        return GameHost.Find("Level/GamePlay").GetComponentsInChildren<TipCell>().Single(t => t.LinkedCustomerCell == cell);
     }
 
     protected static string TextAt(string path)

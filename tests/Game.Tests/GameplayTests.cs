@@ -10,14 +10,8 @@ using Xunit;
 /// </summary>
 public class GameplayTests : GameTest
 {
-    const string Kitchen = "Level/GamePlay/Kitchen/";
-    const string Plate = Kitchen + "PlateStation/PlateCounter/Slot4/Place/Plate 1(Clone)";
-    const string Meatball = Kitchen + "MeatballStation/Grill/Slot4/Place/Meatball 1(Clone)";
     const string SecondMeatball = Kitchen + "MeatballStation/Grill/Slot3/Place/Meatball 1(Clone)";
-    const string Ayran = Kitchen + "AyranStation/DrinkCounter/Slot4/Place/Ayran 1(Clone)";
-    const string SecondAyran = Kitchen + "AyranStation/DrinkCounter/Slot3/Place/Ayran 1(Clone)";
     const string PidePlace = Kitchen + "PideStation/PidePlaces/Slot3/Place";
-    const string Pide = PidePlace + "/Pide 1(Clone)";
     const string Oven = Kitchen + "PideStation/Oven/Slot2/Place";
     const string Bin = Kitchen + "Garbage/Cell";
 
@@ -26,8 +20,8 @@ public class GameplayTests : GameTest
     [Fact]
     public void ServedCustomersPayThePricesAndTheirTappedTipsAddToTheEarnings()
     {
-        StartLevel(1);
-        Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
+        StartLevel(1, 1);
+        TapStations("PlateStation/PlateStack", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
         GameHost.Wait(7f);
         GameHost.Drag(Meatball + "/Item", Plate + "/Cell");
         string plateCustomer = CustomerWith("Plate 1"), drinkCustomer = CustomerWith("Ayran 1");
@@ -60,8 +54,8 @@ public class GameplayTests : GameTest
     [Fact]
     public void ADropTheTargetRefusesSendsTheItemBackToItsCell()
     {
-        StartLevel(1);
-        Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
+        StartLevel(1, 1);
+        TapStations("PlateStation/PlateStack", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
         GameHost.Wait(7f);
         string plateCustomer = CustomerWith("Plate 1"), drinkCustomer = CustomerWith("Ayran 1");
 
@@ -85,8 +79,8 @@ public class GameplayTests : GameTest
     [Fact]
     public void AGrilledItemIsReadyOnlyAfterItsPreparationTime()
     {
-        StartLevel(1);
-        Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox");
+        StartLevel(1, 1);
+        TapStations("PlateStation/PlateStack", "MeatballStation/MeatballBox");
 
         // The grill takes 6 s at level 1 in 0.1 s steps of 6 frames; its float countdown takes a 61st step, from the
         // spawn 0.1 s after the press, so the meatball is ready 6 s after the tap's 0.2 s, give or take two frames.
@@ -110,8 +104,8 @@ public class GameplayTests : GameTest
     [Fact]
     public void APideTakenFromTheOvenInTimeIsServedAndOneLeftThereBurns()
     {
-        StartLevel(7);
-        Tap("PideStation/PideDough", "MeatballStation/MeatballBox", "MeatballStation/MeatballBox");
+        StartLevel(7, 1, 1, 1, 1, 1, 1, 1);
+        TapStations("PideStation/PideDough", "MeatballStation/MeatballBox", "MeatballStation/MeatballBox");
         BurnablePlateItem pide = PideInTheOven(Meatball);
 
         // The oven bakes for 8 s at level 1 (counted in 0.1 s steps of whole frames).
@@ -130,7 +124,7 @@ public class GameplayTests : GameTest
         GameHost.Tap(GameHost.PathOf(TipOf(customer).gameObject));
 
         // A baked pide left in the oven burns 5 s later; the customer of 36 s, who orders a pide, refuses it.
-        Tap("PideStation/PideDough");
+        TapStations("PideStation/PideDough");
         pide = PideInTheOven(SecondMeatball);
         GameHost.Wait(15.5f);
         Assert.True(pide.GetIsBurned());
@@ -145,8 +139,8 @@ public class GameplayTests : GameTest
     [Fact]
     public void TheBinChargesAThirdOfAPlateAndHalfOfAnItemButNeverBelowZero()
     {
-        StartLevel(1);
-        Tap("PlateStation/PlateStack", "MeatballStation/MeatballBox", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
+        StartLevel(1, 1);
+        TapStations("PlateStation/PlateStack", "MeatballStation/MeatballBox", "MeatballStation/MeatballBox", "AyranStation/AyranMachine");
         GameHost.Wait(7f);
         string drinkCustomer = CustomerWith("Ayran 1");
         GameHost.Drag(Ayran + "/Item", drinkCustomer + "/Cell");
@@ -173,10 +167,10 @@ public class GameplayTests : GameTest
     [Fact]
     public void TeaShowsWhenBrewedAndInItsOrderRawLettuceIsPlatedChoppedAndAPausedAyranCupStopsInPlace()
     {
-        StartLevel(5);
+        StartLevel(5, 1, 1, 1, 1, 1);
         Transform cup = GameHost.Find(Kitchen + "AyranStation/AyranMachine/Cup").transform;
         Vector3 cupAt = cup.localPosition;
-        Tap("TeaStation/TeaStack", "AyranStation/AyranMachine", "PlateStation/PlateStack");
+        TapStations("TeaStation/TeaStack", "AyranStation/AyranMachine", "PlateStation/PlateStack");
         Image tea = GameHost.Find(Kitchen + "TeaStation/TeaPots/Slot2/Place/Tea 1(Clone)/Item").GetComponent<Image>();
         Assert.Equal(0f, tea.color.a);
 
@@ -186,10 +180,10 @@ public class GameplayTests : GameTest
         Assert.Equal(2, GameHost.Find(Kitchen + "LettuceStation/LettuceBox").GetComponentsInChildren<IngredientItem>().Length);
 
         // A pause stops the ayran machine's shaking cup in its place.
-        GameHost.Tap("Level/UI/MenuSystem/GameMenu/PauseButton");
+        GameHost.Tap(Menus + "GameMenu/PauseButton");
         Assert.Equal(cupAt, cup.localPosition);
         GameHost.Wait(1f);
-        GameHost.Tap("Level/UI/MenuSystem/PauseMenu/Window/ResumeButton");
+        GameHost.Tap(Menus + "PauseMenu/Window/ResumeButton");
 
         // Tea and ayran take 4 s (the pause not counted): the tea shows, as does the first customer's ordered tea.
         GameHost.Wait(6f);
@@ -204,7 +198,7 @@ public class GameplayTests : GameTest
     [Fact]
     public void ACustomerNotServedLeavesWhenTheWaitRunsOutAndOnePartlyServedTipsForWhatCame()
     {
-        StartLevel(1);
+        StartLevel(1, 1);
         GameHost.Wait(4f);
         var customers = GamePlayController.Instance.DataManager.LevelInfo.CustomerDatas;
         CustomerCell first = CellOf(customers[0]);
@@ -218,7 +212,7 @@ public class GameplayTests : GameTest
 
         // The customer of 50 s orders a plate and an ayran; served only the ayran, he leaves with the lowest tip.
         CustomerCell last = CellOf(customers[4]);
-        Tap("AyranStation/AyranMachine");
+        TapStations("AyranStation/AyranMachine");
         GameHost.Wait(5f);
         GameHost.Drag(Ayran + "/Item", GameHost.PathOf(last.gameObject));
         GameHost.Wait(48f);
@@ -233,11 +227,11 @@ public class GameplayTests : GameTest
     [Fact]
     public void APlateOrderedByACustomerWhoLeftComesBackFromThePoolEmpty()
     {
-        StartLevel(1);
+        StartLevel(1, 1);
         // The first customer's order copy (a plate with a meatball) goes back to the pool when he leaves unserved.
         GameHost.Wait(52f);
         Assert.Null(CellOf(GamePlayController.Instance.DataManager.LevelInfo.CustomerDatas[0]));
-        Tap("PlateStation/PlateStack");
+        TapStations("PlateStation/PlateStack");
         Assert.Empty(GameHost.Find(Plate + "/Locations").GetComponentsInChildren<DragAndDropItem>());
         Assert.Empty(PlayerLoop.Errors);
     }
@@ -245,21 +239,21 @@ public class GameplayTests : GameTest
     [Fact]
     public void ARestartOrAQuitTakesTheRunsCustomersAwayAndTheBackKeyThenLeavesTheLevelMenu()
     {
-        StartLevel(3);
+        StartLevel(3, 1, 1, 1);
         GameHost.Wait(12f);
         Assert.NotEmpty(SeatedCustomers());
 
         // The next run's customers are still walking in from the creation areas.
-        GameHost.Tap("Level/UI/MenuSystem/GameMenu/PauseButton");
+        GameHost.Tap(Menus + "GameMenu/PauseButton");
         GameHost.Wait(1f);
-        GameHost.Tap("Level/UI/MenuSystem/PauseMenu/Window/RestartButton");
+        GameHost.Tap(Menus + "PauseMenu/Window/RestartButton");
         Assert.Empty(SeatedCustomers());
         GameHost.Wait(30f);
         Assert.All(SeatedCustomers().GroupBy(c => c.transform.parent), seat => Assert.Single(seat));
 
-        GameHost.Tap("Level/UI/MenuSystem/GameMenu/PauseButton");
+        GameHost.Tap(Menus + "GameMenu/PauseButton");
         GameHost.Wait(1f);
-        GameHost.Tap("Level/UI/MenuSystem/PauseMenu/Window/QuitButton");
+        GameHost.Tap(Menus + "PauseMenu/Window/QuitButton");
         GameHost.Wait(1f);
         Assert.Empty(GameHost.Find("Level/GamePlay/Customers").GetComponentsInChildren<Customer>());
         GameHost.Key("Escape");
@@ -277,23 +271,6 @@ public class GameplayTests : GameTest
 
     /// <summary>Map01 with the levels before this one starred (so it has no tutorial), then the level started
     /// from the level menu and the customer order fixed.</summary>
-    static void StartLevel(int level)
-    {
-        int[] stars = new int[8];
-        for (int i = 0; i < level; i++) stars[i] = 1;
-        SaveManager.SaveLevelUnlockInfo("Map01", new LevelUnlockInfo(8) { LevelStars = stars });
-        GameHost.Start("Map01");
-        GameHost.Wait(1f);
-        GameHost.Tap("Level/UI/MenuSystem/MainMenu(LevelMenu)/Level" + level);
-        Random.InitState(5);
-        GameHost.Wait(1f);
-    }
-
-    static void Tap(params string[] stations)
-    {
-        foreach (string station in stations) GameHost.Tap(Kitchen + station);
-    }
-
     /// <summary>The pide on the dough place topped with that grilled meatball, put in the oven.</summary>
     static BurnablePlateItem PideInTheOven(string meatball)
     {
@@ -308,12 +285,6 @@ public class GameplayTests : GameTest
         return GameHost.Find("Level/GamePlay").GetComponentsInChildren<CustomerCell>().SingleOrDefault(c => c.CurrentCustomerData == customer);
     }
 
-    static TipCell TipOf(string customer)
-    {
-        CustomerCell cell = GameHost.Find(customer + "/Cell").GetComponent<CustomerCell>();
-        return GameHost.Find("Level/GamePlay").GetComponentsInChildren<TipCell>().Single(t => t.LinkedCustomerCell == cell);
-    }
-
     static void AssertBackInPlace(string itemRoot)
     {
         GameObject root = GameHost.Find(itemRoot);
@@ -323,6 +294,6 @@ public class GameplayTests : GameTest
 
     static string CoinText()
     {
-        return GameHost.Find("Level/UI/MenuSystem/GameMenu/InGameCoinText").GetComponent<Text>().text;
+        return GameHost.Find(Menus + "GameMenu/InGameCoinText").GetComponent<Text>().text;
     }
 }

@@ -11,17 +11,11 @@ using Xunit;
 /// </summary>
 public class MenusAndUpgradesTests : GameTest
 {
-    const string Menus = "Level/UI/MenuSystem/";
     const string Results = Menus + "RestartMenu/RestartWindow/";
     const string Boxes = Results + "VerticalContainer/HorizontalContainer/";
     const string Upgrade = Menus + "UpgradeMenuHolder/UpgradeMenu/";
-    const string Kitchen = "Level/GamePlay/Kitchen/";
-    const string Plate = Kitchen + "PlateStation/PlateCounter/Slot4/Place/Plate 1(Clone)";
-    const string Meatball = Kitchen + "MeatballStation/Grill/Slot4/Place/Meatball 1(Clone)";
-    const string Ayran = Kitchen + "AyranStation/DrinkCounter/Slot4/Place/Ayran 1(Clone)";
-    const string SecondAyran = Kitchen + "AyranStation/DrinkCounter/Slot3/Place/Ayran 1(Clone)";
 
-    // ---- Level end (issue 6) ----
+    // ---- Level end ----
 
     [Fact]
     public void AFinishedLevelShowsItsResultsAndSavesStarsCoinsAndMapTotalsForTheNextStart()
@@ -99,7 +93,7 @@ public class MenusAndUpgradesTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // ---- Back key (issue 6) ----
+    // ---- Back key ----
 
     [Fact]
     public void TheBackKeyActsInEveryGameState()
@@ -154,7 +148,7 @@ public class MenusAndUpgradesTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // ---- Level-up popup and achievements (issue 6) ----
+    // ---- Level-up popup and achievements ----
 
     [Fact]
     public void TheLevelUpPopupPaysItsRewardAndLeadsToTheResults()
@@ -213,7 +207,7 @@ public class MenusAndUpgradesTests : GameTest
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // ---- Upgrades (issue 7) ----
+    // ---- Upgrades ----
 
     [Fact]
     public void APaidUpgradeRaisesTheLevelTakesThePriceIsSavedAndShowsInTheNextLevel()
@@ -289,23 +283,6 @@ public class MenusAndUpgradesTests : GameTest
 
     // ---- Helpers ----
 
-    static void SaveStars(params int[] firstLevels)
-    {
-        int[] stars = new int[8];
-        firstLevels.CopyTo(stars, 0);
-        SaveManager.SaveLevelUnlockInfo("Map01", new LevelUnlockInfo(8) { LevelStars = stars });
-    }
-
-    static void StartLevel(int level, params int[] stars)
-    {
-        SaveStars(stars);
-        GameHost.Start("Map01");
-        GameHost.Wait(1f);
-        GameHost.Tap(Menus + "MainMenu(LevelMenu)/Level" + level);
-        Random.InitState(5);
-        GameHost.Wait(1f);
-    }
-
     /// <summary>Plays the level out unserved and goes on from its results to the upgrade menu.</summary>
     static void OpenUpgradeMenuAfterLevel(int level, params int[] stars)
     {
@@ -349,11 +326,6 @@ public class MenusAndUpgradesTests : GameTest
         Assert.True(PlayerLoop.RunUntil(() => CustomerWith(itemName) != null, 40f), "no customer for " + itemName);
     }
 
-    static void TapStations(params string[] stations)
-    {
-        foreach (string station in stations) GameHost.Tap(Kitchen + station);
-    }
-
     static void ServePlate()
     {
         GameHost.Drag(Meatball + "/Item", Plate + "/Cell");
@@ -365,11 +337,9 @@ public class MenusAndUpgradesTests : GameTest
     {
         WaitForCustomer(orderName);
         string customer = CustomerWith(orderName);
-        CustomerCell cell = GameHost.Find(customer + "/Cell").GetComponent<CustomerCell>();
         GameHost.Drag(item + "/Item", customer + "/Cell");
         GameHost.Wait(1f);
-        TipCell tip = GameHost.Find("Level/GamePlay").GetComponentsInChildren<TipCell>().Single(t => t.LinkedCustomerCell == cell);
-        GameHost.Tap(GameHost.PathOf(tip.gameObject));
+        GameHost.Tap(GameHost.PathOf(TipOf(customer).gameObject));
     }
 
     static bool[] LitStars()

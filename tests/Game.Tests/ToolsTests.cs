@@ -77,7 +77,7 @@ public class ToolsTests : GameTest
         string customer = CustomerWith("Baklava 2");
         GameHost.Drag("Level/GamePlay/Kitchen/BaklavaStation/BaklavaPlaces/Slot2/Place/Baklava 2(Clone)/Item", customer + "/Cell");
         GameHost.Wait(1);
-        GameHost.Tap("Level/GamePlay/Customers/Tip" + customer[customer.Length - 1]);
+        GameHost.Tap(GameHost.PathOf(TipOf(customer).gameObject));
         // Baklava 14 at upgrade 2 and its tip 7, each 10x.
         Assert.Equal(210, GamePlayController.Instance.TotalEarnings);
         Assert.Equal(70, GamePlayController.Instance.TipEarnings);

@@ -10,14 +10,9 @@ using Xunit;
 /// </summary>
 public class TutorialTests : GameTest
 {
-    const string Kitchen = "Level/GamePlay/Kitchen/";
     const string PlateStack = Kitchen + "PlateStation/PlateStack";
     const string MeatballBox = Kitchen + "MeatballStation/MeatballBox";
     const string AyranMachine = Kitchen + "AyranStation/AyranMachine";
-    const string Plate = Kitchen + "PlateStation/PlateCounter/Slot4/Place/Plate 1(Clone)";
-    const string Meatball = Kitchen + "MeatballStation/Grill/Slot4/Place/Meatball 1(Clone)";
-    const string Ayran = Kitchen + "AyranStation/DrinkCounter/Slot4/Place/Ayran 1(Clone)";
-    const string Pide = Kitchen + "PideStation/PidePlaces/Slot3/Place/Pide 1(Clone)";
     const string OvenPide = Kitchen + "PideStation/Oven/Slot2/Place/Pide 1(Clone)";
     const string Continue = "Level/Tutor/TapToContinue";
 
@@ -48,7 +43,7 @@ public class TutorialTests : GameTest
         string plateCustomer = CustomerWith("Plate");
         GameHost.Drag(Plate + "/Item", plateCustomer + "/Cell");
         Assert.Equal(Say("Tutorial_Tip"), TutorText());
-        Tap(TipOf(plateCustomer));
+        Tap(GameHost.PathOf(TipOf(plateCustomer).gameObject));
         Assert.Equal(Say("Tutorial_TapContinue_Intro", "Ayran"), TutorText());
         Tap(Continue);
         Assert.Equal(Say("Tutorial_OneTapCell", "Ayran"), TutorText());
@@ -57,7 +52,7 @@ public class TutorialTests : GameTest
         Assert.Equal(Say("Tutorial_Drag_Customer", "Ayran"), TutorText());
         string ayranCustomer = CustomerWith("Ayran");
         GameHost.Drag(Ayran + "/Item", ayranCustomer + "/Cell");
-        Tap(TipOf(ayranCustomer));
+        Tap(GameHost.PathOf(TipOf(ayranCustomer).gameObject));
         Assert.Equal(Say("Tutorial_TapContinue_End"), TutorText());
         Tap(Continue);
 
@@ -97,7 +92,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void ALevelWithoutAChainStartsNoTutorial()
     {
-        StartLevel(3);
+        StartLevel(3, 1, 1);
 
         Assert.False(Manager().IsTutorialActive);
         Assert.Null(TutorText());
@@ -108,7 +103,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void TheBinIsTaughtAtTheFirstBurnOnly()
     {
-        StartLevel(7);
+        StartLevel(7, 1, 1, 1, 1, 1, 1);
         Assert.False(Manager().IsTutorialActive);
 
         BurnAPide();
@@ -126,20 +121,6 @@ public class TutorialTests : GameTest
     }
 
     // ---- helpers ----
-
-    /// <summary>A fresh save with the levels before this one won, Map01 open and the level started.</summary>
-    static void StartLevel(int level)
-    {
-        LevelUnlockInfo info = new LevelUnlockInfo(Map01Scene.LevelCount);
-        for (int i = 0; i < level - 1; i++) info.LevelStars[i] = 1;
-        SaveManager.SaveLevelUnlockInfo("Map01", info);
-        GameHost.Start("MainMenu");
-        Tap("Canvas/MenuSystem/MapsMenu/Map01");
-        GameHost.Wait(1);
-        Random.InitState(1);
-        Tap("Level/UI/MenuSystem/MainMenu(LevelMenu)/Level" + level);
-        GameHost.Wait(1);
-    }
 
     static void Tap(string path)
     {
@@ -182,10 +163,5 @@ public class TutorialTests : GameTest
     {
         string text = LocalizationManager.GetTranslation(term);
         return foodTerm == null ? text : string.Format(text, LocalizationManager.GetTranslation(foodTerm));
-    }
-
-    static string TipOf(string customer)
-    {
-        return "Level/GamePlay/Customers/Tip" + customer.Substring(customer.Length - 1);
     }
 }
