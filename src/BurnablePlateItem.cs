@@ -190,11 +190,12 @@ public class BurnablePlateItem : BurnableItem{
                  && otherBurnablePlateItem.GetPlateItemCell().placedItems != null
                  && otherBurnablePlateItem.GetPlateItemCell().placedItems.Count == plateItemCell.placedItems.Count)
             {
-                // Counts match, so checking each of the other plate's items is contained here is
-                // treated as the same contents; duplicate entries are not counted separately.
+                // Counts match, and each of the other plate's items is here as often as there, so
+                // both hold the same contents.
                 for (int i = 0; i < otherBurnablePlateItem.GetPlateItemCell().placedItems.Count; i++)
                 {
-                    if (!plateItemCell.placedItems.Contains(otherBurnablePlateItem.GetPlateItemCell().placedItems[i]))
+                    DragAndDropItem otherItem = otherBurnablePlateItem.GetPlateItemCell().placedItems[i];
+                    if (plateItemCell.placedItems.FindAll(x => x.Equals(otherItem)).Count != otherBurnablePlateItem.GetPlateItemCell().placedItems.FindAll(x => x.Equals(otherItem)).Count)
                     {
                         Debug.Log("Placed items are not same: " + otherBurnablePlateItem.GetPlateItemCell().placedItems[i]);
                         return false;

@@ -119,7 +119,7 @@ public class Cheater : MonoBehaviour
             var counter = gameObject.AddComponent<FPSCounter>();
             counter.frameCountThreshold = 100;
             counter.fontSize = 42;
-            counter.textColor = new Color(255, 0, 185, 255);
+            counter.textColor = new Color32(255, 0, 185, 255);
         }
     }
 
@@ -192,6 +192,10 @@ public class Cheater : MonoBehaviour
 
     private void OnEnable()
     {
+        // A duplicate destroying itself in Awake is still enabled once; it leaves the live tool in place.
+        if (Instance)
+            return;
+
         Instance = this;
         IsActive = true;
 
@@ -210,6 +214,9 @@ public class Cheater : MonoBehaviour
     }
     private void OnDisable()
     {
+        if (Instance != this)
+            return;
+
         IsActive = false;
         Instance = null;
     }

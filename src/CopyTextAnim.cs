@@ -8,6 +8,7 @@ public class CopyTextAnim : MonoBehaviour {
     private Color tempColor;
     private Vector2 tempVector;
     private Vector2 initialLoc;
+    private int effectCount;
 
     public Color currentColor;
     public int moveUpValue;
@@ -36,10 +37,12 @@ public class CopyTextAnim : MonoBehaviour {
             .Ease (Easing.EaseOut);
         tempColor = activeText.color;
         tempColor.a = 0;
+        int effect = ++effectCount;
         SimpleTweener.AddTween (() => activeText.color, value => activeText.color = value, tempColor, 1.2f)
             .Ease (Easing.EaseIn).OnCompleted (() => {
                 // Runs after the fade, which outlasts the 1 s move, so the text snaps back only
-                // once it is invisible.
+                // once it is invisible; an effect started since then keeps it.
+                if (effect != effectCount) return;
                 GetComponent<RectTransform> ().anchoredPosition = initialLoc;
                 activeText.enabled = false;
             });

@@ -551,6 +551,7 @@ public class CustomerCell : DragAndDropCell
 
         Vector3 localPositionStart = startValue;
         Vector3 localPositionEnd = startValue;
+        localPositionEnd.y += jumpAmount;
         
         while (elapsedTime < time)
         {

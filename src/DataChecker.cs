@@ -258,7 +258,7 @@ public class DataChecker : MonoBehaviour {
             }
         }
         ChangeMapID (tempMapID - 1);
-        ChangeLevelID (tempLevelId);
+        dropdowns[1].Dropdown.value = tempLevelId;
     }
 
     private void CheckLevelDataForError (LevelInfo levelInfo) {

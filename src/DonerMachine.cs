@@ -205,6 +205,7 @@ public class DonerMachine : OneTapCell
         /// with a down swipe.
         /// </summary>
         private bool isSlice;
+        private bool isCutting;
 
         public ReadyState(DonerMachine donerMachine, bool isSlice) : base(donerMachine) { this.isSlice=isSlice; }
 
@@ -222,10 +223,11 @@ public class DonerMachine : OneTapCell
         public override void HandleGesture(Swipe swipe)
         {
             // Swipes that don't fit the current phase are ignored. Cut is asynchronous, so the
-            // state stays ReadyState(slice) until the animation finishes, and a second down swipe
-            // in that time starts a second Cut.
-            if (swipe == Swipe.DOWN && isSlice)
+            // state stays ReadyState(slice) until the animation finishes; a down swipe in that
+            // time is ignored too.
+            if (swipe == Swipe.DOWN && isSlice && !isCutting)
             {
+                isCutting = true;
                 donerMachine.StartCoroutine(donerMachine.Cut(()=> { NextState(); }));
             }
             else if(swipe == Swipe.LEFT && !isSlice)

@@ -659,9 +659,9 @@ public class DragAndDropItem : MonoBehaviour, IPointerUpHandler, IPointerDownHan
     /// </summary>
     protected virtual void CloneTheDraggedItem()
     {
-        GameObject clone = MF_AutoPool.Spawn(draggedItem.gameObject);
-        // The fixed name matters because the cell sits next to the root object named here.
-        clone.name = "Item";
+        GameObject clone = MF_AutoPool.Spawn(draggedItem.RootTransform.gameObject);
+        // The copy keeps the source's name, without the "(Clone)" a copy gets.
+        clone.name = draggedItem.RootTransform.name;
 
         attachedCell.ArrangeTransformSettings(clone.transform, attachedCell.RootTransform);
     }

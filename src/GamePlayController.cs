@@ -888,7 +888,7 @@ public class GamePlayController : MonoBehaviour
         if (upgradeValue > 0)
         {
             GameObject prefabObj = null;
-            if (Instance.prefabDictinary.TryGetValue(foodType.ToString(), out prefabObj))
+            if (prefabDictinary.TryGetValue(foodType.ToString(), out prefabObj))
             {
                 GameObject tempObj = Resources.Load(string.Format("Prefabs/Map{0:D2}/{1} {2}", mapID, stringType, upgradeValue)) as GameObject;
                 if (prefabObj != tempObj)

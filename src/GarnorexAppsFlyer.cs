@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GarnorexAppsFlyer : MonoBehaviour
 {
-    private GarnorexAppsFlyer Instance;
+    private static GarnorexAppsFlyer Instance;
 
     void Start()
     {

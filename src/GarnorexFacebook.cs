@@ -52,15 +52,14 @@ public class GarnorexFacebook : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns an empty string when no one is logged in; FB.ClientToken is read, not a per-user
-    /// access token.
+    /// Returns an empty string when no one is logged in.
     /// </summary>
     public string GetUserToken()
     {
         var token = "";
         if(HasLoggedIn())
         {
-            token = FB.ClientToken;
+            token = AccessToken.CurrentAccessToken.TokenString;
         }
         return token;
     }

@@ -35,9 +35,8 @@ public class ObjectSlider : MonoBehaviour
 
     private void OnDisable()
     {
-        // The name string does not match the coroutine started with an IEnumerator, so the reset
-        // here relies on Unity stopping coroutines when the object is disabled.
-        StopCoroutine("MoveObject");
+        // Disabling only the component does not stop its coroutines.
+        StopAllCoroutines();
         slidingObject.localPosition = initialStartPoint;
         firstRound = true;
     }

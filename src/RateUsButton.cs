@@ -5,7 +5,7 @@ using UnityEngine;
 public class RateUsButton : ButtonType
 {
     /// <summary>
-    /// Once the rate-us bonus is collected the button stays hidden; otherwise it pulses forever.
+    /// Once the rate-us bonus is collected the button stays hidden; otherwise it pulses while shown.
     /// </summary>
     protected override void Awake()
     {
@@ -14,10 +14,14 @@ public class RateUsButton : ButtonType
         {
             gameObject.SetActive(false);
         }
-        else
-        {
-            StartCoroutine(BlinkToggle());
-        }
+    }
+
+    /// <summary>
+    /// Started on every enable, since a deactivation stops the pulse.
+    /// </summary>
+    void OnEnable()
+    {
+        StartCoroutine(BlinkToggle());
     }
     private IEnumerator BlinkToggle()
     {

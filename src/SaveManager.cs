@@ -11,6 +11,7 @@ using Stores;
 public class SaveManager : MonoBehaviour
 {
     private static IStorageService remoteStorage = null;
+    private static string remoteStorageUserId = null;
 
     private static bool isInialized = false;
 
@@ -264,32 +265,29 @@ public class SaveManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This check can create the service as a side effect, the first time a signed-in user is
-    /// present.
+    /// This check can create the service as a side effect, whenever a signed-in user is present,
+    /// and drops it once no one is signed in.
     /// </summary>
     public static bool HasStorageService()
     {
-        if (remoteStorage == null)
-        {
-            InitStorageService();
-        }
+        InitStorageService();
 
         return remoteStorage != null;
     }
 
     /// <summary>
-    /// The service is built once and cached, tied to the user who is signed in at that moment.
+    /// The service is cached for the user who is signed in, and built again when another user signs
+    /// in, so progress never goes to an earlier account.
     /// </summary>
     private static void InitStorageService()
     {
-        if (remoteStorage == null)
-        {
-            GarnorexFirebaseAuthentication auth = GarnorexFirebaseAuthentication.GetInstance();
+        GarnorexFirebaseAuthentication auth = GarnorexFirebaseAuthentication.GetInstance();
+        string userId = auth.HasUserInfo() ? auth.GetUserInfo().UserId : null;
 
-            if (auth.HasUserInfo())
-            {
-                remoteStorage = new FirebaseStorageService(auth.GetUserInfo());
-            }
+        if (userId != remoteStorageUserId)
+        {
+            remoteStorage = userId == null ? null : new FirebaseStorageService(auth.GetUserInfo());
+            remoteStorageUserId = userId;
         }
     }
 
@@ -845,11 +843,9 @@ public class SaveManager : MonoBehaviour
             {
                 Debug.Log("FirebaseRemoteTimeChecker - Upload User Data");
                 TryToUpload();
-                // The elapsed value, 600 or more, is stored just before the counter is reset. If
-                // the 60 s save below does not run in the same step, the next launch starts at or
-                // above 600 and uploads on its first FixedUpdate.
-                SaveManager.SetRemoteTimerDelta(remoteTimerSeconds);
+                // The counter is reset before it is stored, so the next launch counts from zero.
                 remoteTimerSeconds = 0f; 
+                SaveManager.SetRemoteTimerDelta(remoteTimerSeconds);
             }
 
             if (innerTimerSeconds >= INNER_DURATION_SECONDS)

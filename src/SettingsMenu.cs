@@ -88,6 +88,7 @@ public class SettingsMenu : PopUpMenu
 						}));
 					}));
 				} else {
+					LoadingScreen.SetActive(false);
 					Debug.LogError("SettingsMenu - Does not have storage service yet!");
 				}
 			}));

@@ -56,6 +56,7 @@ public class TapBoardCell : LockCell, IPointerClickHandler, IUpgradable
         // Resets progress so a newly placed item starts from its first board sprite.
         spriteIndex = 0;
         tapCounter = 0;
+        readyToStartTap = false;
 
         tapBehaviour = draggedItem.GetComponent<TapBehaviour>();
 

@@ -51,7 +51,7 @@ public class TeaPotCell : PreparedItemCell
                     // Lifts the lid by the X and Y offsets in local space while turning it to
                     // -rotationVal about Z.
                     StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.01f, initialPos, initialPos + new Vector3(amountToMoveXAxis,amountToMoveYAxis, 0), x => teaTopTransform.localPosition = x));
-                    StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.01f, initialRot, new Vector3(0, 0,-rotationVal), x => teaTopTransform.rotation = x));
+                    StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.01f, initialRot, new Vector3(0, 0,-rotationVal), x => teaTopTransform.localRotation = x));
                     // The state is set before the coroutines finish, so the close may begin while
                     // the opening lerp is still running.
                     cellAnimState = CellAnimState.EndDeactive;
@@ -63,9 +63,9 @@ public class TeaPotCell : PreparedItemCell
                     cellAnimState = CellAnimState.EndActive;
                     cellAnimState = CellAnimState.EndActive;
                     StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.01f, initialPos + new Vector3(amountToMoveXAxis, amountToMoveYAxis, 0), initialPos, x => teaTopTransform.localPosition = x));
-                    // Closing turns toward +rotationVal from the current world rotation, not back
+                    // Closing turns toward +rotationVal from the current local rotation, not back
                     // to the stored initialRot.
-                    StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.01f, teaTopTransform.rotation, new Vector3(0,0,rotationVal), x => teaTopTransform.rotation = x));
+                    StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.01f, teaTopTransform.localRotation, new Vector3(0,0,rotationVal), x => teaTopTransform.localRotation = x));
                     cellAnimState = CellAnimState.StartDeactive;
                 }
                 break;

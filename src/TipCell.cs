@@ -27,6 +27,8 @@ public class TipCell : MonoBehaviour, IPointerDownHandler
 
     protected virtual void OnEnable()
     {
+        // Removed first, so each re-enable keeps a single subscription until OnDestroy.
+        GamePlayController.OnResetGameMechanics -= DeactivateTheTip;
         GamePlayController.OnResetGameMechanics += DeactivateTheTip;
     }
 

@@ -211,12 +211,10 @@ public class TopMenuManager : MonoBehaviour
 	}
 
 	public void DecreaseAndSaveMoney(MoneyType moneyType, int amount) {
+		// Non-positive amounts are ignored; inactive, the amount is deducted without the animation.
+		if(amount <= 0) return;
 
 		if(isActiveAndEnabled) {
-			// Non-positive amounts are ignored only when active; inactive, nothing is deducted and
-			// the text just shows saved totals.
-			if(amount <= 0) return;
-
 			if(moneyType == MoneyType.Coin) {
 				SaveManager.DecreaseCoins(amount);
 				StartCoroutine(CoinAnim());
@@ -225,6 +223,11 @@ public class TopMenuManager : MonoBehaviour
 				StartCoroutine(DiamondAnim());
 			}
 		} else {
+			if(moneyType == MoneyType.Coin) {
+				SaveManager.DecreaseCoins(amount);
+			} else {
+				SaveManager.DecreaseDiamonds(amount);
+			}
 			coinText.text = "" + string.Format("{0:N0}", SaveManager.GetCoinCount());
 			diamondText.text = "" + string.Format("{0:N0}", SaveManager.GetDiamondCount());
 		}

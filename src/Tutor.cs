@@ -175,9 +175,8 @@ public class Tutor : MonoBehaviour
     {
         float deltaTime = 0;
         // Traverse time grows with distance at 10 world units per second, e.g. 25 units takes 2.5
-        // s. If source equals destination the duration is zero and the lerp factor is NaN or
-        // infinite.
-        float traverseDuration = Vector3.Distance(sourcePos, destinationPos) / 10f;
+        // s; at least one 0.01 step, so equal source and destination give no zero division.
+        float traverseDuration = Mathf.Max(Vector3.Distance(sourcePos, destinationPos) / 10f, 0.01f);
         float opacity = 1;
 
         // Loops forever; it stops only through StopCoroutine in AnimateDrag or Deactivate.
@@ -240,7 +239,8 @@ public class Tutor : MonoBehaviour
     {
         if (tutorPerson != null)
         {
-            var text = tutorPerson.GetComponentInChildren<UnityEngine.UI.Text>();
+            // The person may be hidden, so inactive children are searched too.
+            var text = tutorPerson.GetComponentInChildren<UnityEngine.UI.Text>(true);
             // Clears old text so reactivating never shows the previous step's message.
             text.text = string.Empty;
             tutorPerson.gameObject.SetActive(condition);

@@ -581,15 +581,15 @@ public class UpgradeMenu : MonoBehaviour
         GarnorexAnalytics.LogSpendVirtualCurrency(analyticName, "Map" + string.Format("{0:D2}", GamePlayController.Instance.mapID), MoneyType.Coin.ToString(), currentCoinCost);
         GarnorexAnalytics.LogSpendVirtualCurrency(analyticName, "Map" + string.Format("{0:D2}", GamePlayController.Instance.mapID), MoneyType.Diamond.ToString(), currentDiamondCost);
 
-        // The "B4" counts are read after this upgrade has been added above, so they include it.
+        // The counters already hold this upgrade, so the "B4" counts take it off again.
         GarnorexAnalytics.LogCustomEvent("Object_Upg", analyticType, 1,
             new Dictionary<string, double>()
             {
                 {"Upgrade_To_Level",upgradeTo },
                 {MoneyType.Coin.ToString() ,currentCoinCost },
                 {MoneyType.Diamond.ToString() ,currentDiamondCost },
-                {"Item_Upgrades_B4",mapInfo.UpgradedItemCount },
-                {"Slot_Upgrades_B4",mapInfo.UpgradedSlotCount }
+                {"Item_Upgrades_B4",mapInfo.UpgradedItemCount - (analyticName == "Upgrade_Item" ? 1 : 0) },
+                {"Slot_Upgrades_B4",mapInfo.UpgradedSlotCount - (analyticName == "Upgrade_Slot" ? 1 : 0) }
             },
             new Dictionary<string, string>()
             {

@@ -64,10 +64,9 @@ namespace Example
             GameObject tutor = Ui.Fill("Tutor", level);
             tutor.AddComponent<global::Tutor>();
 
-            // The speech text sits on TutorPerson itself (Tutor looks it up while the person is hidden).
             GameObject person = Ui.Make("TutorPerson", tutor.transform, 0f, -340f, 700f, 300f);
             person.AddComponent<TutorPerson>();
-            Ui.Text(person, "");
+            Ui.Label(person, "");
 
             GameObject pointer = Ui.Make("TutorPointer", tutor.transform, 0f, 0f, 100f, 100f);
             Ui.Image(pointer, "pointer_up", false);

@@ -35,6 +35,12 @@ namespace Facebook.Unity
 
     public class AccessToken
     {
+        /// <summary>The logged-in user's token, or null when no one is logged in.</summary>
+        public static AccessToken CurrentAccessToken
+        {
+            get { return FB.CurrentAccessToken(); }
+        }
+
         public string TokenString { get; private set; }
         public string UserId { get; private set; }
 
@@ -59,12 +65,6 @@ namespace Facebook.Unity
         private class Login
         {
             public AccessToken AccessToken;
-        }
-
-        /// <summary>The app's client token from the SDK settings (the same for every user).</summary>
-        public static string ClientToken
-        {
-            get { return "stand-in-client-token"; }
         }
 
         public static bool IsInitialized { get; private set; }
@@ -152,6 +152,12 @@ namespace Facebook.Unity
                 return "{}";
             }
             return "{" + string.Join(", ", parameters.Select(p => p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture))) + "}";
+        }
+
+        internal static AccessToken CurrentAccessToken()
+        {
+            Login login = ReadLogin();
+            return login == null ? null : login.AccessToken;
         }
 
         private static Login ReadLogin()

@@ -8,8 +8,7 @@ using Xunit;
 /// <summary>
 /// Settings popup, Facebook/Firebase sign-in, the local-or-cloud choice between two devices (two save folders
 /// sharing one cloud folder), the timed upload, sign-out and the remote config's cloud-save flag, driven through
-/// the main menu as the program joins it. One Facebook user (the default) for the whole process, since
-/// SaveManager keeps the storage service of the first signed-in user.
+/// the main menu as the program joins it.
 /// </summary>
 public class CloudSaveTests : GameTest
 {
@@ -19,6 +18,7 @@ public class CloudSaveTests : GameTest
     public override void Dispose()
     {
         Environment.SetEnvironmentVariable("GAME_REMOTE_CONFIG", null);
+        Environment.SetEnvironmentVariable("GAME_FB_USER", null);
         base.Dispose();
     }
 
@@ -134,6 +134,16 @@ public class CloudSaveTests : GameTest
         Assert.Equal("RemoteDiff", GameHost.CurrentScreen().name);
         Choose("Remote/RemoteButton");
         Assert.Equal(1200, SaveManager.GetCoinCount());
+
+        // Another account signed in after a sign-out has an empty cloud of its own: nothing is asked.
+        OpenSettings();
+        GameHost.Tap(Window + "RightPanel/FacebookSignOutButton");
+        GameHost.Tap("Canvas/MenuSystem/SettingsPopupMenu/SignoutConfirmScreen/ConfirmButton");
+        GameHost.Wait(1);
+        Environment.SetEnvironmentVariable("GAME_FB_USER", "second");
+        SignIn();
+        Assert.Equal("MapsMenu", GameHost.CurrentScreen().name);
+        Assert.Equal(new[] { 1, 0, 0, 0 }, CloudSummary());
         Assert.Empty(PlayerLoop.Errors);
     }
 

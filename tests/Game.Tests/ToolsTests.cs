@@ -33,9 +33,16 @@ public class ToolsTests : GameTest
         // grants nothing more.
         GameHost.Tap("Level/UI/MenuSystem/MainMenu(LevelMenu)/BackButton");
         GameHost.Wait(2);
-        Assert.NotNull(GameHost.Find("Cheater(Clone)"));
+        Cheater cheater = GameHost.Find("Cheater(Clone)").GetComponent<Cheater>();
         Assert.True(Cheater.IsActive);
         Assert.Empty(PlayerLoop.Errors);
+
+        // A second tool loaded while this one lives removes itself and leaves this one active.
+        UnityEngine.Object.Instantiate(Resources.Load<Cheater>("Prefabs/Utils/Cheater"));
+        GameHost.Wait(1);
+        Assert.Single(GameHost.Roots(), root => root.GetComponent<Cheater>() != null);
+        Assert.True(Cheater.IsActive);
+        Assert.Same(cheater, Cheater.Instance);
         GameHost.Start("MainMenu", true);
         Assert.Equal(100000, SaveManager.GetCoinCount());
         Assert.Equal(100, SaveManager.GetDiamondCount());

@@ -156,7 +156,7 @@ public class TutorialTests : GameTest
     static string TutorText()
     {
         GameObject person = GameHost.Find("Level/Tutor/TutorPerson");
-        return person.activeInHierarchy ? person.GetComponent<Text>().text : null;
+        return person.activeInHierarchy ? person.GetComponentInChildren<Text>().text : null;
     }
 
     static string Say(string term, string foodTerm = null)
