@@ -39,13 +39,13 @@ public abstract class AchievementUpdateHelper
         {
             int[] levelStars = GamePlayController.Instance.DataManager.LevelUnlockInfo.LevelStars;
 
-            Dictionary<string, int> upgradeDictionary = new Dictionary<string, int>
+            Dictionary<string, int> levelDictionary = new Dictionary<string, int>
             {
                 {"3star", levelStars.Where(star => star == 3).Count()},
                 {"completedlevels", levelStars.Where(star => star > 0).Count()}
             };
 
-            UpdateAchivements(upgradeDictionary);
+            UpdateAchivements(levelDictionary);
         }
         else
         {
@@ -56,7 +56,7 @@ public abstract class AchievementUpdateHelper
     /// <summary>
     /// Every update is saved straight away, so progress survives a crash.
     /// </summary>
-    static void UpdateAchivements(Dictionary<string, int> upgradeDictionary)
+    static void UpdateAchivements(Dictionary<string, int> status)
     {
         AchievementManager achievementManager = Object.FindObjectOfType<AchievementManager>();
         if (achievementManager == null)
@@ -65,7 +65,7 @@ public abstract class AchievementUpdateHelper
         }
         else
         {
-            achievementManager.UpdateAchievements(upgradeDictionary);
+            achievementManager.UpdateAchievements(status);
             achievementManager.SaveAchievements();
         }
     }

@@ -739,9 +739,9 @@ public class CustomerCell : DragAndDropCell
                     
                     if (tryPlateCell != null)
                     {
-                        foreach (var VARIABLE in tryPlateCell.placedItems)
+                        foreach (var placedItem in tryPlateCell.placedItems)
                         {
-                            achievementManager.UpdateAchievements(new Dictionary<string, int> { { "serve_" + VARIABLE.CurrentTypeID , 1 } });
+                            achievementManager.UpdateAchievements(new Dictionary<string, int> { { "serve_" + placedItem.CurrentTypeID , 1 } });
                         }
                     }
                     
@@ -842,9 +842,9 @@ public class CustomerCell : DragAndDropCell
             // start tutorial
             if (customerState == StateOfTheCustomer.Waiting)
             {
-                foreach (var VARIABLE in expectedItems)
+                foreach (var expectedItem in expectedItems)
                 {
-                    if (VARIABLE.initialFoodTypeID == foodType)
+                    if (expectedItem.initialFoodTypeID == foodType)
                     {
                         MakeRaycast(true);
                         GamePlayController.Instance.TutorialManager.tutorializedObjects.Add(rootTransform.gameObject);

@@ -289,15 +289,15 @@ public class DataChecker : MonoBehaviour {
                             Debug.Log (string.Format ("Error: Only Plate Ordered. Map{0:D2} - Level{1:D2} - Customer{2:D2} => FoodTypes - {3}", mapID, levelID + 1, i + 1, currentAcceptedItems[j].NewItemTypesEnum[0]));
                         } else if (currentAcceptedItems[j].NewItemTypesEnum[1].foodTypePart1 == FoodType_Part1.Food) //Bir adet daha sipariş edilmişse ve ana yemek ise
                         {
-                            int maxUsableTime = 0;
+                            int unlockLevel = 0;
                             LevelBasedInfoItem levelBasedInfo;
-                            // A food missing from the map leaves maxUsableTime at 0 and so passes.
+                            // A food missing from the map leaves unlockLevel at 0 and so passes.
                             dataManager.LevelBasedUpgradeMap.TryGetValue (currentAcceptedItems[j].NewItemTypesEnum[1], out levelBasedInfo);
                             if (levelBasedInfo != null) {
-                                maxUsableTime = levelBasedInfo.itemValue;
+                                unlockLevel = levelBasedInfo.itemValue;
                             }
 
-                            if (maxUsableTime > (levelID + 1)) //Bir sonraki levelda kullanılamıyorsa o yemeği yeni yapıyoruz demektir.
+                            if (unlockLevel > (levelID + 1)) //Bir sonraki levelda kullanılamıyorsa o yemeği yeni yapıyoruz demektir.
                             {
                                 Debug.Log (string.Format ("Error: Plate do not any usable item for plate.. Map{0:D2} - Level{1:D2} - Customer{2:D2} => FoodTypes - {3}", mapID, levelID + 1, i + 1, currentAcceptedItems[j].NewItemTypesEnum[0]));
                             }

@@ -324,14 +324,14 @@ public class GamePlayController : MonoBehaviour
             
             else if (noCustomerLeft)
             {
-                bool tempVal = true;
+                bool allCellsAvailable = true;
                 for(int i = 0; i < customerCells.Count; i++)
                 {
                     // True only when every cell is free.
-                    tempVal = customerCells[i].IsCellAvailable() && tempVal;
+                    allCellsAvailable = customerCells[i].IsCellAvailable() && allCellsAvailable;
                 }
                 // An active tutorial keeps the level from ending even when all cells are empty.
-                if(tempVal && !tutorialManager.IsTutorialActive)
+                if(allCellsAvailable && !tutorialManager.IsTutorialActive)
                 {
 
                     EndOfTheGame();
@@ -442,12 +442,12 @@ public class GamePlayController : MonoBehaviour
             tutorialManager.Init();
             tutorialManager.StartTutorial();
         }
-        var mtem = dataManager.MapInfo;
+        var mapInfo = dataManager.MapInfo;
         // Level numbers are logged 1-based with two digits; for example, map 1 with level index 0
         // gives "Map01_Level01".
         GarnorexAnalytics.LogCustomEvent("Level_Start", string.Format("Map{0:D2}_Level{1:D2}", mapID, lastPlayedLevelID + 1), 1, new Dictionary<string, double>{
-                { "Item_Upgrades", mtem.UpgradedItemCount },
-                { "Slot_Upgrades", mtem.UpgradedSlotCount }
+                { "Item_Upgrades", mapInfo.UpgradedItemCount },
+                { "Slot_Upgrades", mapInfo.UpgradedSlotCount }
                 });
 
     }

@@ -120,18 +120,18 @@ public class OneTapCell : Cell, IPointerDownHandler,IUpgradable, ITutorialize
                 // Only active, empty cells take a new item.
                 if (cells[i].isActiveAndEnabled && cells[i].RootTransform.GetComponentsInChildren<DragAndDropItem>().Length <= 0)
                 {
-                    GameObject village = GamePlayController.Instance.SpawnNewItem(foodTypeID);
-                    tempSlotList.Add(village);
+                    GameObject spawnedItem = GamePlayController.Instance.SpawnNewItem(foodTypeID);
+                    tempSlotList.Add(spawnedItem);
                     ItemHolderCell itemHolderCell = cells[i].RootTransform.GetComponentInChildren<ItemHolderCell>();
                     // Holder cells go through PlaceItem so their type check and holdsItem flag
                     // apply. If the type is rejected, the spawned item is left unplaced.
-                    if (village.GetComponentInChildren<DragAndDropItem>() != null && itemHolderCell != null)
+                    if (spawnedItem.GetComponentInChildren<DragAndDropItem>() != null && itemHolderCell != null)
                     {
-                        itemHolderCell.PlaceItem(village.GetComponentInChildren<DragAndDropItem>());
+                        itemHolderCell.PlaceItem(spawnedItem.GetComponentInChildren<DragAndDropItem>());
                     }
                     else
                     {
-                        cells[i].ArrangeTransformSettings(village.transform, cells[i].RootTransform);
+                        cells[i].ArrangeTransformSettings(spawnedItem.transform, cells[i].RootTransform);
                     }
 
                     GamePlayController.Instance.TutorialManager.UpdateState(TutorialEvent.CellTapped, this.gameObject, null);

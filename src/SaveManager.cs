@@ -107,9 +107,9 @@ public class SaveManager : MonoBehaviour
     {
         if (FindObjectOfType<FirebaseRemoteTimeChecker>() == null)
         {
-            GameObject remoteDiffResolver = new GameObject("RemoteUploadTimeChecker");
-            remoteDiffResolver.AddComponent<FirebaseRemoteTimeChecker>();
-            DontDestroyOnLoad(remoteDiffResolver);
+            GameObject timeChecker = new GameObject("RemoteUploadTimeChecker");
+            timeChecker.AddComponent<FirebaseRemoteTimeChecker>();
+            DontDestroyOnLoad(timeChecker);
         }
     }
 
@@ -582,12 +582,9 @@ public class SaveManager : MonoBehaviour
         return StringSerializer.DeserializeObject<LevelUnlockInfo>(ObscuredPrefs.GetString(mapID + "_LevelUnlockInfo"));
     }
 
-    /// <summary>
-    /// Despite the parameter name, true means the map is purchased, or unlocked.
-    /// </summary>
-    public static void SaveIsMapPurchased(string mapID, bool isLock)
+    public static void SaveIsMapPurchased(string mapID, bool isPurchased)
     {
-        ObscuredPrefs.SetBool(mapID + "_isMapPurchased", isLock);
+        ObscuredPrefs.SetBool(mapID + "_isMapPurchased", isPurchased);
         ObscuredPrefs.Save();
     }
 
@@ -757,9 +754,9 @@ public class SaveManager : MonoBehaviour
         ObscuredPrefs.SetLong("LastFortuneVideoTime", time.ToBinary());
     }
 
-    public static void SetCheaterStartedBefore(bool isLock)
+    public static void SetCheaterStartedBefore(bool startedBefore)
     {
-        ObscuredPrefs.SetBool("Cheater_FirstTime", isLock);
+        ObscuredPrefs.SetBool("Cheater_FirstTime", startedBefore);
         ObscuredPrefs.Save();
     }
 

@@ -30,7 +30,7 @@ public class SlotUpgrader : MonoBehaviour
     public bool isSlotUpgradesDifferently;
 
     private int itemPreparationTime;
-    private int tempSlotCount;
+    private int currentSlotCount;
     private int prevSlotCount;
 
     private DragAndDropCell[] cellList;
@@ -89,7 +89,7 @@ public class SlotUpgrader : MonoBehaviour
                     {
                         // Level values are 1-based while the detail arrays are 0-based, so level 3
                         // reads index 2.
-                        tempSlotCount = slotInfo.FirstDetail[currentLevelID - 1];
+                        currentSlotCount = slotInfo.FirstDetail[currentLevelID - 1];
                         itemPreparationTime = slotInfo.SecondDetail[currentLevelID - 1];
                         break;
                     }
@@ -110,13 +110,13 @@ public class SlotUpgrader : MonoBehaviour
     {
         UpdateDataValues();
 
-        if (tempSlotCount > 0)
+        if (currentSlotCount > 0)
         {
             for (int i = 0; i < machineList.Length; i++)
             {
                 // Slots are unlocked from the end of the child list: with 3 slots and a count of
                 // 2, index 0 is locked and indices 1 and 2 are active.
-                if (i < machineList.Length - tempSlotCount)
+                if (i < machineList.Length - currentSlotCount)
                 {
                     // make it inactive
                     for (int j = 0; j < machineList[i].transform.childCount; j++)
@@ -156,7 +156,7 @@ public class SlotUpgrader : MonoBehaviour
                 }
             }
 
-            prevSlotCount = tempSlotCount;
+            prevSlotCount = currentSlotCount;
         }
         else
         {
@@ -166,7 +166,7 @@ public class SlotUpgrader : MonoBehaviour
         //Also change the preperation time(if necessary) of the cells
         cellList = GetComponentsInChildren<DragAndDropCell>(true);
 
-        if (tempSlotCount > 0)
+        if (currentSlotCount > 0)
         {
 
             foreach (DragAndDropCell cell in cellList)

@@ -151,8 +151,8 @@ public class UpgradeMenu : MonoBehaviour
         {
             // The copy is captured by the lambda; capturing t directly would give every button the
             // final loop value.
-            int testInt = t;
-            upgradeObjects[t].GetComponent<Button>().onClick.AddListener(() => OnValueChanged(testInt));
+            int buttonIndex = t;
+            upgradeObjects[t].GetComponent<Button>().onClick.AddListener(() => OnValueChanged(buttonIndex));
             upgradeObjects[t].transform.SetAsLastSibling();
 
             SetStarNumber(t);
@@ -370,8 +370,8 @@ public class UpgradeMenu : MonoBehaviour
                 }
                 ChangeLocalizationOfTheText(upgradeInfoHeaders[1].GetComponent<Text>(), "WaitingTime");
 
-                bool isSprite_0;
-                upgradeImage.sprite = GamePlayController.Instance.UpgradeSpriteGetter(slotType, out isSprite_0);
+                bool noMultiplierNeeded;
+                upgradeImage.sprite = GamePlayController.Instance.UpgradeSpriteGetter(slotType, out noMultiplierNeeded);
 
                 if (GamePlayController.Instance.DataManager.SlotInfoList != null)
                 {
@@ -398,8 +398,8 @@ public class UpgradeMenu : MonoBehaviour
                                 SetPriceInfos(upgradeIndex, 0, 0);
                             }
                             // The "x" count label shows only when the sprite getter reports false
-                            // in isSprite_0.
-                            SetSlotNumber(condition: !isSprite_0, upgradeIndex: upgradeIndex, slotNumberInt: item.FirstDetail[upgradeIndex - 1]);
+                            // in noMultiplierNeeded.
+                            SetSlotNumber(condition: !noMultiplierNeeded, upgradeIndex: upgradeIndex, slotNumberInt: item.FirstDetail[upgradeIndex - 1]);
                             break;
                         }
                     }
