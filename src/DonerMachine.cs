@@ -291,7 +291,7 @@ public class DonerMachine : OneTapCell
                 // A fire slot is shown once the upgrade level reaches its UpgradeIndex; for
                 // example, level 2 shows slots with index 1 and 2. At level 0 the slots keep their
                 // scene state.
-                FireUpgradeSlots[i].Slot.SetActive(upgradeValue >= FireUpgradeSlots[i].UpgradeIndex ? true : false);
+                FireUpgradeSlots[i].Slot.SetActive(upgradeValue >= FireUpgradeSlots[i].UpgradeIndex);
             }
         }
     }

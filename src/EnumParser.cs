@@ -15,8 +15,7 @@ public static class EnumParser
 
         try
         {
-            var enumValue = (T)Enum.Parse(typeof(T), value, true);
-            return enumValue;
+            return (T)Enum.Parse(typeof(T), value, true);
         }
         catch (Exception)
         {

@@ -37,7 +37,7 @@ public class FPSCounter : MonoBehaviour
 
 		if (frameCount >= frameCountThreshold)
 		{
-			fps = ((float)frameCount) / totalDeltaTime;
+			fps = frameCount / totalDeltaTime;
 
 			frameCount = 0;
 			totalDeltaTime = 0f;

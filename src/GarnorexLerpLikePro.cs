@@ -18,13 +18,12 @@ public static class GarnorexLerpLikePro
     {
         yield return Delay(delaySeconds);
         float startTime = Time.time;
-        float startVal = startValue;
 
         // Time.time is scaled game time, so pausing timeScale also pauses the lerp. After the
         // loop, endValue is applied exactly, which covers frames that overshoot the end time.
         while (Time.time < startTime + overTime)
         {
-            action.Invoke(Mathf.Lerp(startVal, endValue, (Time.time - startTime) / overTime));
+            action.Invoke(Mathf.Lerp(startValue, endValue, (Time.time - startTime) / overTime));
             // Float steps are applied at the end of each frame, while the other overloads step on
             // the next frame.
             yield return new WaitForEndOfFrame();
@@ -42,11 +41,10 @@ public static class GarnorexLerpLikePro
     public static IEnumerator LerpIEnumerator(float overTime, Vector3 startValue, Vector3 endValue, System.Action<Vector3> action)
     {
         float startTime = Time.time;
-        Vector3 startVal = startValue;
 
         while (Time.time < startTime + overTime)
         {
-            action.Invoke(Vector3.Lerp(startVal, endValue, (Time.time - startTime) / overTime));
+            action.Invoke(Vector3.Lerp(startValue, endValue, (Time.time - startTime) / overTime));
             yield return null;
         }
 
@@ -62,11 +60,10 @@ public static class GarnorexLerpLikePro
     public static IEnumerator LerpIEnumerator(float overTime, Color32 startValue, Color32 endValue, System.Action<Color32> action)
     {
         float startTime = Time.time;
-        Color32 startVal = startValue;
 
         while (Time.time < startTime + overTime)
         {
-            action.Invoke(Color32.Lerp(startVal, endValue, (Time.time - startTime) / overTime));
+            action.Invoke(Color32.Lerp(startValue, endValue, (Time.time - startTime) / overTime));
             yield return null;
         }
 

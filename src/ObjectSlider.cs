@@ -44,7 +44,6 @@ public class ObjectSlider : MonoBehaviour
     IEnumerator MoveObject(Vector3 source, Vector3 target, float overTime)
     {
         var startTime = Time.time;
-        startTime = Time.time;
 
         while (true)
         {

@@ -57,12 +57,12 @@ public class SettingsMenu : PopUpMenu
 
 		// Every failure path below (Facebook, Firebase) hides LoadingScreen itself; a missing
 		// storage service only logs, so the loading screen stays up.
-		LoginWithFacebook(new Action<ILoginResult>(facebookResult => {
-			SignInWithFirebase(facebookResult.AccessToken.TokenString, new Action(() => {
+		LoginWithFacebook(facebookResult => {
+			SignInWithFirebase(facebookResult.AccessToken.TokenString, () => {
 				if (SaveManager.HasStorageService()) {
 					var remoteStorage = SaveManager.GetStorageService();
 
-					remoteStorage.RetrieveDeviceID(new Action<String>(deviceID => {
+					remoteStorage.RetrieveDeviceID(deviceID => {
 						// A null device ID skips the diff menu and keeps local data, which is then
 						// uploaded.
 						if (deviceID == null) {
@@ -71,28 +71,28 @@ public class SettingsMenu : PopUpMenu
 							return;
 						}
 
-						remoteStorage.RetrieveSummary(new Action<Int32[]>(summaryData => {
+						remoteStorage.RetrieveSummary(summaryData => {
 							RemoteDiffMenu diffMenu = (RemoteDiffMenu)FindObjectOfType<MenuSystem>().GetScreen("RemoteDiff");
 							// Reset comes before AddListener, so handlers from an earlier sign-in
 							// don't also fire on this choice.
 							diffMenu.Reset();
-							diffMenu.OnLocalSelected.AddListener(new UnityEngine.Events.UnityAction(() => {
+							diffMenu.OnLocalSelected.AddListener(() => {
 								OnLocalDataSelected();
-							}));
-							diffMenu.OnRemoteSelected.AddListener(new UnityEngine.Events.UnityAction(() => {
+							});
+							diffMenu.OnRemoteSelected.AddListener(() => {
 								OnRemoteDataSelected();
-							}));
+							});
 							diffMenu.SetSummary(summaryData);
 							LoadingScreen.SetActive(false);
 							FindObjectOfType<MenuSystem>().ShowScreen(diffMenu);
-						}));
-					}));
+						});
+					});
 				} else {
 					LoadingScreen.SetActive(false);
 					Debug.LogError("SettingsMenu - Does not have storage service yet!");
 				}
-			}));
-		}));
+			});
+		});
 	}
 
 
@@ -103,7 +103,7 @@ public class SettingsMenu : PopUpMenu
 	/// </summary>
 	void LoginWithFacebook(Action<ILoginResult> onSuccess = null)
 	{
-		facebook.Login(new Action<ILoginResult>(result => {
+		facebook.Login(result => {
 			Debug.Log(string.Format("SettingsMenu -  Facebook login (logged in: {0}), Result: {1}", facebook.HasLoggedIn(), result.RawResult));
 
 			if (facebook.HasLoggedIn())
@@ -118,14 +118,14 @@ public class SettingsMenu : PopUpMenu
 				LoadingScreen.SetActive(false);
 				Debug.LogWarning("SettingsMenu -  Failed facebook login.");
 			}
-		}));
+		});
 	}
 
-	private void SignInWithFirebase(String tokenString, Action onSuccess = null)
+	private void SignInWithFirebase(string tokenString, Action onSuccess = null)
 	{
 		// A null result marks Firebase sign-in failure; onSuccess is skipped and the loading
 		// screen is hidden.
-		firebaseAuthentication.SigninWithFacebook(tokenString, new Action<SignInResult>(firebaseResult => {
+		firebaseAuthentication.SigninWithFacebook(tokenString, firebaseResult => {
 			if (firebaseResult == null) {
 				LoadingScreen.SetActive(false);
 				Debug.LogError("SettingsMenu -  Failed to sign in with Firebase");
@@ -138,7 +138,7 @@ public class SettingsMenu : PopUpMenu
 			{
 				onSuccess();
 			}
-		}));
+		});
 	}
 
 	/// <summary>
@@ -159,7 +159,7 @@ public class SettingsMenu : PopUpMenu
 	{
 		if (SaveManager.HasStorageService()) {
 			var storage = SaveManager.GetStorageService();
-			storage.RetrieveUserData(new Action<IStorageData>(userData => {
+			storage.RetrieveUserData(userData => {
 				if (userData == null) {
 					Debug.Log("SettingsMenu - User data is missing or failed!");
 					// With no remote data, the local data is uploaded instead, so the cloud gets a
@@ -176,7 +176,7 @@ public class SettingsMenu : PopUpMenu
 				SaveManager.StartRemoteTimeChecker();
 				SaveManager.SetSignedIn(true);
 				SceneManager.LoadScene("MainMenu");
-			}));
+			});
 		} else {
 			Debug.LogError("SettingsMenu - Does not have storage service yet!");
 			// The scene still reloads without storage, but SetSignedIn is not called.

@@ -61,7 +61,6 @@ public class TeaPotCell : PreparedItemCell
                 if (!isStart)
                 {
                     cellAnimState = CellAnimState.EndActive;
-                    cellAnimState = CellAnimState.EndActive;
                     StartCoroutine(GarnorexLerpLikePro.LerpIEnumerator(0.01f, initialPos + new Vector3(amountToMoveXAxis, amountToMoveYAxis, 0), initialPos, x => teaTopTransform.localPosition = x));
                     // Closing turns toward +rotationVal from the current local rotation, not back
                     // to the stored initialRot.

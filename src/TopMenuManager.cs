@@ -81,7 +81,7 @@ public class TopMenuManager : MonoBehaviour
 		experienceText.text = SaveManager.GetExperiencePoints().ToString() + "/" + goalExperience;
 
 		// Float division, e.g. 30 / 120 gives 0.25; integer division would give 0.
-		experienceBar.fillAmount = (float)(SaveManager.GetExperiencePoints() / (float)goalExperience);
+		experienceBar.fillAmount = SaveManager.GetExperiencePoints() / (float)goalExperience;
 
 
 	}
@@ -142,7 +142,7 @@ public class TopMenuManager : MonoBehaviour
 			// Real time is used, so the 0.75 s count-up still plays while Time.timeScale is zero.
 			float startTime = Time.realtimeSinceStartup;
 			while (Time.realtimeSinceStartup < startTime + overTime) {
-				coinText.text = "" + string.Format("{0:N0}", Mathf.Lerp((float)lastCoinCount, (float)newCoin, ((Time.realtimeSinceStartup - startTime) / overTime)));
+				coinText.text = "" + string.Format("{0:N0}", Mathf.Lerp(lastCoinCount, newCoin, ((Time.realtimeSinceStartup - startTime) / overTime)));
 				yield return null;
 			}
 		}
@@ -173,7 +173,7 @@ public class TopMenuManager : MonoBehaviour
 		if(lastDiamondCount != newDiamond) {
 			float startTime = Time.realtimeSinceStartup;
 			while (Time.realtimeSinceStartup < startTime + overTime) {
-				diamondText.text = "" + string.Format("{0:N0}", Mathf.Lerp((float)lastDiamondCount, (float)newDiamond, ((Time.realtimeSinceStartup - startTime) / overTime)));
+				diamondText.text = "" + string.Format("{0:N0}", Mathf.Lerp(lastDiamondCount, newDiamond, ((Time.realtimeSinceStartup - startTime) / overTime)));
 				yield return null;
 			}
 		}

@@ -222,7 +222,7 @@ public class UpgradeMenu : MonoBehaviour
             GamePlayController.Instance.DataManager.SlotLevelBasedUpgradeMap.TryGetValue(upgradeObjects[index].slotObject, out objectLevelInteger);
         }
 
-        isItActivateForInteraction = objectLevelInteger >= 0 && objectLevelInteger <= lastOpenedLevelIndex ? true : false;
+        isItActivateForInteraction = objectLevelInteger >= 0 && objectLevelInteger <= lastOpenedLevelIndex;
 
         upgradeObjects[index].ChangeInteractable(isItActivateForInteraction);
         return isItActivateForInteraction;
@@ -271,7 +271,7 @@ public class UpgradeMenu : MonoBehaviour
         selectionIndex = index;
 
         // The saved value is the current level, 1 to 4, for the selected object's upgrade name.
-        int upgradeIndex = int.Parse(upgradeInfo.UpgradeValues[upgradeObjects[selectionIndex].GetUpgradeName()].ToString());
+        int upgradeIndex = upgradeInfo.UpgradeValues[upgradeObjects[selectionIndex].GetUpgradeName()];
         if (upgradeIndex == maxUpgradeLevel)
         {
             upgradeButton.gameObject.SetActive(false);
@@ -495,7 +495,7 @@ public class UpgradeMenu : MonoBehaviour
     /// </summary>
     public void SetStarNumber(int index)
     {
-        int x = int.Parse(upgradeInfo.UpgradeValues[upgradeObjects[index].GetUpgradeName()].ToString()) - 1;
+        int x = upgradeInfo.UpgradeValues[upgradeObjects[index].GetUpgradeName()] - 1;
         for (int i = 0; i < x; i++)
         {
             upgradeObjects[index].transform.Find("StarGroup").GetChild(i).transform.Find("StarActive").gameObject.SetActive(true);
@@ -516,7 +516,7 @@ public class UpgradeMenu : MonoBehaviour
         // The check uses the price stored by the last SetPriceInfos for the current selection.
         if (SaveManager.HasSufficientCoinsAndDiamonds(currentCoinCost, currentDiamondCost))
         {
-            int x = int.Parse(upgradeInfo.UpgradeValues[upgradeObjects[selectionIndex].GetUpgradeName()].ToString());
+            int x = upgradeInfo.UpgradeValues[upgradeObjects[selectionIndex].GetUpgradeName()];
             x++;
 
             // Stops the level from passing maxUpgradeLevel if the button is pressed at max.
