@@ -273,7 +273,7 @@ public class DataChecker : MonoBehaviour {
     }
 
     /// <summary>
-    /// An order that starts with BurnablePlate or enum value 0 must continue with a Food. Any other
+    /// An order that starts with BurnablePlate or Garbage must continue with a Food. Any other
     /// first type must be ordered alone and be a Drink, ReadyToServe or SideFood. Only the first
     /// two entries are inspected.
     /// </summary>
@@ -282,7 +282,7 @@ public class DataChecker : MonoBehaviour {
             List<ItemData> currentAcceptedItems = levelInfo.CustomerDatas[i].AcceptedItems;
             for (int j = 0; j < currentAcceptedItems.Count; j++) {
                 if (currentAcceptedItems[j].NewItemTypesEnum != null && currentAcceptedItems[j].NewItemTypesEnum.Count > 0) {
-                    if (currentAcceptedItems[j].NewItemTypesEnum[0].foodTypePart1 == FoodType_Part1.BurnablePlate || ((int) currentAcceptedItems[j].NewItemTypesEnum[0].foodTypePart1 == 0)) //Tabağı tek başına sipariş ediyorsa Garbage olabiliyor
+                    if (currentAcceptedItems[j].NewItemTypesEnum[0].foodTypePart1 == FoodType_Part1.BurnablePlate || (currentAcceptedItems[j].NewItemTypesEnum[0].foodTypePart1 == FoodType_Part1.Garbage)) //Tabağı tek başına sipariş ediyorsa Garbage olabiliyor
                     {
                         if (currentAcceptedItems[j].NewItemTypesEnum.Count <= 1) //Sadece plate sipariş edilmişse
                         {

@@ -99,7 +99,7 @@ public class GarnorexAnalytics
     }
 
     /// <summary>
-    /// Value is forwarded as given; the adapters shown drop zero or negative amounts, so spending
+    /// Value is forwarded as given; the Firebase and Facebook adapters drop zero or negative amounts, so spending
     /// is expressed as a positive value on the spend event, not a negative earn.
     /// </summary>
     public delegate void LogEarnVirtualCurrencyDelegate(string itemCategory, string itemName, string virtualCurrencyName, float value);
