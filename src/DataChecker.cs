@@ -282,7 +282,7 @@ public class DataChecker : MonoBehaviour {
             List<ItemData> currentAcceptedItems = levelInfo.CustomerDatas[i].AcceptedItems;
             for (int j = 0; j < currentAcceptedItems.Count; j++) {
                 if (currentAcceptedItems[j].NewItemTypesEnum != null && currentAcceptedItems[j].NewItemTypesEnum.Count > 0) {
-                    if (currentAcceptedItems[j].NewItemTypesEnum[0].foodTypePart1 == FoodType_Part1.BurnablePlate || (currentAcceptedItems[j].NewItemTypesEnum[0].foodTypePart1 == FoodType_Part1.Garbage)) //Tabağı tek başına sipariş ediyorsa Garbage olabiliyor
+                    if (currentAcceptedItems[j].NewItemTypesEnum[0].foodTypePart1 == FoodType_Part1.BurnablePlate || currentAcceptedItems[j].NewItemTypesEnum[0].foodTypePart1 == FoodType_Part1.Garbage) //Tabağı tek başına sipariş ediyorsa Garbage olabiliyor
                     {
                         if (currentAcceptedItems[j].NewItemTypesEnum.Count <= 1) //Sadece plate sipariş edilmişse
                         {

@@ -99,8 +99,8 @@ public class GarnorexAnalytics
     }
 
     /// <summary>
-    /// Value is forwarded as given; the Firebase and Facebook adapters drop zero or negative amounts, so spending
-    /// is expressed as a positive value on the spend event, not a negative earn.
+    /// Value is forwarded as given; the Firebase and Facebook adapters drop zero or negative
+    /// amounts, so spending is expressed as a positive value on the spend event, not a negative earn.
     /// </summary>
     public delegate void LogEarnVirtualCurrencyDelegate(string itemCategory, string itemName, string virtualCurrencyName, float value);
     public static LogEarnVirtualCurrencyDelegate DelegateLogEarnVirtualCurrency;
